@@ -1,0 +1,217 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Picks the service city: a province click lists its cities from the server, and a city click
+/// saves the choice and closes the panel.
+/// </summary>
+public class CarCitySelect : DataInputer {
+    public Text cityInfo;
+    public static CarCitySelect _instance;
+    public Text selectedCity;
+    public GameObject prefabItem;
+    public GameObject citySelectPanel;
+    public GameObject SelectPanel;
+    public DataControl asignCity; //预约城市选择插件
+    public DataControl gpsCity;//定位城市插件
+    List<GameObject> list = new List<GameObject>();
+
+    string currentData; //存储当前点击的省份
+    string cityDate;    //存储已选的市
+
+    private void Awake()
+    {
+        _instance = this;
+    }
+    // Use this for initialization
+    void Start () {
+        InitiData();
+    }
+
+    public void InitiData()
+    {
+        if (gpsCity != null)
+        {
+            //绑定
+            string gpsCityInfo = gpsCity.GetData().ToString();
+           
+            // The GPS text may hold the province before "省"; everything after it is kept, so
+            // "X省Y市" shows "Y市". Text with no "省" is shown whole.
+            if (gpsCityInfo.Contains("省"))
+            {
+                cityInfo.text = gpsCityInfo.Substring(gpsCityInfo.IndexOf('省')+1);
+            }
+            else
+            {
+                cityInfo.text = gpsCityInfo;
+            }
+        }
+    }
+
+    public void HideCityPanel()
+    {
+        SelectPanel.SetActive(false);
+    }
+    /// <summary>
+    /// 含有市信息
+    /// </summary>
+    /// <param name="data"></param>
+    public void SetData(string data)
+    {
+        selectedCity.text = data;
+        currentData = data;
+        // Clears the cities recorded for the previous province before a new one is chosen.
+        cityDate = string.Empty;
+        switch (data)
+        {
+            // These four cities have no province above them, so they are saved at once with "市"
+            // appended and no city list is fetched.
+            case "北京":
+            case "上海":
+            case "天津":
+            case "重庆":
+                asignCity.SetData(data+"市");
+				SaveCityInfoRequest();
+                break;
+            default:
+                WWWForm form = new WWWForm();
+                form.AddField("province", data);
+                CWebServiceClient.Request("CarCitySelectedScene", "GetCityInfo", form, GetCityInfoCallBack);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// 选择城市
+    /// </summary>
+    /// <param name="data"></param>
+    public void SetCityData(string data)
+    {
+        selectedCity.text = data;
+        currentData = data;
+        asignCity.SetData(data + "市");
+		SaveCityInfoRequest();
+    }
+
+    void GetCityInfoCallBack(string jsonString)
+    {
+        try
+        {
+            Newtonsoft.Json.Linq.JObject jo = Newtonsoft.Json.Linq.JObject.Parse(jsonString);
+            // An error code only shows a message; parsing of "Data" still goes on, and a missing
+            // or non-array field throws into the empty catch below.
+            if (jo["ErrorCode"].ToString() != "0000")
+            {
+                MessageBox.ShowMessage("服务器异常，异常提示："+jo["ErrorMessage"].ToString(), "norvitra——温馨提示");
+            }
+
+            string temp = jo["Data"].ToString();
+
+            Newtonsoft.Json.Linq.JArray ja = Newtonsoft.Json.Linq.JArray.Parse(temp);
+
+            // Appended, not assigned, so it holds only the current province when SetData cleared
+            // it first.
+            cityDate += currentData;
+
+            foreach (var item in ja)
+            {
+                AddCityItem(item.ToString());
+            }
+
+        }
+        catch {
+            
+        }
+    }
+
+    private void SaveCityInfoRequest()
+    {
+        WWWForm form = new WWWForm();
+        form.AddField("cityInfo", currentData);
+        CWebServiceClient.Request("CarCitySelectedScene", "SaveCityInfo", form, SaveCityCallBack);
+    }
+
+    private void SaveCityCallBack(string jsonString)
+    {
+        try
+        {
+            Newtonsoft.Json.Linq.JObject job = Newtonsoft.Json.Linq.JObject.Parse(jsonString);
+
+            if (job["ErrorCode"].ToString() != "0000")
+            {
+                MessageBox.ShowMessage(job["ErrorMessage"].ToString(),"norvitra——温馨提示");
+            }
+
+            // The panel hides even when the error code is not "0000", right after the message is
+            // shown.
+            HideCityPanel();
+
+        }
+        catch {
+            MessageBox.ShowMessage("服务器解析数据出现异常","norvitra——温馨提示");
+        }
+
+    }
+
+    void AddCityItem(string str)
+    {
+        GameObject obj = Instantiate(prefabItem, citySelectPanel.transform) as GameObject;
+        obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
+        obj.transform.localScale = new Vector3(1, 1, 1);
+        obj.GetComponentInChildren<Text>().text = str;
+        Select sel = obj.GetComponent<Select>();
+        //设置点击事件
+        obj.GetComponent<Button>().onClick.AddListener(sel.OnCityClick);
+        list.Add(obj);
+    }
+
+    public void ClearCityPanel()
+    {
+        foreach (var item in list)
+        {
+            // Destroyed immediately so the old items are gone before a new province's list is
+            // built in the same frame.
+            DestroyImmediate(item);
+        }
+        list.Clear();
+    }
+
+    /// <summary>
+    /// Only saved text that contains "省" selects a city; text with no province part leaves the
+    /// panel untouched.
+    /// </summary>
+    public override void InitData()
+    {
+        //取出已保存的省市数据,切掉省份部分后初始化预约城市
+        if(destDataControl != null)
+        {
+            object obj = destDataControl.GetData();
+            if (obj != null && obj.ToString().Trim().Length > 0)
+            {
+                string str = obj.ToString() ;
+                if (str.Contains("省"))
+                {
+                    str = str.Substring(str.IndexOf("省")+1);
+                    AsignCityInitilize(str.Trim());
+                }
+            }
+        }
+    }
+
+    //初始化预约城市
+    private void AsignCityInitilize(string city)
+    {
+        Text[] texts = GetComponentsInChildren<Text>();
+        for (int i = 0; i < texts.Length; i++)
+        {
+            // Only the first Text that matches exactly is marked, and it must carry a Select
+            // component.
+            if (city.Equals(texts[i].text))
+            {
+                texts[i].GetComponent<Select>().ChangeShowType();
+                break;
+            }
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Cargo entry row. The static fields are shared by every instance, so all rows read and write the
+/// same category, name, weight and volume values.
+/// </summary>
+public class CarTrukListEdit : MonoBehaviour {
+
+
+    public static string ft;        //货物大分类
+    public static string st;        //货物小分类
+    public static string tt;        //货物名称
+    public static string weight;        //货物重量
+    public static string volume;          //货物容积
+
+    public GameObject fisttype;
+    public GameObject main;
+    public Text manfstSep;
+    public Button delete;
+    private GameObject f;
+    private GameObject s;
+
+    void Awake()
+    {
+        // 厂区sep
+        manfstSep.text = LocalInfoAccess.GetLocalInfo("FUNC_CAR_OWNER_ADDTRUKLIST", "MANFSTSEP");
+        // 厂区id
+        string manfstType = LocalInfoAccess.GetLocalInfo("ManfstType");
+        // Only the exact string "1" disables delete. Any other value, including null, leaves the
+        // button usable.
+        if (manfstType == "1")
+        {
+            delete.interactable = false;
+        }
+        else
+        {
+            delete.interactable = true;
+        }
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // This runs every frame. The first Text child always shows the category, with "-" and the
+        // subcategory only when st is set.
+        if (ft != null)
+        {
+            Text[] ts = GetComponentsInChildren<Text>();
+            ts[0].text = ft;
+            if (st != null)
+            {
+                // For example, ft "A" and st "B" display as "A-B".
+                ts[0].text = ft + "-" + st;
+            }
+            else
+            {
+                ts[0].text = ft;
+            }
+        }
+        else
+        {
+            Text[] ts = GetComponentsInChildren<Text>();
+            ts[0].text = "请选择货物分类";
+        }
+    }
+
+    /// <summary>
+    /// 货物大小分类选择
+    /// </summary>
+    public void fisttypeselect() {
+
+        f = Instantiate(fisttype) as GameObject;
+        f.transform.SetParent(main.transform);
+        f.GetComponent<RectTransform>().transform.localPosition = new Vector3(0, 0, 0);
+        f.transform.localScale = new Vector3(1, 1, 1);
+    }
+    /// <summary>
+    /// 获取货物信息
+    /// </summary>
+    public void trukname()
+    {
+        InputField[] input = GetComponentsInChildren<InputField>();
+        // The first InputField child is taken to be the name field. If the children are reordered,
+        // name and weight get swapped.
+        tt = input[0].text;
+    }
+    /// <summary>
+    /// 获取货物重量
+    /// </summary>
+    public void trukweight() {
+        InputField[] input = GetComponentsInChildren<InputField>();
+        // The second InputField child is the weight. This index throws if there are fewer than two
+        // InputFields.
+        weight = input[1].text;
+    }
+
+    /// <summary>
+    /// 获取货物体积
+    /// </summary>
+    public void trukvolume()
+    {
+        volume = GetComponent<CDataWindow>().GetData("volume").ToString();
+    }
+
+    /// <summary>
+    /// 是否删除货物
+    /// </summary>
+    public void deletetrukmessage() {
+    }
+}
