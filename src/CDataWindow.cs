@@ -8,13 +8,6 @@ using System;
 using System.IO;
 using static CWebServiceClient;
 
-public enum DataTypeId
-{
-    String =0,
-    Number ,
-    Image
-}
-
 public enum AccessType
 {
     ReadWrite = 0,

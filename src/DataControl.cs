@@ -1154,7 +1154,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 					// For Money, a '.' must be followed by at most two characters. For example,
 					// "1.23" passes and "1.234" fails. A leading ".5" is not checked, because pos
 					// must be greater than 0.
-					if (pos > 0 && pos < value.ToString().Length - 2)
+					if (pos > 0 && pos < value.ToString().Length - 3)
 					{
 						return false;
 					}

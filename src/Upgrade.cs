@@ -23,7 +23,7 @@ public class Upgrade : MonoBehaviour
     {
         string id = LocalInfoAccess.GetLocalInfo("usrId");
         CDataWindow dw = GetComponent<CDataWindow>();
-        string stringpsd = dw.GetData("psd");
+        string stringpsd = (string)dw.GetData("psd");
         // usrid must be set before Verify and Submit so the request carries the logged-in user's
         // id.
         dw.SetData("usrid", id);
