@@ -1,0 +1,18 @@
+using static Layout;
+
+/// <summary>
+/// Pages whose scripts are not in the project (an empty canvas each), and pages that later
+/// layouts replace.
+/// </summary>
+public static class Placeholders
+{
+    [Builds("Main")]
+    [Builds("Main1")]
+    [Builds("ForgetPassword")]
+    [Builds("Register")]
+    [Builds("LoginQuick")]
+    static void Empty()
+    {
+        Canvas();
+    }
+}

@@ -1,0 +1,16 @@
+// Replacement of the platform's web service: the password login of the Login screen.
+namespace ColdChainServer;
+
+public static class LoginScene
+{
+    public static Reply Login(Call c)
+    {
+        User user = c.Store.UserOf(c["phonenumber"]);
+        if (user == null) return Reply.Fail("该手机号尚未注册");
+        if (user.Password != c["password"]) return Reply.Fail("密码错误");
+        var reply = Reply.Ok();
+        reply["UsrType"] = user.UsrType;
+        if (user.UsrType == "2") reply["IsDriverAuthed"] = "1";
+        return reply;
+    }
+}

@@ -1,0 +1,53 @@
+// Replacement of the platform's web service: its data, in memory. The starting data comes from
+// seed.json; everything else is made by use.
+using System.Text.Json;
+
+namespace ColdChainServer;
+
+public partial class Store
+{
+    public List<User> Users { get; set; } = [];
+
+    /// <summary>Uploaded files by the path they are served under.</summary>
+    public readonly Dictionary<string, byte[]> Files = [];
+    readonly Dictionary<string, (string Code, DateTime Sent)> codes = [];
+
+    public static Store Load(string path) =>
+        JsonSerializer.Deserialize<Store>(File.ReadAllText(path), new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
+
+    public User UserOf(string phone) => Users.FirstOrDefault(u => phone != null && u.Phone == phone);
+
+    /// <summary>Makes a new SMS code for the phone; the console stands in for the SMS gateway.</summary>
+    public void SendCode(string phone)
+    {
+        string code = Random.Shared.Next(100000, 1000000).ToString();
+        codes[phone] = (code, DateTime.UtcNow);
+        Console.WriteLine($"[SMS] {phone}: {code}");
+    }
+
+    /// <summary>True for the phone's last code within ten minutes; a code serves once.</summary>
+    public bool CheckCode(string phone, string code)
+    {
+        if (phone == null || !codes.TryGetValue(phone, out var sent) || sent.Code != code || DateTime.UtcNow - sent.Sent > TimeSpan.FromMinutes(10)) return false;
+        codes.Remove(phone);
+        return true;
+    }
+
+    /// <summary>Keeps a file under a new path, with its large version beside it, as the client asks for both.</summary>
+    public string SaveFile(byte[] data)
+    {
+        string path = "/UpLoadFile/image/" + Guid.NewGuid().ToString("D");
+        Files[path + ".jpg"] = data;
+        Files[path + "big.jpg"] = data;
+        return path + ".jpg";
+    }
+}
+
+public partial class User
+{
+    public string Phone { get; set; }
+    public string Password { get; set; }
+    /// <summary>"2" an individual driver, "3" a company.</summary>
+    public string UsrType { get; set; }
+    public string RealName { get; set; }
+}
