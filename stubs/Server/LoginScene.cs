@@ -10,7 +10,7 @@ public static class LoginScene
         if (user.Password != c["password"]) return Reply.Fail("密码错误");
         var reply = Reply.Ok();
         reply["UsrType"] = user.UsrType;
-        if (user.UsrType == "2") reply["IsDriverAuthed"] = "1";
+        if (user.UsrType == "2") reply["IsDriverAuthed"] = user.IsDriverAuthed;
         return reply;
     }
 }

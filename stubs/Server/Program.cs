@@ -60,6 +60,21 @@ public class Call
     /// <summary>The user of the request, known by the stored usrId it carries.</summary>
     public User User => Store.UserOf(this["systemUserName"]);
 
+    /// <summary>The fields the client posted, less those every request carries.</summary>
+    public Row Fields()
+    {
+        var row = new Row();
+        foreach (var (key, value) in form)
+            if (key is not ("systemUserName" or "userName" or "systemUserToken" or "userToken")) row[key] = value[0];
+        return row;
+    }
+
+    /// <summary>Keeps each uploaded file and puts its path into the row under the file's field name.</summary>
+    public void SaveFiles(Row row)
+    {
+        foreach (var file in form.Files) row[file.Name] = Save(file.Name);
+    }
+
     /// <summary>Keeps an uploaded file and gives the path it is served under, or null when none was sent.</summary>
     public string Save(string key)
     {
@@ -76,4 +91,14 @@ public class Reply : Dictionary<string, object>
 {
     public static Reply Ok() => new() { ["ErrorCode"] = "0000", ["ErrorMessage"] = "" };
     public static Reply Fail(string message) => new() { ["ErrorCode"] = "1001", ["ErrorMessage"] = message };
+
+    /// <summary>A page of rows as the list controls read it (RowNumber, Datas), from startPos, count rows at most.</summary>
+    public static Reply Rows(IEnumerable<Row> rows, Call c)
+    {
+        var page = rows.Skip(int.TryParse(c["startPos"], out int start) ? start : 0).Take(int.TryParse(c["count"], out int n) ? n : int.MaxValue).ToList();
+        var reply = Ok();
+        reply["RowNumber"] = page.Count;
+        reply["Datas"] = page;
+        return reply;
+    }
 }

@@ -4,9 +4,26 @@ using System.Text.Json;
 
 namespace ColdChainServer;
 
+/// <summary>
+/// A record as the client sees it: its fields by the names the client's forms post and its
+/// controls read (each DataControl's dataField), so a form is kept and given back as it came.
+/// </summary>
+public class Row : Dictionary<string, string>
+{
+    public string Get(string key) => TryGetValue(key, out var v) ? v : null;
+}
+
 public partial class Store
 {
     public List<User> Users { get; set; } = [];
+    /// <summary>Vehicles, each with "owner" (the phone of the user who keeps it).</summary>
+    public List<Row> Vehicles { get; set; } = [];
+    /// <summary>Drivers, each with "owner".</summary>
+    public List<Row> Drivers { get; set; } = [];
+    /// <summary>Orders of cargo owners, each with "orderId" and "carrier" (the phone of the user who carries it).</summary>
+    public List<Row> Orders { get; set; } = [];
+    /// <summary>The city table: "province", "cityNmCn", "CityNumber".</summary>
+    public List<Row> Cities { get; set; } = [];
 
     /// <summary>Uploaded files by the path they are served under.</summary>
     public readonly Dictionary<string, byte[]> Files = [];
@@ -50,4 +67,5 @@ public partial class User
     /// <summary>"2" an individual driver, "3" a company.</summary>
     public string UsrType { get; set; }
     public string RealName { get; set; }
+    public string IsDriverAuthed { get; set; } = "0";
 }
