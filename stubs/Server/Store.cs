@@ -22,7 +22,7 @@ public partial class Store
     public List<Row> Drivers { get; set; } = [];
     /// <summary>Orders of cargo owners, each with "orderId" and "carrier" (the phone of the user who carries it).</summary>
     public List<Row> Orders { get; set; } = [];
-    /// <summary>The city table: "province", "cityNmCn", "CityNumber".</summary>
+    /// <summary>The city table, grouped by province: "province" and "cityNmCn", short names as the client shows them (安徽, 安庆).</summary>
     public List<Row> Cities { get; set; } = [];
 
     /// <summary>Uploaded files by the path they are served under.</summary>
