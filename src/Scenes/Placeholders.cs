@@ -8,9 +8,6 @@ public static class Placeholders
 {
     [Builds("Main")]
     [Builds("Main1")]
-    [Builds("ForgetPassword")]
-    [Builds("Register")]
-    [Builds("LoginQuick")]
     static void Empty()
     {
         Canvas();
