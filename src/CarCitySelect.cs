@@ -205,11 +205,10 @@ public class CarCitySelect : DataInputer {
         Text[] texts = GetComponentsInChildren<Text>();
         for (int i = 0; i < texts.Length; i++)
         {
-            // Only the first Text that matches exactly is marked, and it must carry a Select
-            // component.
+            // Only the first Text that matches exactly is marked, through the Select of its item.
             if (city.Equals(texts[i].text))
             {
-                texts[i].GetComponent<Select>().ChangeShowType();
+                texts[i].GetComponentInParent<Select>().ChangeShowType();
                 break;
             }
         }

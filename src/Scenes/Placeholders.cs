@@ -6,8 +6,6 @@ using static Layout;
 /// </summary>
 public static class Placeholders
 {
-    [Builds("Main")]
-    [Builds("Main1")]
     [Builds("ForgetPassword")]
     [Builds("Register")]
     [Builds("LoginQuick")]
