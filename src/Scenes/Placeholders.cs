@@ -6,8 +6,6 @@ using static Layout;
 /// </summary>
 public static class Placeholders
 {
-    [Builds("Main")]
-    [Builds("Main1")]
     static void Empty()
     {
         Canvas();
