@@ -165,14 +165,11 @@ public class Session
     static GameObject Find(Transform node, string[] parts)
     {
         if (!node.gameObject.activeSelf) return null;
-        if (node.name == parts[0])
+        if (Named(node, parts[0]))
         {
             Transform t = node;
             for (int i = 1; i < parts.Length && t != null; i++)
-            {
-                t = t.FindChild(parts[i]);
-                if (t != null && !t.gameObject.activeSelf) t = null;
-            }
+                t = t.Cast<Transform>().FirstOrDefault(c => c.gameObject.activeSelf && Named(c, parts[i]));
             if (t != null) return t.gameObject;
         }
         foreach (Transform child in node)
@@ -181,6 +178,13 @@ public class Session
             if (found != null) return found;
         }
         return null;
+    }
+
+    /// <summary>An object by its name, or one that can be clicked by the label it shows (list rows and wheel items share a name).</summary>
+    static bool Named(Transform t, string part)
+    {
+        string line = Describe(t.gameObject);
+        return t.name == part || line != null && (line.StartsWith("[button] ") || line.StartsWith("[click] ")) && line.EndsWith("] " + part);
     }
 
     static string PathOf(Transform t)
