@@ -36,10 +36,10 @@ public class OrderDetail1 : MonoBehaviour {
     public void OrdercanleResult(string result)
     {
         this.gameObject.SetActive(false);
-        // Here the detail page is popped before the cancelled-order page loads, the reverse of
+        // The cancelled-order page is loaded before the detail page is popped, as in
         // NewOrderDetail.OrdercanleResult.
-        BackButtonScript.PopPage();
         BackButtonScript.LoadPage("OrderDetail3");
+        BackButtonScript.PopPage();
     }
 
     public void OrderDetailPageCallBack(string result)
