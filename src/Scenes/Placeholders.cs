@@ -11,6 +11,8 @@ public static class Placeholders
     [Builds("ForgetPassword")]
     [Builds("Register")]
     [Builds("LoginQuick")]
+    [Builds("Carriage")]
+    [Builds("PayOff")]
     static void Empty()
     {
         Canvas();
