@@ -1,0 +1,134 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+public class OrderTests : AppHarness
+{
+    /// <summary>Logs in and opens the order list, as MainLoad.OrderInit does.</summary>
+    void OpenOrders(string phone = "13800000001")
+    {
+        Do("type phonenumber " + phone, "type password 123456", "click LoginButton");
+        BackButtonScript.LoadPage("Order");
+        Do("wait 1");
+    }
+
+    /// <summary>The listed orders, by the last two digits of their ids.</summary>
+    string Rows()
+    {
+        return string.Join(" ", Regex.Matches(Do("show"), @"Row\(Clone\)  \[click\] DD20261201(\d\d)").Select(m => m.Groups[1].Value));
+    }
+
+    // J23: each tab lists the user's orders of its status code, as does a code handed over by MainLoad.
+    [Fact]
+    public void ListsOrdersByStatusTab()
+    {
+        OpenOrders();
+        Assert.Equal("01 02 03", Rows());
+        Do("click filter2");
+        Assert.Equal("04 05", Rows());
+        Do("click filter3");
+        Assert.Equal("06 07", Rows());
+
+        MainLoad.filters = "2";
+        BackButtonScript.LoadPage("Order");
+        Do("wait 1");
+        Assert.Equal("04 05", Rows());
+    }
+
+    // A row stores its order id and opens the page of its status.
+    [Fact]
+    public void EachStatusOpensItsPage()
+    {
+        OpenOrders();
+        foreach (var (tab, id, page) in new[] { ("filter1", "01", "OrderDetail\n"), ("filter1", "02", "OrderDetail1"), ("filter1", "03", "OrderDetail1"),
+            ("filter2", "04", "OrderDetail2"), ("filter2", "05", "OrderDetail4"), ("filter3", "06", "OrderDetail5"), ("filter3", "07", "OrderDetail3") })
+        {
+            Do("click " + tab);
+            Assert.Contains("scene loaded: " + page, Do("click DD20261201" + id));
+            Assert.Equal("DD20261201" + id, PlayerPrefs.GetString("orderId"));
+            Do("click BackButton");
+        }
+    }
+
+    // J13, J24: cities picked on the province and city wheels; a blank city matches any, two give the orders between them.
+    [Fact]
+    public void SearchesByOneCityOrTwo()
+    {
+        OpenOrders();
+        Do("click SeekButton");
+        Assert.Contains("message: 请输入查找条件", Do("click SeekButton"));
+        Do("click SureButton", "click rcvCity", "click 江苏", "click 南京", "click CityPicker(Clone)/SureButton");
+        Assert.Contains("rcvCity  [click] 南京", Do("show"));
+        Do("click SeekButton");
+        Assert.Equal("01 04", Rows());
+
+        Do("click BackButton", "click dlvrCity", "click 安徽", "click 芜湖", "click CityPicker(Clone)/SureButton", "click SeekButton");
+        Assert.Equal("04", Rows());
+    }
+
+    // J25: an order awaiting pickup shows its vehicles; cancelled, its page says so and back leads to the list.
+    [Fact]
+    public void CancelsAnOrderAwaitingPickup()
+    {
+        OpenOrders();
+        Do("click DD2026120103");
+        Assert.Contains("Vehicle(Clone)/vhclNo  [click] 皖A67890", Do("show"));
+        Assert.Contains("scene loaded: OrderDetail3", Do("click CancelButton"));
+        Assert.Contains("statset  [click] 已取消", Do("show"));
+        Assert.Equal("已取消", Store.Orders.First(o => o["orderId"] == "DD2026120103")["statset"]);
+        Do("click BackButton");
+        Assert.Contains("Canvas/Orders/filter1", Do("show"));
+    }
+
+    // J26: awaiting check, the owner's phone dials and the receipt is confirmed after a question: the order is complete.
+    [Fact]
+    public void CallsTheOwnerAndConfirmsTheReceipt()
+    {
+        OpenOrders();
+        Do("click filter2", "click DD2026120105", "click ownerTel");
+        Assert.Equal("window.location.href = 'tel:13700000105';", GameObject.Find("ownerTel").GetComponent<UniWebView>().script);
+        Assert.Contains("question: 确认回执后订单即完成，确定吗？", Do("click SureReceiptButton"));
+        Assert.Contains("message: 回执已确认，订单已完成", Do("click Message/SureButton"));
+        Assert.Contains("scene loaded: OrderDetail6", Do("click SureButton"));
+        Assert.Contains("statset  [click] 已完成", Do("show"));
+        Do("click BackButton");
+        Assert.Contains("Canvas/Orders/filter1", Do("show"));
+    }
+
+    // J26: an order the owner has since asked payment for shows Pay, which keeps the freight for PayOff; cancel from the same page.
+    [Fact]
+    public void PaysOrCancelsAnUnconfirmedOrder()
+    {
+        OpenOrders();
+        Store.Orders.First(o => o["orderId"] == "DD2026120101")["statset"] = "待支付";
+        Do("click DD2026120101");
+        Assert.Contains("scene loaded: PayOff", Do("click PayButton"));
+        Assert.Equal("3200.00", PlayerPrefs.GetString("orderDetailprice"));
+
+        BackButtonScript.Back();
+        Assert.Contains("scene loaded: OrderDetail3", Do("click CancelButton"));
+        Do("click BackButton");
+        Assert.Contains("Canvas/Orders/filter1", Do("show"));
+    }
+
+    // The server cancels only an order not yet picked up, confirms only a receipt awaiting check, and only the carrier's orders.
+    [Fact]
+    public void RefusesOtherStatusesAndOthersOrders()
+    {
+        Do("type phonenumber 13800000001", "type password 123456", "click LoginButton");
+        Assert.Equal("订单待卸货，不能取消", Answer("CancelOrder", "DD2026120104"));
+        Assert.Equal("订单已完成，不能确认回执", Answer("ReceiptVerify", "DD2026120106"));
+        Assert.Equal("没有找到该订单", Answer("CancelOrder", "DD2026120108"));
+    }
+
+    static string Answer(string method, string orderId)
+    {
+        var form = new WWWForm();
+        form.AddField("orderId", orderId);
+        string reply = null;
+        CWebServiceClient.Request("OwnerOrderDetails", method, form, json => reply = json);
+        return JObject.Parse(reply)["ErrorMessage"].ToString();
+    }
+}
