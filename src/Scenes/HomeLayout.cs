@@ -28,8 +28,8 @@ public static class HomeLayout
         Button(panel, "CarButton", personal ? load.PersonalToCarManager : load.ToCarManage, personal ? "我的车辆" : "车辆管理");
         Button(panel, "DriverButton", personal ? load.PersonalToDriverManager : load.ToDriverManage, personal ? "我的信息" : "司机管理");
         Button(panel, "OrderButton", load.ToOrder, "我的订单");
-        Button(panel, "ToTakeButton", () => load.OrderInit("2"), "待揽收");
-        Button(panel, "ToUnloadButton", () => load.OrderInit("4"), "待卸货");
+        Button(panel, "ToTakeButton", () => load.OrderInit("0"), "待揽收");
+        Button(panel, "ToUnloadButton", () => load.OrderInit("2"), "待卸货");
         Button(panel, "UsrflewButton", load.ToUsrFlew, "使用流程");
         load.redPacketGo = Node(panel, "redPacketGo", false);
         Button(load.redPacketGo, "RedPacketButton", load.ToRedPacket, "红包");
