@@ -26,6 +26,7 @@ public class HomeTests : AppHarness
     [Fact]
     public void CompanyHomeCountsItsOwnRecords()
     {
+        Store.Orders.Clear();
         Store.Vehicles.AddRange(new[] { new Row { ["owner"] = Company, ["pltNum"] = "沪A10001" }, new Row { ["owner"] = Company }, new Row { ["owner"] = Driver } });
         Store.Drivers.Add(new Row { ["owner"] = Company });
         Store.Orders.AddRange(new[] { new Row { ["carrier"] = Company, ["statset"] = "待揽收" }, new Row { ["carrier"] = Company, ["statset"] = "待卸货" },
