@@ -111,9 +111,9 @@ public class CarListView : MonoBehaviour
             LocalInfoAccess.DeleteLocalFuncInfo("DropFilterClick","AuthStat");
         }
 
-        if (LocalInfoAccess.HasKey("DropFilterClick", "LengthType"))
+        if (LocalInfoAccess.HasKey("DropFilterClick", "LengthFilter"))
         {
-            LocalInfoAccess.DeleteLocalFuncInfo("DropFilterClick", "LengthType");
+            LocalInfoAccess.DeleteLocalFuncInfo("DropFilterClick", "LengthFilter");
         }
 
   	  //通过车牌号 搜索
@@ -212,9 +212,9 @@ public class CarListView : MonoBehaviour
             LocalInfoAccess.DeleteLocalFuncInfo("DropFilterClick", "AuthStat");
         }
 
-        if (LocalInfoAccess.HasKey("DropFilterClick", "LengthType"))
+        if (LocalInfoAccess.HasKey("DropFilterClick", "LengthFilter"))
         {
-            LocalInfoAccess.DeleteLocalFuncInfo("DropFilterClick", "LengthType");
+            LocalInfoAccess.DeleteLocalFuncInfo("DropFilterClick", "LengthFilter");
         }
 
         BackButtonScript.Back();

@@ -333,6 +333,7 @@ public class MainLoad : MonoBehaviour
         string strScene = dw.GetData("carCount").ToString() == "0" ? "NoCarView" : "CarData";
         if (strScene == "CarData")
         {
+            LocalInfoAccess.SetLocalInfo("vhcleEdit", "vhcleEditType", "2");
             LocalInfoAccess.SetLocalInfo("vhcleEdit", "pltNum",dw.GetData("pltNum").ToString());
         }
         BackButtonScript.LoadPage(strScene);
