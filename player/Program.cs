@@ -170,7 +170,7 @@ public class Session
             Transform t = node;
             for (int i = 1; i < parts.Length && t != null; i++)
             {
-                t = t.FindChild(parts[i]);
+                t = Child(t, parts[i]);
                 if (t != null && !t.gameObject.activeSelf) t = null;
             }
             if (t != null) return t.gameObject;
@@ -180,6 +180,16 @@ public class Session
             GameObject found = Find(child, parts);
             if (found != null) return found;
         }
+        return null;
+    }
+
+    /// <summary>A child by its name, else the first active child that shows this text (a row of a list or of a wheel).</summary>
+    static Transform Child(Transform t, string name)
+    {
+        Transform found = t.FindChild(name);
+        if (found != null) return found;
+        foreach (Transform child in t)
+            if (child.gameObject.activeSelf && LabelOf(child.gameObject) == name) return child;
         return null;
     }
 
