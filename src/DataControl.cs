@@ -87,11 +87,13 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 			//固定它的位置到中底部
 			RectTransform rtran = DateScrollInst.GetComponent<RectTransform>();
 			// The size is read while anchors are collapsed to the centre, so sizeDelta.y holds the
-			// real height. The anchors are then moved to bottom-centre and the offsets zeroed.
+			// real height. The anchors are then moved to bottom-centre, the offsets zeroed and the
+			// height given back, as the pickers count their rows from it.
 			rtran.anchorMin = rtran.anchorMax = new Vector2(0.5f, 0.5f);
 			float height = rtran.sizeDelta.y;
 			rtran.anchorMin = rtran.anchorMax = new Vector2(0.5f, 0.0f);
 			rtran.offsetMin = rtran.offsetMax = new Vector2(0.0f, 0f);
+			rtran.sizeDelta = new Vector2(rtran.sizeDelta.x, height);
 			//查找其中的日期滚轮组件
 			DataInputer input = DateScrollInst.GetComponent<DataInputer>();
 			if (input != null)
@@ -168,6 +170,10 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 				//等于
 				case CompareOper.equal:
 					verifyResult = CheckEqual(value, roule.compareValue);
+					break;
+				//不等于
+				case CompareOper.notEqual:
+					verifyResult = CheckNotEqual(value, roule.compareValue);
 					break;
 				//小于
 				case CompareOper.smaller:
@@ -280,6 +286,10 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
                 //等于
                 case CompareOper.equal:
                     verifyResult = CheckEqual(value, roule.compareValue);
+                    break;
+                //不等于
+                case CompareOper.notEqual:
+                    verifyResult = CheckNotEqual(value, roule.compareValue);
                     break;
                 //小于
                 case CompareOper.smaller:

@@ -61,9 +61,10 @@ public class DateCalender : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
 		string month = monthCtrl.GetComponentInChildren<Text>().text;
 		int iMonth = int.Parse(month);
 		iMonth ++;
-		// Month wraps from 12 to 1 without changing the year. SubMonth wraps 1 to 12 the same way.
+		// Month wraps from 12 to 1 into the next year. SubMonth wraps 1 to 12 into the year before.
 		if(iMonth == 13){
 			iMonth = 1;
+			yearCtrl.GetComponentInChildren<InputField>().text = GetYear() + 1 + "";
 		}
 		monthCtrl.GetComponentInChildren<Text>().text = iMonth + "";
 		UpdateMonth();
@@ -80,6 +81,7 @@ public class DateCalender : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
 		iMonth --;
 		if(iMonth == 0){
 			iMonth = 12;
+			yearCtrl.GetComponentInChildren<InputField>().text = GetYear() - 1 + "";
 		}
 		monthCtrl.GetComponentInChildren<Text>().text = iMonth.ToString();
 		UpdateMonth();

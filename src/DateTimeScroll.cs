@@ -264,10 +264,10 @@ public class DateTimeScroll : DataInputer
     {
         yearScroll.MoveToRow(MaxYear - date.Year);
         monthScroll.MoveToRow(12 - date.Month);
-        dayScroll.MoveToRow(dayScroll.rowCount - date.Day - showCount);
+        dayScroll.MoveToRow(dayScroll.rowCount - date.Day - showCount + 1);
         // The time column is also positioned from the end of its list. Its offset assumes one row
         // per hour, so it holds only when timeInterval is 60.
-        timeScroll.MoveToRow(timeScroll.rowCount - date.Hour - showCount - 1);
+        timeScroll.MoveToRow(timeScroll.rowCount - date.Hour - showCount);
     }
 
     /// <summary>

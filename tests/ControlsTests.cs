@@ -1,56 +1,35 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Layout;
 
 public class ControlsTests : Harness
 {
-    static DataControl Field(Transform parent, string field, DataTypeId type, params CheckRoule[] rules)
-    {
-        var go = new GameObject(field);
-        go.transform.SetParent(parent);
-        go.AddComponent<InputField>();
-        var dc = go.AddComponent<DataControl>();
-        dc.dataField = field;
-        dc.dataType = type;
-        dc.rules = new List<CheckRoule>(rules);
-        return dc;
-    }
+    readonly GameObject canvas;
 
-    static DataControl Choice(Transform parent, string field, DataTypeId type, params string[] labels)
+    public ControlsTests()
     {
-        var go = new GameObject(field);
-        go.transform.SetParent(parent);
-        var dc = go.AddComponent<DataControl>();
-        dc.dataField = field;
-        dc.dataType = type;
-        foreach (string label in labels)
-        {
-            var toggle = new GameObject(label);
-            toggle.transform.SetParent(go.transform);
-            toggle.AddComponent<Toggle>();
-            var text = new GameObject("Label");
-            text.transform.SetParent(toggle.transform);
-            text.AddComponent<Text>().text = label;
-        }
-        return dc;
+        EngineHost.resourceLoader = Layout.Resource;
+        canvas = Canvas();
     }
 
     // J37: a form's values are shown and read back by field name, of each type, and pass their rules.
     [Fact]
     public void DataWindowShowsReadsAndVerifiesEachType()
     {
-        var canvas = new GameObject("Canvas");
-        canvas.AddComponent<Canvas>();
         var dw = canvas.AddComponent<CDataWindow>();
-        Field(canvas.transform, "name", DataTypeId.ShortText, new CheckRoule { compare = CompareOper.required, noteMessage = "name" });
-        Field(canvas.transform, "count", DataTypeId.Number, new CheckRoule { compare = CompareOper.bigger, compareValue = "0", noteMessage = "count" });
-        Field(canvas.transform, "price", DataTypeId.Money, new CheckRoule { compare = CompareOper.dataType, noteMessage = "price" });
-        Field(canvas.transform, "day", DataTypeId.Datetime).DateTimeFormat = "yyyy-MM-dd";
-        Choice(canvas.transform, "pooled", DataTypeId.Bool, "拼车");
-        Choice(canvas.transform, "kind", DataTypeId.SingleChoice, "冷冻", "冷藏");
-        Choice(canvas.transform, "kinds", DataTypeId.MultiChoice, "冷冻", "冷藏", "常温");
+        Field(canvas, "name", DataTypeId.ShortText, Rule(CompareOper.required, null, "name"));
+        Field(canvas, "count", DataTypeId.Number, Rule(CompareOper.bigger, "0", "count"));
+        Field(canvas, "price", DataTypeId.Money, Rule(CompareOper.dataType, null, "price"));
+        Field(canvas, "day", DataTypeId.Datetime).DateTimeFormat = "yyyy-MM-dd";
+        Choice(canvas, "pooled", DataTypeId.Bool, "拼车");
+        Choice(canvas, "kind", DataTypeId.SingleChoice, "冷冻", "冷藏");
+        Choice(canvas, "kinds", DataTypeId.MultiChoice, "冷冻", "冷藏", "常温");
 
         dw.SetData("NAME", "鲜奶");
         dw.SetData("count", 12);
@@ -68,5 +47,133 @@ public class ControlsTests : Harness
         Assert.Equal("冷藏", dw.GetData("kind"));
         Assert.Equal(new List<string> { "冷冻", "常温" }, dw.GetData("kinds"));
         Assert.True(dw.Verify());
+    }
+
+    /// <summary>Types the text into the field and verifies it: the message shown, or null when it passes.</summary>
+    static string Refusal(DataControl field, string text)
+    {
+        field.GetComponent<InputField>().text = text;
+        return field.VerifyData() ? null : GameObject.Find("ContentText").GetComponent<Text>().text;
+    }
+
+    // J37: the rules run in their order and the first that fails shows its message.
+    [Fact]
+    public void RulesStopAtTheFirstThatFails()
+    {
+        DataControl phone = Field(canvas, "phone", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入手机号码"),
+            Rule(CompareOper.normalRegex, @"^1\d{10}$", "请输入正确的手机号码"), Rule(CompareOper.notEqual, "13800000001", "该手机号已绑定"));
+        DataControl amount = Field(canvas, "amount", DataTypeId.Money, Rule(CompareOper.dataType, null, "金额最多两位小数"), Rule(CompareOper.bigger, "0", "金额须大于0"));
+        DataControl name = Field(canvas, "name", DataTypeId.ShortText, Rule(CompareOper.lengthNoBigger, "8", "名称不超过四个汉字"));
+        DataControl day = Field(canvas, "day", DataTypeId.Datetime, Rule(CompareOper.bigger, "DateTime.Now", "日期须晚于今天"));
+
+        Assert.Equal("请输入手机号码", Refusal(phone, " "));
+        Assert.Equal("请输入正确的手机号码", Refusal(phone, "1380000000"));
+        Assert.Equal("该手机号已绑定", Refusal(phone, "13800000001"));
+        Assert.Null(Refusal(phone, "13800000002"));
+        Assert.Equal("金额最多两位小数", Refusal(amount, "1.234"));
+        Assert.Equal("金额须大于0", Refusal(amount, "0"));
+        Assert.Null(Refusal(amount, "0.05"));
+        Assert.Equal("名称不超过四个汉字", Refusal(name, "鲜运冷链公司"));
+        Assert.Null(Refusal(name, "鲜运冷链"));
+        Assert.Equal("日期须晚于今天", Refusal(day, DateTime.Now.ToString("yyyy-MM-dd")));
+        Assert.Null(Refusal(day, DateTime.Now.AddDays(1).ToString("yyyy-MM-dd")));
+    }
+
+    /// <summary>A field whose click opens the picker, holding the value, the picker built and opened.</summary>
+    static DataControl Picked(GameObject parent, string field, DataTypeId type, GameObject picker, string value, string format = null)
+    {
+        DataControl dc = Field(parent, field, type);
+        dc.DateTimeFormat = format;
+        Set(dc, "calenderControl", picker);
+        dc.GetComponent<InputField>().text = value;
+        EngineHost.Step();
+        EngineHost.Click(dc.gameObject);
+        EngineHost.Step();
+        return dc;
+    }
+
+    static void Choose(DataControl field, string wheel, string row)
+    {
+        EngineHost.Click(field.DateScrollInst.transform.FindChild(wheel).GetComponentsInChildren<ScrollItem>().Single(i => i.itemText.text == row).gameObject);
+        EngineHost.Step();
+    }
+
+    static string Confirm(DataControl field)
+    {
+        EngineHost.Click(field.DateScrollInst.transform.FindChild("OkButton").gameObject);
+        return field.GetComponent<InputField>().text;
+    }
+
+    // J38: the date wheels open on the field's value, so a confirm keeps it, and write the rows chosen.
+    [Fact]
+    public void DateWheelsOpenOnTheValueAndWriteTheChosenRows()
+    {
+        DataControl day = Picked(canvas, "day", DataTypeId.Datetime, Pickers.DateScroll(), "2026-12-14", "yyyy-MM-dd");
+        DataControl at = Picked(canvas, "at", DataTypeId.Datetime, Pickers.DateTimeScroll(), "2026-12-14 08:00", "yyyy-MM-dd HH:mm");
+
+        Confirm(day);
+        Assert.Equal("2026-12-14", Confirm(day));
+        Confirm(at);
+        Assert.Equal("2026-12-14 08:00", Confirm(at));
+
+        Choose(day, "Year", "2027年");
+        Choose(day, "Day", "31日");
+        Assert.Equal("2027-12-31", Confirm(day));
+        Choose(at, "Month", "2月");
+        Assert.Equal(2 + 28 + 2, at.DateScrollInst.transform.FindChild("Day").GetComponentsInChildren<ScrollItem>().Length);
+        Choose(at, "Day", "28日");
+        Choose(at, "Hour", "17点");
+        Assert.Equal("2026-02-28 17:00", Confirm(at));
+
+        EngineHost.Click(at.gameObject);
+        Assert.False(at.DateScrollInst.activeSelf);
+    }
+
+    // J38: the number, temperature and pooling wheels open on the value and write the rows chosen.
+    [Fact]
+    public void NumberWheelsWriteTheirTextIntoTheField()
+    {
+        DataControl weight = Picked(canvas, "weight", DataTypeId.ShortText, Pickers.NumberScroll(), "3.5吨");
+        DataControl cold = Picked(canvas, "temperature", DataTypeId.ShortText, Pickers.CentigradeScrollPanel(), "12摄氏度");
+        Toggle pool = Toggle(canvas, "pool", "拼车");
+        DataControl pooled = Picked(pool.gameObject, "pooled", DataTypeId.ShortText, Pickers.TrueOrFalseScroll(), "不拼车");
+
+        Assert.Equal("3.5吨", Confirm(weight));
+        Choose(weight, "Integer", "12");
+        Choose(weight, "Decimal", "0吨");
+        Assert.Equal("12.0吨", Confirm(weight));
+        Assert.Equal("12.0摄氏度", Confirm(cold));
+        Choose(cold, "Decimal", "5摄氏度");
+        Assert.Equal("12.5摄氏度", Confirm(cold));
+        Assert.Equal("拼车", Confirm(pooled));
+        Assert.True(pool.isOn);
+        Choose(pooled, "Choice", "不拼车");
+        Assert.Equal("不拼车", Confirm(pooled));
+        Assert.False(pool.isOn);
+    }
+
+    // J38: the calendar under a date field turns the year with the month and writes the day clicked.
+    [Fact]
+    public void CalendarTurnsTheYearAndWritesTheDay()
+    {
+        DataControl due = Field(canvas, "due", DataTypeId.Datetime);
+        due.DateTimeFormat = "yyyy-MM-dd HH:mm";
+        DateCalender calendar = UnityEngine.Object.Instantiate(Pickers.DateCalender(), due.transform).GetComponent<DateCalender>();
+        EngineHost.Step();
+        calendar.yearCtrl.GetComponent<InputField>().text = "2026";
+        calendar.monthCtrl.GetComponent<Text>().text = "12";
+        EngineHost.Click(GameObject.Find("NextMonth"));
+        Assert.Equal("2027-1", calendar.yearCtrl.GetComponent<InputField>().text + "-" + calendar.monthCtrl.GetComponent<Text>().text);
+        EngineHost.Click(GameObject.Find("PrevMonth"));
+        Assert.Equal("2026-12", calendar.yearCtrl.GetComponent<InputField>().text + "-" + calendar.monthCtrl.GetComponent<Text>().text);
+        calendar.hourCtrl.GetComponent<InputField>().text = "9";
+        calendar.minuteCtrl.GetComponent<InputField>().text = "30";
+
+        Text[] days = calendar.dayContainer.GetComponentsInChildren<Text>();
+        EngineHost.Click(days.First(d => d.text == "30").transform.parent.gameObject);
+        Assert.Equal("", due.GetComponent<InputField>().text);
+        EngineHost.Click(days.First(d => d.text == "14" && d.color == Color.black).transform.parent.gameObject);
+        Assert.Equal("2026-12-14 09:30", due.GetComponent<InputField>().text);
+        Assert.True(calendar == null);
     }
 }
