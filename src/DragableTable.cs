@@ -61,7 +61,7 @@ public class DragableTable : MonoBehaviour {
 		// all cached rows are shown and the last page was full.
 		if(scrollRect.verticalNormalizedPosition <= 0){//拖入底部
 			if(rowCount < totalCount){
-				for(int i = rowCount; (i < rowCount + 5) && (i < totalCount); i ++)
+				for(int i = rowCount, end = rowCount + 5; (i < end) && (i < totalCount); i ++)
 				{
 					AddRow(allDatas[i]);
 				}

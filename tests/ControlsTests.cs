@@ -176,4 +176,98 @@ public class ControlsTests : Harness
         Assert.Equal("2026-12-14 09:30", due.GetComponent<InputField>().text);
         Assert.True(calendar == null);
     }
+
+    static void Pull(DragableScrollRect scroll, float at, float by)
+    {
+        scroll.verticalNormalizedPosition = at;
+        scroll.OnBeginDrag(new PointerEventData());
+        scroll.OnDrag(new PointerEventData { position = new Vector2(0, by) });
+        scroll.OnEndDrag(new PointerEventData { position = new Vector2(0, by) });
+        EngineHost.Run(0.2f);
+    }
+
+    // J41: a pull at the bottom shows five more cached rows, then asks for the next page; a pull at the top reloads.
+    [Fact]
+    public void TablePullsShowFiveRowsMoreThenTheNextPage()
+    {
+        string reply = Path.Combine(EngineHost.persistentDataPath, "Records.asmx", "Rows");
+        Directory.CreateDirectory(Path.GetDirectoryName(reply));
+        Action<int> page = n => File.WriteAllText(reply, "{\"ErrorCode\":\"0000\",\"RowNumber\":" + n + ",\"Datas\":["
+            + string.Join(",", Enumerable.Range(0, n).Select(i => "{\"name\":\"" + i + "\"}")) + "]}");
+        CWebServiceClient.serverUrl = "file://" + EngineHost.persistentDataPath + "/";
+        var table = Add<DragableTable>(canvas, "Table");
+        var scroll = table.GetComponent<DragableScrollRect>();
+        scroll.content = Node(table.gameObject, "Content").GetComponent<RectTransform>();
+        table.retrieveService = "Records";
+        table.retrieveMethod = "Rows";
+        Set(table, "rowModel", Prefab(() => Show(null, "name").gameObject));
+        EngineHost.Step();
+        Func<int> rows = () => scroll.content.GetComponentsInChildren<DataRow>().Length;
+
+        page(20);
+        table.Retrieve();
+        EngineHost.Run(0.2f);
+        Assert.Equal(10, rows());
+        Pull(scroll, 0, 40);
+        Assert.Equal(15, rows());
+        Pull(scroll, 0, 40);
+        Assert.Equal(20, rows());
+        page(3);
+        Pull(scroll, 0, 40);
+        Assert.Equal(23, rows());
+        page(20);
+        Pull(scroll, 1, -40);
+        Assert.Equal(10, rows());
+    }
+
+    // J41: a press outside a panel hides its target, one inside leaves it; the wait spinner fills the screen.
+    [Fact]
+    public void PressOutsideHidesTheTarget()
+    {
+        GameObject panel = Node(canvas, "Panel");
+        panel.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 490);
+        panel.transform.localPosition = new Vector3(0, -715, 0);
+        GameObject filter = Node(canvas, "Filter");
+        panel.AddComponent<ClickAndDisapear>().target = filter;
+        GameObject wait = Node(canvas, "Wait");
+        GameObject spinner = Add<Loading>(wait, "Spinner").gameObject;
+
+        EngineHost.Click(Node(panel, "Row"));
+        EngineHost.Step();
+        Assert.True(filter.activeSelf);
+        EngineHost.Click(Node(canvas, "Field"));
+        EngineHost.Step();
+        Assert.False(filter.activeSelf);
+        Assert.Equal(new Vector2(1080, 1920), wait.GetComponent<RectTransform>().sizeDelta);
+        Assert.Equal(new Vector2(50, 50), spinner.GetComponent<RectTransform>().sizeDelta);
+    }
+
+    // J40: the web view's sample pages: a local file and a text loaded and shown, a countdown that shows the view, a scene by its build index.
+    [Fact]
+    public void WebViewPagesLoadAndShow()
+    {
+        var pages = canvas.AddComponent<LocalHTMLSceneManager>();
+        pages.fileName = "help.html";
+        pages.htmlText = "<p>冷链运输须知</p>";
+        pages.LoadFromFile();
+        pages.LoadFromText();
+        UniWebView[] views = GameObject.Find("WebView").GetComponentsInChildren<UniWebView>();
+        Assert.Equal(new[] { "file:///android_asset/help.html", "<p>冷链运输须知</p>" }, views.Select(v => v.page));
+        Assert.All(views, v => Assert.True(v.shown));
+
+        var top = Add<TopSceneManager>(canvas, "Top");
+        top.countDownText = Label(canvas, "CountDown");
+        top.webview = Node(canvas, "Page", false);
+        EngineHost.Run(9.5f);
+        Assert.Equal("Show web view in 1s", top.countDownText.text);
+        Assert.False(top.webview.activeSelf);
+        EngineHost.Run(1);
+        Assert.True(top.webview.activeSelf);
+
+        EngineHost.sceneLoader = Layout.SceneBuilder;
+        EngineHost.buildScenes = new List<string> { "Login" };
+        Add<Navigator>(canvas, "Navigator").NavigateTo(0);
+        EngineHost.Step();
+        Assert.NotNull(GameObject.Find("LoginButton"));
+    }
 }
