@@ -271,3 +271,86 @@ public class ControlsTests : Harness
         Assert.NotNull(GameObject.Find("LoginButton"));
     }
 }
+
+public class ControlsOnServerTests : AppHarness
+{
+    // J39: an image field takes the phone's photo for its form, shows a photo the server keeps and opens it large.
+    [Fact]
+    public void ImageFieldTakesAPhotoAndShowsOneLarge()
+    {
+        GameObject form = Layout.Canvas("Form");
+        var dw = Layout.Window(form, null, null);
+        Layout.Picture(form, "photo", "PhotoImage", true, false);
+        DataControl receipt = Layout.Picture(form, "receipt", "ReceiptImage", false, true);
+        string file = Path.Combine(EngineHost.persistentDataPath, "goods.jpg");
+        File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+
+        Do("pick " + file, "click photo");
+        Assert.True(GameObject.Find("PhotoImage").GetComponent<ImageCallBcak>().isImageLoaded);
+        Assert.Equal(new byte[] { 1, 2, 3 }, dw.TextureToByte("PhotoImage"));
+
+        string path = Store.SaveFile(new byte[] { 4, 5 });
+        receipt.SetData(path);
+        Assert.True(File.Exists(Path.Combine(EngineHost.persistentDataPath, Path.GetFileName(path))));
+        Do("click receipt");
+        CheckImage large = GameObject.Find("Canvas").GetComponentInChildren<CheckImage>();
+        Assert.NotNull(large);
+        EngineHost.PointerDown(large.gameObject);
+        EngineHost.Step();
+        Assert.True(large == null);
+    }
+
+    // J41: the eye on the password shows it and hides it again.
+    [Fact]
+    public void EyeShowsAndHidesThePassword()
+    {
+        Assert.Contains("password  [input] \"123456\"", Do("type password 123456", "click WatchPassword", "show"));
+        Assert.Contains("password  [input] \"******\"", Do("click WatchPassword", "show"));
+    }
+
+    // J42: LoginScript logs in through its form, keeps the user name and closes the form; a refusal leaves both.
+    [Fact]
+    public void LoginScriptKeepsTheUserName()
+    {
+        GameObject panel = Layout.Canvas("LoginPanel");
+        Layout.Window(panel, "LoginScene", "Login");
+        Layout.Field(panel, "phonenumber", DataTypeId.ShortText, Layout.Rule(CompareOper.required, null, "请输入手机号码"));
+        Layout.Field(panel, "password");
+        var script = Layout.Add<LoginScript>(panel, "Login");
+        Do("type LoginPanel/phonenumber 13800000001", "type LoginPanel/password 654321");
+
+        script.OnLogin();
+        Assert.Equal("UnLogined", LoginScript.userName);
+        Do("type LoginPanel/password 123456");
+        script.OnLogin();
+        Assert.Equal("13800000001", LoginScript.userName);
+        Assert.False(panel.activeSelf);
+    }
+
+    // J42: the leftover panels go back a page; OrderManage also asks the home page to load again.
+    [Fact]
+    public void LeftoverPanelsGoBack()
+    {
+        GameObject home = Layout.Node(GameObject.Find("Canvas"), "Home");
+        var main = home.AddComponent<MainLoad>();
+        main.enabled = false;
+        main.dw = Layout.Window(home, "LoginScene", "Login");
+        main.toEditMsg = Layout.Node(home, "EditMessage", false);
+        MainLoad._instance = main;
+        MainLoad.loginType = 1;
+        foreach (string phone in new[] { "13800000001", "13800000002", "13800000003" })
+        {
+            Do("type phonenumber " + phone);
+            BackButtonScript.LoadPage("Login");
+            Do("wait 0");
+        }
+
+        new GameObject("Route").AddComponent<RouteDetail>().Back();
+        Assert.Contains("phonenumber  [input] \"13800000003\"", Do("show"));
+        new GameObject("Routes").AddComponent<RouteManage>().Back();
+        Assert.Contains("phonenumber  [input] \"13800000002\"", Do("show"));
+        new GameObject("Orders").AddComponent<OrderManage>().BacktoHome();
+        Assert.Contains("phonenumber  [input] \"13800000001\"", Do("show"));
+        Assert.True(main.toEditMsg.activeSelf);
+    }
+}

@@ -10,6 +10,7 @@ public static class LoginScene
         if (user.Password != c["password"]) return Reply.Fail("密码错误");
         var reply = Reply.Ok();
         reply["UsrType"] = user.UsrType;
+        reply["userName"] = user.Phone;
         if (user.UsrType == "2") reply["IsDriverAuthed"] = user.IsDriverAuthed;
         return reply;
     }
