@@ -14,7 +14,7 @@ public class ControlsTests : Harness
 
     public ControlsTests()
     {
-        EngineHost.resourceLoader = Layout.Resource;
+        EngineHost.resourceLoader = Resource;
         canvas = Canvas();
     }
 
@@ -264,7 +264,7 @@ public class ControlsTests : Harness
         EngineHost.Run(1);
         Assert.True(top.webview.activeSelf);
 
-        EngineHost.sceneLoader = Layout.SceneBuilder;
+        EngineHost.sceneLoader = SceneBuilder;
         EngineHost.buildScenes = new List<string> { "Login" };
         Add<Navigator>(canvas, "Navigator").NavigateTo(0);
         EngineHost.Step();
@@ -278,10 +278,10 @@ public class ControlsOnServerTests : AppHarness
     [Fact]
     public void ImageFieldTakesAPhotoAndShowsOneLarge()
     {
-        GameObject form = Layout.Canvas("Form");
-        var dw = Layout.Window(form, null, null);
-        Layout.Picture(form, "photo", "PhotoImage", true, false);
-        DataControl receipt = Layout.Picture(form, "receipt", "ReceiptImage", false, true);
+        GameObject form = Canvas("Form");
+        var dw = Window(form, null, null);
+        Picture(form, "photo", "PhotoImage", true, false);
+        DataControl receipt = Picture(form, "receipt", "ReceiptImage", false, true);
         string file = Path.Combine(EngineHost.persistentDataPath, "goods.jpg");
         File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
 
@@ -312,11 +312,11 @@ public class ControlsOnServerTests : AppHarness
     [Fact]
     public void LoginScriptKeepsTheUserName()
     {
-        GameObject panel = Layout.Canvas("LoginPanel");
-        Layout.Window(panel, "LoginScene", "Login");
-        Layout.Field(panel, "phonenumber", DataTypeId.ShortText, Layout.Rule(CompareOper.required, null, "请输入手机号码"));
-        Layout.Field(panel, "password");
-        var script = Layout.Add<LoginScript>(panel, "Login");
+        GameObject panel = Canvas("LoginPanel");
+        Window(panel, "LoginScene", "Login");
+        Field(panel, "phonenumber", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入手机号码"));
+        Field(panel, "password");
+        var script = Add<LoginScript>(panel, "Login");
         Do("type LoginPanel/phonenumber 13800000001", "type LoginPanel/password 654321");
 
         script.OnLogin();
@@ -331,11 +331,11 @@ public class ControlsOnServerTests : AppHarness
     [Fact]
     public void LeftoverPanelsGoBack()
     {
-        GameObject home = Layout.Node(GameObject.Find("Canvas"), "Home");
+        GameObject home = Node(GameObject.Find("Canvas"), "Home");
         var main = home.AddComponent<MainLoad>();
         main.enabled = false;
-        main.dw = Layout.Window(home, "LoginScene", "Login");
-        main.toEditMsg = Layout.Node(home, "EditMessage", false);
+        main.dw = Window(home, "LoginScene", "Login");
+        main.toEditMsg = Node(home, "EditMessage", false);
         MainLoad._instance = main;
         MainLoad.loginType = 1;
         foreach (string phone in new[] { "13800000001", "13800000002", "13800000003" })

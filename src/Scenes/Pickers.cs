@@ -1,93 +1,83 @@
+using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static Layout;
 
 /// <summary>
-/// The pickers a DataControl's calenderControl opens: a DataInputer over its wheels, as tall as
-/// the rows it shows, with the button that writes the choice into the field. Clicking the field
-/// again closes it. And the calendar, laid under a Datetime field.
+/// The pickers a DataControl's calenderControl opens: a DataInputer on a panel as tall as the rows
+/// its wheels show, and OkButton, which writes the choice into the field (a click on the field
+/// again closes the picker). And the calendar, laid under a Datetime field.
 /// </summary>
 public static partial class Pickers
 {
-    static T Panel<T>(string name, int rows) where T : DataInputer
+    static GameObject Picker<T>(int rows, Func<T, UnityAction> ok, Action<T, GameObject> wheels) where T : DataInputer
     {
-        var go = new GameObject(name);
-        go.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, rows * 70);
-        return go.AddComponent<T>();
+        return Prefab(() =>
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, rows * 70);
+            T picker = go.AddComponent<T>();
+            wheels(picker, go);
+            Button(go, "OkButton", ok(picker), "确定");
+            return go;
+        });
     }
 
     /// <summary>Year, month and day wheels of seven rows (DateScroll counts seven); writes a DateTime.</summary>
     public static GameObject DateScroll()
     {
-        return Prefab(() =>
+        return Picker<DateScroll>(7, p => p.OnDateChanged, (p, go) =>
         {
-            var picker = Panel<DateScroll>("DateScroll", 7);
-            picker.yearScroll = Wheel(picker.gameObject, "Year");
-            picker.monthScroll = Wheel(picker.gameObject, "Month");
-            picker.dayScroll = Wheel(picker.gameObject, "Day");
-            foreach (IntegerScroll wheel in picker.GetComponentsInChildren<IntegerScroll>()) wheel.panelHeight = 7 * 70;
-            Button(picker.gameObject, "OkButton", picker.OnDateChanged, "确定");
-            return picker.gameObject;
+            p.yearScroll = Wheel(go, "Year");
+            p.monthScroll = Wheel(go, "Month");
+            p.dayScroll = Wheel(go, "Day");
+            foreach (IntegerScroll wheel in go.GetComponentsInChildren<IntegerScroll>()) wheel.panelHeight = 7 * 70;
         });
     }
 
     /// <summary>Year, month, day and hour wheels; writes a DateTime on the hour.</summary>
     public static GameObject DateTimeScroll()
     {
-        return Prefab(() =>
+        return Picker<DateTimeScroll>(5, p => p.OnDateChanged, (p, go) =>
         {
-            var picker = Panel<DateTimeScroll>("DateTimeScroll", 5);
-            picker.yearScroll = Wheel(picker.gameObject, "Year");
-            picker.monthScroll = Wheel(picker.gameObject, "Month");
-            picker.dayScroll = Wheel(picker.gameObject, "Day");
-            picker.timeScroll = Wheel(picker.gameObject, "Hour");
-            Button(picker.gameObject, "OkButton", picker.OnDateChanged, "确定");
-            return picker.gameObject;
+            p.yearScroll = Wheel(go, "Year");
+            p.monthScroll = Wheel(go, "Month");
+            p.dayScroll = Wheel(go, "Day");
+            p.timeScroll = Wheel(go, "Hour");
         });
     }
 
     /// <summary>Whole and tenth wheels; writes a weight such as "3.5吨".</summary>
     public static GameObject NumberScroll()
     {
-        return Prefab(() =>
+        return Picker<NumberScroll>(5, p => p.OnDataChanged, (p, go) =>
         {
-            var picker = Panel<NumberScroll>("NumberScroll", 5);
-            picker.intScroll = Wheel(picker.gameObject, "Integer");
-            picker.floatScroll = Wheel(picker.gameObject, "Decimal");
-            Button(picker.gameObject, "OkButton", picker.OnDataChanged, "确定");
-            return picker.gameObject;
+            p.intScroll = Wheel(go, "Integer");
+            p.floatScroll = Wheel(go, "Decimal");
         });
     }
 
     /// <summary>Whole and tenth wheels; writes a temperature such as "12.5摄氏度".</summary>
     public static GameObject CentigradeScrollPanel()
     {
-        return Prefab(() =>
+        return Picker<CentigradeScrollPanel>(5, p => p.OnDataChanged, (p, go) =>
         {
-            var picker = Panel<CentigradeScrollPanel>("CentigradeScrollPanel", 5);
-            picker.intScroll = Wheel(picker.gameObject, "Integer");
-            picker.floatScroll = Wheel(picker.gameObject, "Decimal");
-            Button(picker.gameObject, "OkButton", picker.OnDataChanged, "确定");
-            return picker.gameObject;
+            p.intScroll = Wheel(go, "Integer");
+            p.floatScroll = Wheel(go, "Decimal");
         });
     }
 
     /// <summary>One wheel of 拼车 / 不拼车; writes the text and sets the Toggle the field sits under.</summary>
     public static GameObject TrueOrFalseScroll()
     {
-        return Prefab(() =>
-        {
-            var picker = Panel<TrueOrFalseScroll>("TrueOrFalseScroll", 5);
-            picker.floatScroll = Wheel(picker.gameObject, "Choice");
-            Button(picker.gameObject, "OkButton", picker.OnDataChanged, "确定");
-            return picker.gameObject;
-        });
+        return Picker<TrueOrFalseScroll>(5, p => p.OnDataChanged, (p, go) => p.floatScroll = Wheel(go, "Choice"));
     }
 
     /// <summary>
     /// The calendar, to be copied under a Datetime field's own InputField: year and month with their
-    /// arrows, a week of headings and six weeks of day cells, hour, minute and second. A day of the
-    /// month shown writes the date into the field and the calendar goes.
+    /// arrows, the week's headings and six weeks of day cells, hour, minute and second. A day of the
+    /// month shown writes the date into the field, and the calendar goes.
     /// </summary>
     public static GameObject DateCalender()
     {
