@@ -26,6 +26,7 @@ public class ControlsTests : Harness
         Field(canvas, "name", DataTypeId.ShortText, Rule(CompareOper.required, null, "name"));
         Field(canvas, "count", DataTypeId.Number, Rule(CompareOper.bigger, "0", "count"));
         Field(canvas, "price", DataTypeId.Money, Rule(CompareOper.dataType, null, "price"));
+        Field(canvas, "volume", DataTypeId.Float).DateTimeFormat = "0.0";
         Field(canvas, "day", DataTypeId.Datetime).DateTimeFormat = "yyyy-MM-dd";
         Choice(canvas, "pooled", DataTypeId.Bool, "拼车");
         Choice(canvas, "kind", DataTypeId.SingleChoice, "冷冻", "冷藏");
@@ -34,6 +35,7 @@ public class ControlsTests : Harness
         dw.SetData("NAME", "鲜奶");
         dw.SetData("count", 12);
         dw.SetData("price", "35.50");
+        dw.SetData("volume", 2.25f);
         dw.SetData("day", "2026-12-14");
         dw.SetData("pooled", "True");
         dw.SetData("kind", "冷藏");
@@ -42,6 +44,7 @@ public class ControlsTests : Harness
         Assert.Equal("鲜奶", dw.GetData("name"));
         Assert.Equal("12", dw.GetData("count"));
         Assert.Equal("35.50", dw.GetData("price"));
+        Assert.Equal("2.3", dw.GetData("volume"));
         Assert.Equal(new DateTime(2026, 12, 14), dw.GetData("day"));
         Assert.Equal(true, dw.GetData("pooled"));
         Assert.Equal("冷藏", dw.GetData("kind"));
