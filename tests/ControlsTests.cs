@@ -1,60 +1,41 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Layout;
 
 public class ControlsTests : Harness
 {
-    static DataControl Field(Transform parent, string field, DataTypeId type, params CheckRoule[] rules)
-    {
-        var go = new GameObject(field);
-        go.transform.SetParent(parent);
-        go.AddComponent<InputField>();
-        var dc = go.AddComponent<DataControl>();
-        dc.dataField = field;
-        dc.dataType = type;
-        dc.rules = new List<CheckRoule>(rules);
-        return dc;
-    }
+    readonly GameObject canvas;
 
-    static DataControl Choice(Transform parent, string field, DataTypeId type, params string[] labels)
+    public ControlsTests()
     {
-        var go = new GameObject(field);
-        go.transform.SetParent(parent);
-        var dc = go.AddComponent<DataControl>();
-        dc.dataField = field;
-        dc.dataType = type;
-        foreach (string label in labels)
-        {
-            var toggle = new GameObject(label);
-            toggle.transform.SetParent(go.transform);
-            toggle.AddComponent<Toggle>();
-            var text = new GameObject("Label");
-            text.transform.SetParent(toggle.transform);
-            text.AddComponent<Text>().text = label;
-        }
-        return dc;
+        EngineHost.resourceLoader = Resource;
+        canvas = Canvas();
     }
 
     // J37: a form's values are shown and read back by field name, of each type, and pass their rules.
     [Fact]
     public void DataWindowShowsReadsAndVerifiesEachType()
     {
-        var canvas = new GameObject("Canvas");
-        canvas.AddComponent<Canvas>();
         var dw = canvas.AddComponent<CDataWindow>();
-        Field(canvas.transform, "name", DataTypeId.ShortText, new CheckRoule { compare = CompareOper.required, noteMessage = "name" });
-        Field(canvas.transform, "count", DataTypeId.Number, new CheckRoule { compare = CompareOper.bigger, compareValue = "0", noteMessage = "count" });
-        Field(canvas.transform, "price", DataTypeId.Money, new CheckRoule { compare = CompareOper.dataType, noteMessage = "price" });
-        Field(canvas.transform, "day", DataTypeId.Datetime).DateTimeFormat = "yyyy-MM-dd";
-        Choice(canvas.transform, "pooled", DataTypeId.Bool, "拼车");
-        Choice(canvas.transform, "kind", DataTypeId.SingleChoice, "冷冻", "冷藏");
-        Choice(canvas.transform, "kinds", DataTypeId.MultiChoice, "冷冻", "冷藏", "常温");
+        Field(canvas, "name", DataTypeId.ShortText, Rule(CompareOper.required, null, "name"));
+        Field(canvas, "count", DataTypeId.Number, Rule(CompareOper.bigger, "0", "count"));
+        Field(canvas, "price", DataTypeId.Money, Rule(CompareOper.dataType, null, "price"));
+        Field(canvas, "volume", DataTypeId.Float).DateTimeFormat = "0.0";
+        Field(canvas, "day", DataTypeId.Datetime).DateTimeFormat = "yyyy-MM-dd";
+        Choice(canvas, "pooled", DataTypeId.Bool, "拼车");
+        Choice(canvas, "kind", DataTypeId.SingleChoice, "冷冻", "冷藏");
+        Choice(canvas, "kinds", DataTypeId.MultiChoice, "冷冻", "冷藏", "常温");
 
         dw.SetData("NAME", "鲜奶");
         dw.SetData("count", 12);
         dw.SetData("price", "35.50");
+        dw.SetData("volume", 2.25f);
         dw.SetData("day", "2026-12-14");
         dw.SetData("pooled", "True");
         dw.SetData("kind", "冷藏");
@@ -63,10 +44,316 @@ public class ControlsTests : Harness
         Assert.Equal("鲜奶", dw.GetData("name"));
         Assert.Equal("12", dw.GetData("count"));
         Assert.Equal("35.50", dw.GetData("price"));
+        Assert.Equal("2.3", dw.GetData("volume"));
         Assert.Equal(new DateTime(2026, 12, 14), dw.GetData("day"));
         Assert.Equal(true, dw.GetData("pooled"));
         Assert.Equal("冷藏", dw.GetData("kind"));
         Assert.Equal(new List<string> { "冷冻", "常温" }, dw.GetData("kinds"));
         Assert.True(dw.Verify());
+    }
+
+    /// <summary>Types the text into the field and verifies it: the message shown, or null when it passes.</summary>
+    static string Refusal(DataControl field, string text)
+    {
+        field.GetComponent<InputField>().text = text;
+        return field.VerifyData() ? null : GameObject.Find("ContentText").GetComponent<Text>().text;
+    }
+
+    // J37: the rules run in their order and the first that fails shows its message.
+    [Fact]
+    public void RulesStopAtTheFirstThatFails()
+    {
+        DataControl phone = Field(canvas, "phone", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入手机号码"),
+            Rule(CompareOper.normalRegex, @"^1\d{10}$", "请输入正确的手机号码"), Rule(CompareOper.notEqual, "13800000001", "该手机号已绑定"));
+        DataControl amount = Field(canvas, "amount", DataTypeId.Money, Rule(CompareOper.dataType, null, "金额最多两位小数"), Rule(CompareOper.bigger, "0", "金额须大于0"));
+        DataControl name = Field(canvas, "name", DataTypeId.ShortText, Rule(CompareOper.lengthNoBigger, "8", "名称不超过四个汉字"));
+        DataControl day = Field(canvas, "day", DataTypeId.Datetime, Rule(CompareOper.bigger, "DateTime.Now", "日期须晚于今天"));
+
+        Assert.Equal("请输入手机号码", Refusal(phone, " "));
+        Assert.Equal("请输入正确的手机号码", Refusal(phone, "1380000000"));
+        Assert.Equal("该手机号已绑定", Refusal(phone, "13800000001"));
+        Assert.Null(Refusal(phone, "13800000002"));
+        Assert.Equal("金额最多两位小数", Refusal(amount, "1.234"));
+        Assert.Equal("金额须大于0", Refusal(amount, "0"));
+        Assert.Null(Refusal(amount, "0.05"));
+        Assert.Equal("名称不超过四个汉字", Refusal(name, "鲜运冷链公司"));
+        Assert.Null(Refusal(name, "鲜运冷链"));
+        Assert.Equal("日期须晚于今天", Refusal(day, DateTime.Now.ToString("yyyy-MM-dd")));
+        Assert.Null(Refusal(day, DateTime.Now.AddDays(1).ToString("yyyy-MM-dd")));
+    }
+
+    /// <summary>A field whose click opens the picker, holding the value, the picker built and opened.</summary>
+    static DataControl Picked(GameObject parent, string field, DataTypeId type, GameObject picker, string value, string format = null)
+    {
+        DataControl dc = Field(parent, field, type);
+        dc.DateTimeFormat = format;
+        Set(dc, "calenderControl", picker);
+        dc.GetComponent<InputField>().text = value;
+        EngineHost.Step();
+        EngineHost.Click(dc.gameObject);
+        EngineHost.Step();
+        return dc;
+    }
+
+    static void Choose(DataControl field, string wheel, string row)
+    {
+        EngineHost.Click(field.DateScrollInst.transform.FindChild(wheel).GetComponentsInChildren<ScrollItem>().Single(i => i.itemText.text == row).gameObject);
+        EngineHost.Step();
+    }
+
+    static string Confirm(DataControl field)
+    {
+        EngineHost.Click(field.DateScrollInst.transform.FindChild("OkButton").gameObject);
+        return field.GetComponent<InputField>().text;
+    }
+
+    // J38: the date wheels open on the field's value, so a confirm keeps it, and write the rows chosen.
+    [Fact]
+    public void DateWheelsOpenOnTheValueAndWriteTheChosenRows()
+    {
+        DataControl day = Picked(canvas, "day", DataTypeId.Datetime, Pickers.DateScroll(), "2026-12-14", "yyyy-MM-dd");
+        DataControl at = Picked(canvas, "at", DataTypeId.Datetime, Pickers.DateTimeScroll(), "2026-12-14 08:00", "yyyy-MM-dd HH:mm");
+
+        Confirm(day);
+        Assert.Equal("2026-12-14", Confirm(day));
+        Confirm(at);
+        Assert.Equal("2026-12-14 08:00", Confirm(at));
+
+        Choose(day, "Year", "2027年");
+        Choose(day, "Day", "31日");
+        Assert.Equal("2027-12-31", Confirm(day));
+        Choose(at, "Month", "2月");
+        Assert.Equal(2 + 28 + 2, at.DateScrollInst.transform.FindChild("Day").GetComponentsInChildren<ScrollItem>().Length);
+        Choose(at, "Day", "28日");
+        Choose(at, "Hour", "17点");
+        Assert.Equal("2026-02-28 17:00", Confirm(at));
+
+        EngineHost.Click(at.gameObject);
+        Assert.False(at.DateScrollInst.activeSelf);
+    }
+
+    // J38: the number, temperature and pooling wheels open on the value and write the rows chosen.
+    [Fact]
+    public void NumberWheelsWriteTheirTextIntoTheField()
+    {
+        DataControl weight = Picked(canvas, "weight", DataTypeId.ShortText, Pickers.NumberScroll(), "3.5吨");
+        DataControl cold = Picked(canvas, "temperature", DataTypeId.ShortText, Pickers.CentigradeScrollPanel(), "12摄氏度");
+        Toggle pool = Toggle(canvas, "pool", "拼车");
+        DataControl pooled = Picked(pool.gameObject, "pooled", DataTypeId.ShortText, Pickers.TrueOrFalseScroll(), "不拼车");
+
+        Assert.Equal("3.5吨", Confirm(weight));
+        Choose(weight, "Integer", "12");
+        Choose(weight, "Decimal", "0吨");
+        Assert.Equal("12.0吨", Confirm(weight));
+        Assert.Equal("12.0摄氏度", Confirm(cold));
+        Choose(cold, "Decimal", "5摄氏度");
+        Assert.Equal("12.5摄氏度", Confirm(cold));
+        Assert.Equal("拼车", Confirm(pooled));
+        Assert.True(pool.isOn);
+        Choose(pooled, "Choice", "不拼车");
+        Assert.Equal("不拼车", Confirm(pooled));
+        Assert.False(pool.isOn);
+    }
+
+    // J38: the calendar under a date field turns the year with the month and writes the day clicked.
+    [Fact]
+    public void CalendarTurnsTheYearAndWritesTheDay()
+    {
+        DataControl due = Field(canvas, "due", DataTypeId.Datetime);
+        due.DateTimeFormat = "yyyy-MM-dd HH:mm";
+        DateCalender calendar = UnityEngine.Object.Instantiate(Pickers.DateCalender(), due.transform).GetComponent<DateCalender>();
+        EngineHost.Step();
+        calendar.yearCtrl.GetComponent<InputField>().text = "2026";
+        calendar.monthCtrl.GetComponent<Text>().text = "12";
+        EngineHost.Click(GameObject.Find("NextMonth"));
+        Assert.Equal("2027-1", calendar.yearCtrl.GetComponent<InputField>().text + "-" + calendar.monthCtrl.GetComponent<Text>().text);
+        EngineHost.Click(GameObject.Find("PrevMonth"));
+        Assert.Equal("2026-12", calendar.yearCtrl.GetComponent<InputField>().text + "-" + calendar.monthCtrl.GetComponent<Text>().text);
+        calendar.hourCtrl.GetComponent<InputField>().text = "9";
+        calendar.minuteCtrl.GetComponent<InputField>().text = "30";
+
+        Text[] days = calendar.dayContainer.GetComponentsInChildren<Text>();
+        EngineHost.Click(days.First(d => d.text == "30").transform.parent.gameObject);
+        Assert.Equal("", due.GetComponent<InputField>().text);
+        EngineHost.Click(days.First(d => d.text == "14" && d.color == Color.black).transform.parent.gameObject);
+        Assert.Equal("2026-12-14 09:30", due.GetComponent<InputField>().text);
+        Assert.True(calendar == null);
+    }
+
+    static void Pull(DragableScrollRect scroll, float at, float by)
+    {
+        scroll.verticalNormalizedPosition = at;
+        scroll.OnBeginDrag(new PointerEventData());
+        scroll.OnDrag(new PointerEventData { position = new Vector2(0, by) });
+        scroll.OnEndDrag(new PointerEventData { position = new Vector2(0, by) });
+        EngineHost.Run(0.2f);
+    }
+
+    // J41: a pull at the bottom shows five more cached rows, then asks for the next page; a pull at the top reloads.
+    [Fact]
+    public void TablePullsShowFiveRowsMoreThenTheNextPage()
+    {
+        string reply = Path.Combine(EngineHost.persistentDataPath, "Records.asmx", "Rows");
+        Directory.CreateDirectory(Path.GetDirectoryName(reply));
+        Action<int> page = n => File.WriteAllText(reply, "{\"ErrorCode\":\"0000\",\"RowNumber\":" + n + ",\"Datas\":["
+            + string.Join(",", Enumerable.Range(0, n).Select(i => "{\"name\":\"" + i + "\"}")) + "]}");
+        CWebServiceClient.serverUrl = "file://" + EngineHost.persistentDataPath + "/";
+        var table = Add<DragableTable>(canvas, "Table");
+        var scroll = table.GetComponent<DragableScrollRect>();
+        scroll.content = Node(table.gameObject, "Content").GetComponent<RectTransform>();
+        table.retrieveService = "Records";
+        table.retrieveMethod = "Rows";
+        Set(table, "rowModel", Prefab(() => Show(null, "name").gameObject));
+        EngineHost.Step();
+        Func<int> rows = () => scroll.content.GetComponentsInChildren<DataRow>().Length;
+
+        page(20);
+        table.Retrieve();
+        EngineHost.Run(0.2f);
+        Assert.Equal(10, rows());
+        Pull(scroll, 0, 40);
+        Assert.Equal(15, rows());
+        Pull(scroll, 0, 40);
+        Assert.Equal(20, rows());
+        page(3);
+        Pull(scroll, 0, 40);
+        Assert.Equal(23, rows());
+        page(20);
+        Pull(scroll, 1, -40);
+        Assert.Equal(10, rows());
+    }
+
+    // J41: a press outside a panel hides its target, one inside leaves it; the wait spinner fills the screen.
+    [Fact]
+    public void PressOutsideHidesTheTarget()
+    {
+        GameObject panel = Node(canvas, "Panel");
+        panel.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 490);
+        panel.transform.localPosition = new Vector3(0, -715, 0);
+        GameObject filter = Node(canvas, "Filter");
+        panel.AddComponent<ClickAndDisapear>().target = filter;
+        GameObject wait = Node(canvas, "Wait");
+        GameObject spinner = Add<Loading>(wait, "Spinner").gameObject;
+
+        EngineHost.Click(Node(panel, "Row"));
+        EngineHost.Step();
+        Assert.True(filter.activeSelf);
+        EngineHost.Click(Node(canvas, "Field"));
+        EngineHost.Step();
+        Assert.False(filter.activeSelf);
+        Assert.Equal(new Vector2(1080, 1920), wait.GetComponent<RectTransform>().sizeDelta);
+        Assert.Equal(new Vector2(50, 50), spinner.GetComponent<RectTransform>().sizeDelta);
+    }
+
+    // J40: the web view's sample pages: a local file and a text loaded and shown, a countdown that shows the view, a scene by its build index.
+    [Fact]
+    public void WebViewPagesLoadAndShow()
+    {
+        var pages = canvas.AddComponent<LocalHTMLSceneManager>();
+        pages.fileName = "help.html";
+        pages.htmlText = "<p>冷链运输须知</p>";
+        pages.LoadFromFile();
+        pages.LoadFromText();
+        UniWebView[] views = GameObject.Find("WebView").GetComponentsInChildren<UniWebView>();
+        Assert.Equal(new[] { "file:///android_asset/help.html", "<p>冷链运输须知</p>" }, views.Select(v => v.page));
+        Assert.All(views, v => Assert.True(v.shown));
+
+        var top = Add<TopSceneManager>(canvas, "Top");
+        top.countDownText = Label(canvas, "CountDown");
+        top.webview = Node(canvas, "Page", false);
+        EngineHost.Run(9.5f);
+        Assert.Equal("Show web view in 1s", top.countDownText.text);
+        Assert.False(top.webview.activeSelf);
+        EngineHost.Run(1);
+        Assert.True(top.webview.activeSelf);
+
+        EngineHost.sceneLoader = SceneBuilder;
+        EngineHost.buildScenes = new List<string> { "Login" };
+        Add<Navigator>(canvas, "Navigator").NavigateTo(0);
+        EngineHost.Step();
+        Assert.NotNull(GameObject.Find("LoginButton"));
+    }
+}
+
+public class ControlsOnServerTests : AppHarness
+{
+    // J39: an image field takes the phone's photo for its form, shows a photo the server keeps and opens it large.
+    [Fact]
+    public void ImageFieldTakesAPhotoAndShowsOneLarge()
+    {
+        GameObject form = Canvas("Form");
+        var dw = Window(form, null, null);
+        Picture(form, "photo", "PhotoImage", true, false);
+        DataControl receipt = Picture(form, "receipt", "ReceiptImage", false, true);
+        string file = Path.Combine(EngineHost.persistentDataPath, "goods.jpg");
+        File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+
+        Do("pick " + file, "click photo");
+        Assert.True(GameObject.Find("PhotoImage").GetComponent<ImageCallBcak>().isImageLoaded);
+        Assert.Equal(new byte[] { 1, 2, 3 }, dw.TextureToByte("PhotoImage"));
+
+        string path = Store.SaveFile(new byte[] { 4, 5 });
+        receipt.SetData(path);
+        Assert.True(File.Exists(Path.Combine(EngineHost.persistentDataPath, Path.GetFileName(path))));
+        Do("click receipt");
+        CheckImage large = GameObject.Find("Canvas").GetComponentInChildren<CheckImage>();
+        Assert.NotNull(large);
+        EngineHost.PointerDown(large.gameObject);
+        EngineHost.Step();
+        Assert.True(large == null);
+    }
+
+    // J41: the eye on the password shows it and hides it again.
+    [Fact]
+    public void EyeShowsAndHidesThePassword()
+    {
+        Assert.Contains("password  [input] \"123456\"", Do("type password 123456", "click WatchPassword", "show"));
+        Assert.Contains("password  [input] \"******\"", Do("click WatchPassword", "show"));
+    }
+
+    // J42: LoginScript logs in through its form, keeps the user name and closes the form; a refusal leaves both.
+    [Fact]
+    public void LoginScriptKeepsTheUserName()
+    {
+        GameObject panel = Canvas("LoginPanel");
+        Window(panel, "LoginScene", "Login");
+        Field(panel, "phonenumber", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入手机号码"));
+        Field(panel, "password");
+        var script = Add<LoginScript>(panel, "Login");
+        Do("type LoginPanel/phonenumber 13800000001", "type LoginPanel/password 654321");
+
+        script.OnLogin();
+        Assert.Equal("UnLogined", LoginScript.userName);
+        Do("type LoginPanel/password 123456");
+        script.OnLogin();
+        Assert.Equal("13800000001", LoginScript.userName);
+        Assert.False(panel.activeSelf);
+    }
+
+    // J42: the leftover panels go back a page; OrderManage also asks the home page to load again.
+    [Fact]
+    public void LeftoverPanelsGoBack()
+    {
+        GameObject home = Node(GameObject.Find("Canvas"), "Home");
+        var main = home.AddComponent<MainLoad>();
+        main.enabled = false;
+        main.dw = Window(home, "LoginScene", "Login");
+        main.toEditMsg = Node(home, "EditMessage", false);
+        MainLoad._instance = main;
+        MainLoad.loginType = 1;
+        foreach (string phone in new[] { "13800000001", "13800000002", "13800000003" })
+        {
+            Do("type phonenumber " + phone);
+            BackButtonScript.LoadPage("Login");
+            Do("wait 0");
+        }
+
+        new GameObject("Route").AddComponent<RouteDetail>().Back();
+        Assert.Contains("phonenumber  [input] \"13800000003\"", Do("show"));
+        new GameObject("Routes").AddComponent<RouteManage>().Back();
+        Assert.Contains("phonenumber  [input] \"13800000002\"", Do("show"));
+        new GameObject("Orders").AddComponent<OrderManage>().BacktoHome();
+        Assert.Contains("phonenumber  [input] \"13800000001\"", Do("show"));
+        Assert.True(main.toEditMsg.activeSelf);
     }
 }
