@@ -334,26 +334,18 @@ public class ControlsOnServerTests : AppHarness
     [Fact]
     public void LeftoverPanelsGoBack()
     {
-        GameObject home = Node(GameObject.Find("Canvas"), "Home");
-        var main = home.AddComponent<MainLoad>();
-        main.enabled = false;
-        main.dw = Window(home, "LoginScene", "Login");
-        main.toEditMsg = Node(home, "EditMessage", false);
-        MainLoad._instance = main;
-        MainLoad.loginType = 1;
-        foreach (string phone in new[] { "13800000001", "13800000002", "13800000003" })
+        Do("type phonenumber 13800000001", "type password 123456", "click LoginButton", "click UsrflewButton");
+        foreach (string page in new[] { "Order", "SeekCondition" })
         {
-            Do("type phonenumber " + phone);
-            BackButtonScript.LoadPage("Login");
+            BackButtonScript.LoadPage(page);
             Do("wait 0");
         }
-
         new GameObject("Route").AddComponent<RouteDetail>().Back();
-        Assert.Contains("phonenumber  [input] \"13800000003\"", Do("show"));
+        Assert.Contains("filter1", Do("show"));
         new GameObject("Routes").AddComponent<RouteManage>().Back();
-        Assert.Contains("phonenumber  [input] \"13800000002\"", Do("show"));
+        Assert.Contains("Panel/Title", Do("show"));
+        Store.Vehicles.Add(new ColdChainServer.Row { ["owner"] = "13800000001" });
         new GameObject("Orders").AddComponent<OrderManage>().BacktoHome();
-        Assert.Contains("phonenumber  [input] \"13800000001\"", Do("show"));
-        Assert.True(main.toEditMsg.activeSelf);
+        Assert.Contains("carCount/Text  \"1\"", Do("show"));
     }
 }
