@@ -117,7 +117,7 @@ public class Session
         var sb = new StringBuilder(said);
         for (int i = errorsBefore; i < EngineHost.errors.Count; i++) sb.Append("error: ").Append(EngineHost.errors[i]).Append('\n');
         if (loads != loadsBefore) sb.Append("scene loaded: ").Append(SceneManager.GetActiveScene().name).Append('\n');
-        else if (Page() != pageBefore) sb.Append("page now: ").Append(Page()).Append('\n');
+        else if (Page() != pageBefore) sb.Append("page back: ").Append(string.Join(", ", Roots().SelectMany(r => r.transform.Cast<Transform>().Select(PathOf)))).Append('\n');
         string box = Box();
         if (box != null && box != boxBefore) sb.Append(box).Append('\n');
         if (EngineHost.quitRequested) sb.Append("the program quits\n");
@@ -216,14 +216,17 @@ public class Session
         var toggle = go.GetComponent<Toggle>();
         if (toggle != null) return (toggle.isOn ? "[x] " : "[ ] ") + LabelOf(go);
         if (go.GetComponent<Button>() != null) return "[button] " + LabelOf(go);
-        bool clickable = go.GetComponentsInChildren<MonoBehaviour>().Any(c => c.gameObject == go && c.enabled
-            && (c is IPointerClickHandler || c is IPointerDownHandler));
         var text = go.GetComponent<Text>();
         Transform parent = go.transform.parent;
         bool partOfControl = parent != null && (parent.GetComponent<Button>() != null || parent.GetComponent<Toggle>() != null || parent.GetComponent<InputField>() != null);
         string shown = text != null && !partOfControl && text.text.Length > 0 ? "\"" + text.text + "\"" : null;
-        if (clickable) return "[click] " + (shown ?? LabelOf(go));
+        if (Clickable(go)) return "[click] " + (shown ?? LabelOf(go));
         return shown;
+    }
+
+    static bool Clickable(GameObject go)
+    {
+        return go.GetComponentsInChildren<MonoBehaviour>().Any(c => c.gameObject == go && c.enabled && (c is IPointerClickHandler || c is IPointerDownHandler));
     }
 
     static string LabelOf(GameObject go)
