@@ -53,7 +53,7 @@ public class DriverTests : FleetHarness
         Assert.Contains("Day  [click] 01", page);
         Assert.Contains("reason  \"您的资料已通过审核\"", page);
 
-        Assert.Contains("page now", Do("type driverName 王大师傅", "click SaveButton", "wait 2"));
+        Assert.Contains("page back", Do("type driverName 王大师傅", "click SaveButton", "wait 2"));
         Assert.Equal(("王大师傅", "审核中"), (driver["driverName"], driver["authStat"]));
 
         Do("click Content/王师傅", "wait 1", "click DeleteButton");
@@ -102,7 +102,7 @@ public class DriverTests : FleetHarness
         LocalInfoAccess.SetLocalInfo("driverEdit", "driverId", "13600000004");
         BackButtonScript.LoadPage("DriverData");
         Assert.Contains("message: 司机不存在", Do("click SureButton", "wait 1"));
-        Assert.Contains("page now", Do("click SureButton"));
+        Assert.Contains("page back", Do("click SureButton"));
 
         LocalInfoAccess.SetLocalInfo("driverEdit", "driverId", "13900000002");
         BackButtonScript.LoadPage("DriverData");

@@ -123,7 +123,7 @@ public class VehicleTests : FleetHarness
         Assert.True(large == null);
 
         Assert.Contains("question: 您确定要保存该车辆的信息吗？", Do("type lcnExpDate 2028-01-15", "click SaveButton"));
-        Assert.Contains("page now", Do("click SureButton", "wait 2"));
+        Assert.Contains("page back", Do("click SureButton", "wait 2"));
         Assert.Equal((new DateTime(2028, 1, 15), "审核中", image), (DateTime.Parse(car["lcnExpDate"]), car["authStat"], car["lcnMainImg"]));
 
         Do("click Content/皖A10001", "wait 1", "click DeleteButton");
@@ -165,7 +165,7 @@ public class VehicleTests : FleetHarness
         LocalInfoAccess.SetLocalInfo("vhcleEdit", "pltNum", "皖A10001");
         BackButtonScript.LoadPage("CarData");
         Assert.Contains("车辆不存在", Do("click SureButton", "wait 1"));
-        Assert.Contains("page now", Do("click SureButton"));
+        Assert.Contains("page back", Do("click SureButton"));
         Assert.Contains("Panel1/SaveButton  [button] 提交", Do("show"));
     }
 }
