@@ -85,7 +85,9 @@ public static class DriverLayout
         Window(form, "CarDriverScene", "AddDriver");
         add.driverIdInput = Field(form, "driverId", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入司机手机号")).GetComponent<InputField>();
         Field(form, "driverName", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入司机姓名"));
-        Field(form, "lcnExpDate", DataTypeId.Datetime, Rule(CompareOper.required, null, "请输入驾驶证有效期")).DateTimeFormat = "yyyy-MM-dd";
+        DataControl expiry = Field(form, "lcnExpDate", DataTypeId.Datetime, Rule(CompareOper.required, null, "请输入驾驶证有效期"));
+        expiry.DateTimeFormat = "yyyy-MM-dd";
+        Set(expiry, "calenderControl", Pickers.DateScroll());
         add.driverImg = Photo(form, "drvLcnImg", "AddLicenceImage", true);
         Button(form, "SaveButton", add.SaveDriver, "提交");
         Button(form, "BackButton", add.Back, "返回");

@@ -135,7 +135,9 @@ public static class VehicleLayout
         InputField plate = Field(form, "pltNum", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入车牌号")).GetComponent<InputField>();
         Set(Show(form, "vhcleType", DataTypeId.ShortText, Rule(CompareOper.required, null, "请选择车辆类型")), "calenderControl", Pickers.CarType());
         Set(Show(form, "vhcleLength", DataTypeId.ShortText, Rule(CompareOper.required, null, "请选择车长")), "calenderControl", Pickers.Length());
-        Field(form, "lcnExpDate", DataTypeId.Datetime, Rule(CompareOper.required, null, "请输入行驶证有效期")).DateTimeFormat = "yyyy-MM-dd";
+        DataControl expiry = Field(form, "lcnExpDate", DataTypeId.Datetime, Rule(CompareOper.required, null, "请输入行驶证有效期"));
+        expiry.DateTimeFormat = "yyyy-MM-dd";
+        Set(expiry, "calenderControl", Pickers.DateScroll());
         DataControl driverName = Show(form, "driverName"), driverId = Show(form, "driverId"), editType = Show(form, "editType");
         string[] photos = { "lcnMainImg", "lcnViceImg", "carFrontImg", "carMidImg", "carBackImg" };
         var images = new Image[photos.Length];
