@@ -52,6 +52,7 @@ public static partial class OwnerOrderDetails
         if (order == null) return Reply.Fail("没有找到该订单");
         if (!from.Contains(order["statset"])) return Reply.Fail("订单" + order["statset"] + "，不能" + (to == "已取消" ? "取消" : "确认回执"));
         order["statset"] = to;
+        if (to == "已完成") c.Store.Book(order["carrier"], decimal.Parse(order["ownerFrght"]), "订单号:" + order["orderId"]);
         var reply = Reply.Ok();
         reply["ErrorMessage"] = done;
         return reply;
