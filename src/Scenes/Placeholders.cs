@@ -8,6 +8,7 @@ public static class Placeholders
 {
     [Builds("Carriage")]
     [Builds("PayOff")]
+    [Builds("OrderManageCargo")]
     static void Empty()
     {
         Canvas();

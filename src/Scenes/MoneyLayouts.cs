@@ -1,0 +1,75 @@
+using UnityEngine;
+using UnityEngine.UI;
+using static Layout;
+
+/// <summary>The account pages: the balance (AccountManageCargo), the withdrawal (TiXian), the records (CargoResRecord) and the red packets.</summary>
+public static class MoneyLayouts
+{
+    const string Service = "CarAccountScene";
+
+    [Builds("AccountManageCargo")]
+    static void Balance()
+    {
+        GameObject panel = Node(Canvas(), "Panel");
+        var page = panel.AddComponent<CargoAmountManage>();
+        Window(panel, Service, "ShowBalance");
+        foreach (string field in new[] { "total", "amount", "redPacket" }) Show(panel, field);
+        page.resCount = Show(panel, "resCount").gameObject;
+        Button(panel, "TiXianButton", page.SceneLoadToTiXian, "提现");
+        Button(panel, "RecordButton", page.SceneLoadToCargoResRecord, "抢单记录");
+        Button(panel, "BackButton", page.Back, "返回");
+    }
+
+    [Builds("TiXian")]
+    static void Withdraw()
+    {
+        GameObject panel = Node(Canvas(), "Panel");
+        var page = panel.AddComponent<CargoTiXian>();
+        Window(panel, Service, "Withdraw");
+        page.amount = Label(panel, "amount");
+        page.submitamount = Field(panel, "submitamount", DataTypeId.Money).GetComponent<InputField>();
+        Button(panel, "MaxButton", page.AmountMax, "全部提现");
+        page.button_submit = Button(panel, "SubmitButton", page.AmountSumit, "提交申请");
+        Button(panel, "BackButton", page.back, "返回");
+    }
+
+    /// <summary>The records: a row shows its sign, sum and order number, and opens OrderManageCargo.</summary>
+    [Builds("CargoResRecord")]
+    static void Records()
+    {
+        GameObject panel = Node(Canvas(), "Panel");
+        Button(panel, "BackButton", panel.AddComponent<CargoResRecord>().back, "返回");
+        Rows(panel, Service, "RecordList", () =>
+        {
+            var row = new GameObject("Record");
+            var record = row.AddComponent<OrderDetail>();
+            record.orderId = Bound(row, "orderId");
+            record.FuHao = Bound(row, "FuHao");
+            record.Amount = Bound(row, "Amount");
+            row.AddComponent<Button>().onClick.AddListener(record.ReturnOrderDetail);
+            return row;
+        });
+    }
+
+    /// <summary>A label with its DataControl on the same object, as OrderDetail reads the sign's.</summary>
+    static Text Bound(GameObject row, string field)
+    {
+        Text text = Label(row, field);
+        text.gameObject.AddComponent<DataControl>().dataField = field;
+        return text;
+    }
+
+    [Builds("RedPacket")]
+    static void RedPackets()
+    {
+        GameObject panel = Node(Canvas(), "Panel");
+        var page = panel.AddComponent<RedPacket>();
+        page.dt = Rows(Node(panel, "Table"), Service, "RedPacketList", () =>
+        {
+            var row = new GameObject("RedPacket");
+            foreach (string field in new[] { "title", "amount", "endDate" }) Show(row, field);
+            return row;
+        });
+        Button(panel, "BackButton", page.Back, "返回");
+    }
+}
