@@ -53,16 +53,7 @@ public static class VehicleLayout
     /// <summary>A DragableTable list over the service's list method (Viewport/Content on its DragableScrollRect), its rows copies of the template.</summary>
     internal static GameObject Table(GameObject parent, string service, string method, Func<GameObject> row)
     {
-        GameObject go = Node(parent, "Table");
-        var table = go.AddComponent<DragableTable>();
-        table.retrieveService = service;
-        table.retrieveMethod = method;
-        var scroll = go.GetComponent<DragableScrollRect>();
-        GameObject viewport = Node(go, "Viewport");
-        scroll.viewport = viewport.GetComponent<RectTransform>();
-        scroll.content = Node(viewport, "Content").GetComponent<RectTransform>();
-        Set(table, "rowModel", Prefab(row));
-        return go;
+        return Rows(Node(parent, "Table"), service, method, row).gameObject;
     }
 
     /// <summary>A list row: the plate (the two children CarListItem reads it from), type, length, driver and the review tag.</summary>
