@@ -91,9 +91,7 @@ public class WareCheck : MonoBehaviour
         {
             UpLoadEvent();
         };
-        // This uses ShowMessage, not ShowQuestion, but the confirm callback still fires the
-        // upload.
-        MessageBox.ShowMessage("货物清单一经提交后将无法再次提交。\n确定要执行该操作？", "示例物流——温馨提示");
+        MessageBox.ShowQuestion("货物清单一经提交后将无法再次提交。\n确定要执行该操作？");
 
     }
     void UpLoadEvent()
@@ -122,6 +120,14 @@ public class WareCheck : MonoBehaviour
 
     public void ToEditWare()
     {
+        // 编辑第一条勾选的清单
+        List<int> idxList = table.GetSelectedRows();
+        if (idxList.Count == 0)
+        {
+            MessageBox.ShowMessage("您还没有清点您的货物！", "示例物流——温馨提示");
+            return;
+        }
+        LocalInfoAccess.SetLocalInfo("manfstSeqTxt", table.GetItemData(idxList[0], "manfstSeq").ToString());
         BackButtonScript.LoadPage("WareEdit");
     }
 
@@ -130,6 +136,7 @@ public class WareCheck : MonoBehaviour
     IEnumerator InitData()
     {
         yield return new WaitForSeconds(0.1f);
+        GetComponent<CDataWindow>().SetData("orderId", LocalInfoAccess.GetLocalInfo("orderId"));
         GetComponent<CDataWindow>().Submit(InitDataResult, null);
         yield return new WaitForSeconds(0.1f);
     }
