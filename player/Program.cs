@@ -180,11 +180,11 @@ public class Session
         return null;
     }
 
-    /// <summary>An object by its name, or one that can be clicked by the label it shows (list rows and wheel items share a name).</summary>
+    /// <summary>An object by its name, or one that can be clicked by the label it shows (list rows, wheel items and check boxes share a name).</summary>
     static bool Named(Transform t, string part)
     {
         string line = Describe(t.gameObject);
-        return t.name == part || line != null && (line.StartsWith("[button] ") || line.StartsWith("[click] ")) && line.EndsWith("] " + part);
+        return t.name == part || line != null && line.StartsWith("[") && line.EndsWith("] " + part);
     }
 
     static string PathOf(Transform t)
