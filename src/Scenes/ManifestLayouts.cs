@@ -128,7 +128,7 @@ public static class ManifestLayouts
     }
 
     /// <summary>
-    /// A line's fields: name, weight and volume (the inputs in the order CarTrukListEdit reads them;
+    /// A line's fields: name, weight (with its wheel, in 吨) and volume (the inputs in the order CarTrukListEdit reads them;
     /// each change handed to the given readers), the category on its wheel, and the required photo
     /// (an Image over its picture).
     /// </summary>
@@ -138,8 +138,9 @@ public static class ManifestLayouts
         for (int i = 0; i < fields.Length; i++)
         {
             UnityAction read = readers.Length > 0 ? readers[i] : null;
-            InputField input = Field(panel, fields[i]).GetComponent<InputField>();
-            if (read != null) input.onValueChanged.AddListener(_ => read());
+            DataControl field = Field(panel, fields[i]);
+            if (read != null) field.GetComponent<InputField>().onValueChanged.AddListener(_ => read());
+            if (fields[i] == "weight") Set(field, "calenderControl", Pickers.NumberScroll());
         }
         Set(Field(panel, "goodsType"), "calenderControl", Pickers.TurkList());
         return Picture(panel, "picture", "WarePicture", true, false).gameObject.AddComponent<Image>();

@@ -36,13 +36,7 @@ public static class OrderLayouts
     /// <summary>The order list: rows that open the page of their status.</summary>
     static DragableTable Table(GameObject parent)
     {
-        var table = Add<DragableTable>(parent, "Table");
-        ScrollRect scroll = table.GetComponent<DragableScrollRect>();
-        scroll.viewport = Node(table.gameObject, "Viewport").GetComponent<RectTransform>();
-        scroll.content = Node(scroll.viewport.gameObject, "Content").GetComponent<RectTransform>();
-        table.retrieveService = Service;
-        table.retrieveMethod = "OrderList";
-        Set(table, "rowModel", Prefab(() =>
+        return Rows(Node(parent, "Table"), Service, "OrderList", () =>
         {
             var row = new GameObject("Row");
             var item = row.AddComponent<OrderListItemEvent>();
@@ -50,8 +44,7 @@ public static class OrderLayouts
             item.orderStat = Show(row, "statset");
             foreach (string field in new[] { "goodsNm", "dlvrCity", "rcvCity", "ownerFrght" }) Show(row, field);
             return row;
-        }));
-        return table;
+        });
     }
 
     [Builds("SeekCondition")]
