@@ -70,6 +70,7 @@ public class Session
             case "type":
             case "click":
             case "draw":
+                if (words[0] != "type" && rest.Length > 0) arg += " " + rest;
                 GameObject target = arg == null ? null : Find(arg);
                 if (target == null) return "no object " + arg + " in the scene\n";
                 return Settle(() => words[0] == "type" ? Type(target, rest)
