@@ -138,6 +138,7 @@ public class AccountTests : AppHarness
         Assert.Contains("message: 手机号修改成功，请用新手机号登录", Do("click SubmitPhoneButton"));
         Assert.Null(User("13800000001"));
         Assert.Equal("鲜运冷链有限公司", User("13500000005").RealName);
+        Assert.Equal(7, Store.Orders.Count(o => o.Get("carrier") == "13500000005"));
     }
 
     // J8: my account shows the name and phone; logging out asks, and goes back to the login the user came by.

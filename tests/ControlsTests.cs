@@ -252,11 +252,11 @@ public class ControlsTests : Harness
         var pages = canvas.AddComponent<LocalHTMLSceneManager>();
         pages.fileName = "help.html";
         pages.htmlText = "<p>冷链运输须知</p>";
+        var printed = new System.IO.StringWriter();
+        Console.SetOut(printed);
         pages.LoadFromFile();
         pages.LoadFromText();
-        UniWebView[] views = GameObject.Find("WebView").GetComponentsInChildren<UniWebView>();
-        Assert.Equal(new[] { "file:///android_asset/help.html", "<p>冷链运输须知</p>" }, views.Select(v => v.page));
-        Assert.All(views, v => Assert.True(v.shown));
+        Assert.Equal("[web view] load file:///android_asset/help.html\n[web view] shown\n[web view] html <p>冷链运输须知</p>\n[web view] shown\n", printed.ToString().Replace("\r", ""));
 
         var top = Add<TopSceneManager>(canvas, "Top");
         top.countDownText = Label(canvas, "CountDown");

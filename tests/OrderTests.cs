@@ -88,7 +88,7 @@ public class OrderTests : AppHarness
     {
         OpenOrders();
         Do("click filter2", "click DD2026120105", "click ownerTel");
-        Assert.Equal("window.location.href = 'tel:13700000105';", GameObject.Find("ownerTel").GetComponent<UniWebView>().script);
+        Assert.Contains("[web view] script window.location.href = 'tel:13700000105';", console.ToString());
         Assert.Contains("question: 确认回执后订单即完成，确定吗？", Do("click SureReceiptButton"));
         Assert.Contains("message: 回执已确认，订单已完成", Do("click Message/SureButton"));
         Assert.Contains("scene loaded: OrderDetail6", Do("click SureButton"));

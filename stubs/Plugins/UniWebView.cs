@@ -7,12 +7,9 @@ public class UniWebView : MonoBehaviour
 {
     string address;
     bool toolBar;
-
-    /// <summary>What the view holds now: the address it loaded, or the HTML it was given.</summary>
-    public string page { get; private set; }
-    /// <summary>The last script run in the page.</summary>
-    public string script { get; private set; }
-    public bool shown { get; private set; }
+    string page;
+    string script;
+    bool shown;
 
     public string url { get { return address; } set { address = value; } }
     public bool toolBarShow { set { toolBar = value; } }

@@ -117,12 +117,13 @@ public static class COInfoEditScene
         return Reply.Ok();
     }
 
-    /// <summary>The user's phone becomes the new one, the code sent to it checked.</summary>
+    /// <summary>The user's phone becomes the new one, the code sent to it checked; the user's records follow.</summary>
     public static Reply ChangePhoneNum(Call c)
     {
         string phone = c["newphonenumber"];
         if (c.Store.UserOf(phone) != null) return Reply.Fail(Account.Taken);
         if (!c.Store.CheckCode(phone, c["verifycode"])) return Reply.Fail(Account.WrongCode);
+        c.Store.Rename(c.User.Phone, phone);
         c.User.Phone = phone;
         return Account.Done("手机号修改成功，请用新手机号登录");
     }

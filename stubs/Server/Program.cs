@@ -16,12 +16,12 @@ public static class Server
         Build(args).Run();
     }
 
-    /// <summary>The app over a store read from the seed file (--seed PATH, else seed.json beside the program).</summary>
+    /// <summary>The app over a store read from seed.json beside the program.</summary>
     public static WebApplication Build(string[] args)
     {
         var builder = WebApplication.CreateBuilder(args);
         builder.Logging.SetMinimumLevel(LogLevel.Warning);
-        var store = Store.Load(builder.Configuration["seed"] ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
+        var store = Store.Load(Path.Combine(AppContext.BaseDirectory, "seed.json"));
         builder.Services.AddSingleton(store);
         var app = builder.Build();
         app.MapPost("/{service}.asmx/{method}", async (string service, string method, HttpRequest request) =>

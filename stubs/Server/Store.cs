@@ -34,6 +34,16 @@ public partial class Store
 
     public User UserOf(string phone) => Users.FirstOrDefault(u => phone != null && u.Phone == phone);
 
+    /// <summary>A user's phone changes: the records that name the user by it follow.</summary>
+    public void Rename(string phone, string newPhone)
+    {
+        foreach (var property in GetType().GetProperties())
+            if (property.GetValue(this) is List<Row> rows)
+                foreach (Row row in rows)
+                    foreach (string key in new[] { "owner", "carrier", "usrId" })
+                        if (row.Get(key) == phone) row[key] = newPhone;
+    }
+
     /// <summary>Makes a new SMS code for the phone; the console stands in for the SMS gateway.</summary>
     public void SendCode(string phone)
     {

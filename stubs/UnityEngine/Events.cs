@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEvent and UnityAction. Listeners are kept in order and
-// invoked; Instantiate points a listener whose target is inside the copied tree at the copy.
+// invoked. The layouts wire with AddListener what Unity's editor would wire, so Instantiate copies
+// every listener, pointing one whose target is inside the copied tree at the copy.
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: Transform and RectTransform. Positions are kept, not computed
-// through rotation or scale; the parent and children make the object tree.
+// through rotation or scale; the parent and children make the object tree. An object taken out of
+// a root kept by DontDestroyOnLoad becomes a root of the loaded scene (how BackButtonScript brings a
+// page back).
 using System;
 using System.Collections;
 using System.Collections.Generic;
