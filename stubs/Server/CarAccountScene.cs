@@ -31,15 +31,13 @@ public partial class Store
 
 public static class CarAccountScene
 {
-    static IEnumerable<Row> Mine(Call c, List<Row> rows) => rows.Where(r => r.Get("usrId") == c["systemUserName"]);
-
     /// <summary>The balance page: the number of records, the total (balance and red packets), the balance, the red packets' sum.</summary>
     public static Reply ShowBalance(Call c)
     {
-        decimal amount = c.Store.Balance(c["systemUserName"]), redPacket = Mine(c, c.Store.RedPackets).Sum(p => decimal.Parse(p["amount"]));
+        decimal amount = c.Store.Balance(c["systemUserName"]), redPacket = c.Mine(c.Store.RedPackets, "usrId").Sum(p => decimal.Parse(p["amount"]));
         return new Reply
         {
-            ["resCount"] = Mine(c, c.Store.AccountRecords).Count(), ["total"] = (amount + redPacket).ToString("0.00"),
+            ["resCount"] = c.Mine(c.Store.AccountRecords, "usrId").Count(), ["total"] = (amount + redPacket).ToString("0.00"),
             ["amount"] = amount.ToString("0.00"), ["redPacket"] = redPacket.ToString("0.00"),
         };
     }
@@ -55,8 +53,8 @@ public static class CarAccountScene
     }
 
     /// <summary>The user's records, newest first, a page at a time.</summary>
-    public static Reply RecordList(Call c) => Reply.Rows(Mine(c, c.Store.AccountRecords), c);
+    public static Reply RecordList(Call c) => Reply.Rows(c.Mine(c.Store.AccountRecords, "usrId"), c);
 
     /// <summary>The user's red packets, a page at a time.</summary>
-    public static Reply RedPacketList(Call c) => Reply.Rows(Mine(c, c.Store.RedPackets), c);
+    public static Reply RedPacketList(Call c) => Reply.Rows(c.Mine(c.Store.RedPackets, "usrId"), c);
 }

@@ -22,10 +22,8 @@ public static partial class CarCheckScene
         return reply;
     }
 
-    static Row Order(Call c) => c.Store.Orders.FirstOrDefault(o => o.Get("carrier") == c["systemUserName"] && o.Get("orderId") == c["orderId"]);
-
     /// <summary>The manifest of the user's order (orderId), or null.</summary>
-    static Row Manifest(Call c) => Order(c) == null ? null : c.Store.Manifests.FirstOrDefault(m => m.Get("orderId") == c["orderId"]);
+    static Row Manifest(Call c) => OwnerOrderDetails.Order(c) == null ? null : c.Store.Manifests.FirstOrDefault(m => m.Get("orderId") == c["orderId"]);
 
     static IEnumerable<Row> Lines(Call c) => c.Store.ManifestLines.Where(l => l.Get("orderId") == c["orderId"]);
 
@@ -36,7 +34,7 @@ public static partial class CarCheckScene
     /// <summary>Keeps the receipt of an order being unloaded or awaiting check, replacing any before: the order awaits check.</summary>
     public static Reply ReceiptUpLoad(Call c)
     {
-        Row order = Order(c);
+        Row order = OwnerOrderDetails.Order(c);
         if (order == null) return Refuse("没有找到该订单");
         if (order["statset"] is not ("待卸货" or "待验收")) return Refuse("订单" + order["statset"] + "，不能上传回执");
         var receipt = new Row { ["orderId"] = order["orderId"], ["receiptTm"] = Now() };
@@ -50,7 +48,7 @@ public static partial class CarCheckScene
     /// <summary>The receipt of the user's order under "Receipt".</summary>
     public static Reply ReceiptInfo(Call c)
     {
-        Row receipt = Order(c) == null ? null : c.Store.Receipts.FirstOrDefault(r => r["orderId"] == c["orderId"]);
+        Row receipt = OwnerOrderDetails.Order(c) == null ? null : c.Store.Receipts.FirstOrDefault(r => r["orderId"] == c["orderId"]);
         if (receipt == null) return Refuse("该订单还没有上传回执");
         var reply = Reply.Ok();
         reply["Receipt"] = receipt;

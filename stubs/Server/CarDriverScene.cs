@@ -7,7 +7,7 @@ public static class CarDriverScene
     static Row Find(Call c) => CarVhcleScene.Mine(c, c.Store.Drivers, "driverId");
 
     /// <summary>The user's drivers whose phone or name holds the text ("" for all).</summary>
-    static Reply Search(Call c, string text) => Reply.Rows(CarVhcleScene.Mine(c, c.Store.Drivers)
+    static Reply Search(Call c, string text) => Reply.Rows(c.Mine(c.Store.Drivers)
         .Where(r => r.Get("driverId").Contains(text) || (r.Get("driverName") ?? "").Contains(text)), c);
 
     /// <summary>DriverManage's list: the filter value is "0" (all) or the text searched.</summary>

@@ -7,8 +7,8 @@ public static partial class CarMainScene
     public static Reply GetPersonalDriverCount(Call c) => new()
     {
         ["errorCode"] = "0000",
-        ["carCount"] = CarVhcleScene.Mine(c, c.Store.Vehicles).Count(),
-        ["driverCount"] = CarVhcleScene.Mine(c, c.Store.Drivers).Count(),
+        ["carCount"] = c.Mine(c.Store.Vehicles).Count(),
+        ["driverCount"] = c.Mine(c.Store.Drivers).Count(),
         ["usrType"] = c.User?.UsrType,
     };
 }

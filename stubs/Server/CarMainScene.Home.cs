@@ -9,9 +9,9 @@ public static partial class CarMainScene
     public static Reply Initialize(Call c)
     {
         User u = c.User;
-        var vehicles = c.Store.Vehicles.Where(v => v.Get("owner") == u.Phone).ToList();
-        int drivers = c.Store.Drivers.Count(d => d.Get("owner") == u.Phone);
-        var orders = c.Store.Orders.Where(o => o.Get("carrier") == u.Phone).ToList();
+        var vehicles = c.Mine(c.Store.Vehicles).ToList();
+        int drivers = c.Mine(c.Store.Drivers).Count();
+        var orders = c.Mine(c.Store.Orders, "carrier").ToList();
         string province = c.Store.Cities.FirstOrDefault(r => r.Get("cityNmCn") == u.City)?.Get("province");
         var reply = new Reply
         {

@@ -7,11 +7,8 @@ public static class CarVhcleScene
 {
     static readonly string[] states = ["审核OK", "审核中", "审核NG"], types = ["普通车", "冷藏车"];
 
-    /// <summary>The rows that the user of the call keeps.</summary>
-    internal static IEnumerable<Row> Mine(Call c, List<Row> rows) => rows.Where(r => r.Get("owner") == c["systemUserName"]);
-
     /// <summary>The user's record whose key field is as posted, or null.</summary>
-    internal static Row Mine(Call c, List<Row> rows, string key) => Mine(c, rows).FirstOrDefault(r => r.Get(key) == c[key]);
+    internal static Row Mine(Call c, List<Row> rows, string key) => c.Mine(rows).FirstOrDefault(r => r.Get(key) == c[key]);
 
     /// <summary>A refusal as the vehicle and driver screens read it (Message).</summary>
     internal static Reply Refuse(string message) => new() { ["ErrorCode"] = "0001", ["Message"] = message };
@@ -40,7 +37,7 @@ public static class CarVhcleScene
     /// </summary>
     public static Reply GetVhcleList(Call c)
     {
-        var rows = Mine(c, c.Store.Vehicles);
+        var rows = c.Mine(c.Store.Vehicles);
         foreach (string part in (c["filterValue"] ?? "0").Split(','))
             rows = states.Contains(part) ? rows.Where(r => r.Get("authStat") == part)
                 : types.Contains(part) ? rows.Where(r => r.Get("vhcleType") == part)

@@ -19,20 +19,21 @@ public static partial class OwnerOrderDetails
         ["4"] = ["已完成", "已取消"],
     };
 
-    static IEnumerable<Row> Mine(Call c) => c.Store.Orders.Where(o => o.Get("carrier") == c["systemUserName"]);
+    /// <summary>The user's order named by orderId, or null.</summary>
+    internal static Row Order(Call c) => c.Mine(c.Store.Orders, "carrier").FirstOrDefault(o => o.Get("orderId") == c["orderId"]);
 
     /// <summary>The user's orders: "stat" keeps a code's statuses, another column its value; a blank value keeps all.</summary>
     public static Reply OrderList(Call c)
     {
         string[] columns = c.All("filterColumn"), values = c.All("filterValue");
-        return Reply.Rows(Mine(c).Where(o => columns.Select((column, i) => values[i] == ""
+        return Reply.Rows(c.Mine(c.Store.Orders, "carrier").Where(o => columns.Select((column, i) => values[i] == ""
             || (column == "stat" ? codes.GetValueOrDefault(values[i], []).Contains(o.Get("statset")) : o.Get(column) == values[i])).All(kept => kept)), c);
     }
 
     /// <summary>The user's order (orderId) under "Order", its receipt state, and its vehicles as carriListData.</summary>
     public static Reply OrderDetail(Call c)
     {
-        Row order = Mine(c).FirstOrDefault(o => o.Get("orderId") == c["orderId"]);
+        Row order = Order(c);
         if (order == null) return Reply.Fail("没有找到该订单");
         var reply = Reply.Ok();
         reply["Order"] = new Dictionary<string, string>(order) { ["receiptStat"] = order["statset"] is "待验收" or "已完成" ? "查看" : "未上传" };
@@ -48,7 +49,7 @@ public static partial class OwnerOrderDetails
 
     static Reply Move(Call c, string[] from, string to, string done)
     {
-        Row order = Mine(c).FirstOrDefault(o => o.Get("orderId") == c["orderId"]);
+        Row order = Order(c);
         if (order == null) return Reply.Fail("没有找到该订单");
         if (!from.Contains(order["statset"])) return Reply.Fail("订单" + order["statset"] + "，不能" + (to == "已取消" ? "取消" : "确认回执"));
         order["statset"] = to;

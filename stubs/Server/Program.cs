@@ -60,6 +60,9 @@ public class Call
     /// <summary>The user of the request, known by the stored usrId it carries.</summary>
     public User User => Store.UserOf(this["systemUserName"]);
 
+    /// <summary>The rows that name the user of the request under the key: "owner" of vehicles and drivers, "carrier" of orders, "usrId" of accounts.</summary>
+    public IEnumerable<Row> Mine(List<Row> rows, string key = "owner") => rows.Where(r => r.Get(key) == this["systemUserName"]);
+
     /// <summary>The fields the client posted, less those every request carries.</summary>
     public Row Fields()
     {
