@@ -6,20 +6,6 @@ using static Layout;
 /// <summary>The account pages: quick login, set a password, register, forgotten password, edit the account, my account.</summary>
 public static class AccountLayouts
 {
-    static DataControl Phone(GameObject parent, string field)
-    {
-        return Field(parent, field, DataTypeId.ShortText,
-            Rule(CompareOper.required, null, "请输入手机号码"),
-            Rule(CompareOper.normalRegex, @"^0?(13[0-9]|15[012356789]|17[013678]|18[0-9]|14[57])[0-9]{8}$", "请输入正确的手机号码"));
-    }
-
-    static InputField Secret(GameObject parent, string field, string note)
-    {
-        InputField input = Field(parent, field, DataTypeId.ShortText, Rule(CompareOper.required, null, note)).GetComponent<InputField>();
-        input.contentType = InputField.ContentType.Password;
-        return input;
-    }
-
     static InputField Code(GameObject parent)
     {
         return Field(parent, "verifycode", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入验证码")).GetComponent<InputField>();

@@ -14,18 +14,17 @@ public static class DriverLayout
     {
         GameObject canvas = Canvas();
         canvas.AddComponent<DriverManage>();
-        GameObject page = Node(canvas, "DriverList", false);
+        GameObject page = Node(canvas, "DriverList");
         var list = page.AddComponent<DriverListView>();
         list.driverCount = Show(page, "driverCount");
         list.search = Node(page, "search");
         Set(list, "input", Input(list.search, "searchInput"));
         Button(list.search, "SearchButton", list.SearchButtonClick, "搜索");
-        Set(list, "Table", Table(page, "CarDriverScene", "GetDriverList", () => DriverRow(false)));
+        Set(list, "Table", Table(page, "CarDriverScene", "GetDriverList", () => DriverRow(false)).gameObject);
         list.noDriverPanel = Node(page, "noDriverPanel", false);
         Label(list.noDriverPanel, "Text", "您还没有添加司机");
         Set(list, "addDriverBin", Button(page, "AddDriverButton", list.AddDriverBin, "添加司机").gameObject);
         Button(page, "BackButton", list.BacktoHome, "返回");
-        page.SetActive(true);
         DetailView(canvas, list);
     }
 
@@ -80,7 +79,7 @@ public static class DriverLayout
     [Builds("DriverDetailsAdd")]
     static void DriverDetailsAdd()
     {
-        GameObject form = Node(Canvas(), "DriverForm", false);
+        GameObject form = Node(Canvas(), "DriverForm");
         var add = form.AddComponent<DriverDetailsAdd>();
         Window(form, "CarDriverScene", "AddDriver");
         add.driverIdInput = Field(form, "driverId", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入司机手机号")).GetComponent<InputField>();
@@ -92,13 +91,12 @@ public static class DriverLayout
         Button(form, "SaveButton", add.SaveDriver, "提交");
         Button(form, "BackButton", add.Back, "返回");
         add.MsgBox = Saved(form);
-        form.SetActive(true);
     }
 
     [Builds("DriverData")]
     static void DriverData()
     {
-        GameObject form = Node(Canvas(), "DriverForm", false);
+        GameObject form = Node(Canvas(), "DriverForm");
         var data = form.AddComponent<DriverData>();
         Window(form, "CarDriverScene", "SaveDriver", "RequestDriver", "Driver");
         data.driverIdInput = Field(form, "driverId").GetComponent<InputField>();
@@ -113,20 +111,18 @@ public static class DriverLayout
         Button(form, "DeleteButton", data.DeleteBin, "删除");
         Button(form, "BackButton", data.Back, "返回");
         data.MsgBox = Saved(form);
-        form.SetActive(true);
     }
 
     [Builds("DriverSelected")]
     static void DriverSelected()
     {
-        GameObject page = Node(Canvas(), "DriverSelect", false);
+        GameObject page = Node(Canvas(), "DriverSelect");
         var select = page.AddComponent<DriverSelected>();
         select.search = Node(page, "search");
         Set(select, "input", Input(select.search, "searchInput"));
         Button(select.search, "SearchButton", select.SearchButtonClick, "搜索");
-        Set(select, "Table", Table(page, "CarDriverScene", "GetSelectDriverList", () => DriverRow(true)));
+        Set(select, "Table", Table(page, "CarDriverScene", "GetSelectDriverList", () => DriverRow(true)).gameObject);
         Button(page, "BackButton", select.Back, "返回");
-        page.SetActive(true);
     }
 
     [Builds("NoDriverView")]

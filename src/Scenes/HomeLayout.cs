@@ -13,7 +13,7 @@ public static class HomeLayout
 
     static void Home(bool personal)
     {
-        new GameObject("MessagePoll").AddComponent<CWebServiceClient>();
+        if (GameObject.Find("MessagePoll") == null) new GameObject("MessagePoll").AddComponent<CWebServiceClient>();
         GameObject panel = Node(Canvas(), "Panel");
         var load = panel.AddComponent<MainLoad>();
         Window(panel, "CarMainScene", "Initialize");

@@ -10,13 +10,9 @@ public static class LoginLayout
         GameObject panel = Node(Canvas(), "Panel");
         var login = panel.AddComponent<Login>();
         Window(panel, "LoginScene", "Login");
-        Field(panel, "phonenumber", DataTypeId.ShortText,
-            Rule(CompareOper.required, null, "请输入手机号码"),
-            Rule(CompareOper.normalRegex, @"^0?(13[0-9]|15[012356789]|17[013678]|18[0-9]|14[57])[0-9]{8}$", "请输入正确的手机号码"));
-        DataControl password = Field(panel, "password", DataTypeId.ShortText, Rule(CompareOper.required, null, "请输入密码"));
-        password.GetComponent<InputField>().contentType = InputField.ContentType.Password;
-        Toggle eye = Toggle(panel, "WatchPassword", "显示密码", true);
-        eye.gameObject.AddComponent<WatchPassword>().input = password.GetComponent<InputField>();
+        Phone(panel, "phonenumber");
+        InputField password = Secret(panel, "password", "请输入密码");
+        Toggle(panel, "WatchPassword", "显示密码", true).gameObject.AddComponent<WatchPassword>().input = password;
         login.checkMark = Choice(panel, "isSavedPassword", DataTypeId.Bool, "记住密码");
         Button(panel, "LoginButton", login.LoginSubmit, "登录");
         Button(panel, "ForgetPasswordButton", login.OnClickForgetPassword, "忘记密码");

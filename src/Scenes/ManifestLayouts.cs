@@ -6,8 +6,7 @@ using static Layout;
 
 /// <summary>
 /// An order's receipt pages (upload with photos and signature, view) and its manifest pages (list
-/// with photos, check, add and edit a line). Each page's panel is laid inactive and woken last, so
-/// that its scripts' Awake finds the objects and fields in place.
+/// with photos, check, add and edit a line).
 /// </summary>
 public static class ManifestLayouts
 {
@@ -15,7 +14,7 @@ public static class ManifestLayouts
 
     static GameObject Panel()
     {
-        return Node(Canvas(), "Panel", false);
+        return Node(Canvas(), "Panel");
     }
 
     /// <summary>Three photos, the signature pad (its strokes placed through the main camera), 重写 and 提交.</summary>
@@ -33,7 +32,6 @@ public static class ManifestLayouts
         Button(panel, "ClearButton", page.signature.Clear, "重写");
         Button(panel, "SureButton", page.UploadReceipt, "提交");
         Button(panel, "BackButton", page.Back, "返回");
-        panel.SetActive(true);
     }
 
     /// <summary>The receipt of the order: its time, photos and signature (a tap shows one large).</summary>
@@ -47,7 +45,6 @@ public static class ManifestLayouts
         for (int i = 1; i <= 3; i++) Picture(panel, "picture" + i, "ReturnImage" + i, false, true);
         Picture(panel, "signature", "ReturnSignature", false, true);
         Button(panel, "BackButton", panel.AddComponent<TrukReturn>().Back, "返回");
-        panel.SetActive(true);
     }
 
     /// <summary>
@@ -68,7 +65,7 @@ public static class ManifestLayouts
         Show(list.timeObject, "updater");
         Button(panel, "BackButton", list.Back, "返回");
 
-        GameObject photos = Node(panel.transform.parent.gameObject, "Photos", false);
+        GameObject photos = Node(panel.transform.parent.gameObject, "Photos");
         Window(photos, Service, "TrukList");
         Show(photos, "orderId");
         foreach (string field in new[] { "shipPic1", "shipPic2", "crgListPic" }) Picture(photos, field, field + "Image", false, true);
@@ -82,8 +79,6 @@ public static class ManifestLayouts
             Picture(ware, "ware", "WareImage", false, true);
             return ware;
         });
-        panel.SetActive(true);
-        photos.SetActive(true);
     }
 
     /// <summary>The lines to check: each row's check box is labelled with the goods' name.</summary>
@@ -100,7 +95,6 @@ public static class ManifestLayouts
         Button(panel, "DeleteButton", check.DeleteTruk, "删除");
         Button(panel, "SubmitButton", check.SubmitWareEditInfo, "提交清单");
         Button(panel, "BackButton", check.Back, "返回");
-        panel.SetActive(true);
     }
 
     /// <summary>The manifest lines, a row each; with check boxes (a Toggle with its CheckBox) where they are checked.</summary>
@@ -193,7 +187,6 @@ public static class ManifestLayouts
 
         Button(panel, "SureButton", add.SumbitBtnClick, "提交");
         Button(panel, "BackButton", add.Back, "返回");
-        panel.SetActive(true);
     }
 
     /// <summary>The checked line, filled by TurkListEdit: save or delete it.</summary>
@@ -208,6 +201,5 @@ public static class ManifestLayouts
         Button(panel, "SureButton", page.SumbitBtnClick, "保存");
         Button(panel, "DeleteButton", page.OnDeleteBtnClick, "删除");
         Button(panel, "BackButton", page.Back, "返回");
-        panel.SetActive(true);
     }
 }

@@ -43,20 +43,12 @@ public static class MoneyLayouts
         {
             var row = new GameObject("Record");
             var record = row.AddComponent<OrderDetail>();
-            record.orderId = Bound(row, "orderId");
-            record.FuHao = Bound(row, "FuHao");
-            record.Amount = Bound(row, "Amount");
+            record.orderId = Bound(row, "orderId", "orderId");
+            record.FuHao = Bound(row, "FuHao", "FuHao");
+            record.Amount = Bound(row, "Amount", "Amount");
             row.AddComponent<Button>().onClick.AddListener(record.ReturnOrderDetail);
             return row;
         });
-    }
-
-    /// <summary>A label with its DataControl on the same object, as OrderDetail reads the sign's.</summary>
-    static Text Bound(GameObject row, string field)
-    {
-        Text text = Label(row, field);
-        text.gameObject.AddComponent<DataControl>().dataField = field;
-        return text;
     }
 
     [Builds("RedPacket")]
@@ -64,7 +56,7 @@ public static class MoneyLayouts
     {
         GameObject panel = Node(Canvas(), "Panel");
         var page = panel.AddComponent<RedPacket>();
-        page.dt = Rows(Node(panel, "Table"), Service, "RedPacketList", () =>
+        page.dt = Table(panel, Service, "RedPacketList", () =>
         {
             var row = new GameObject("RedPacket");
             foreach (string field in new[] { "title", "amount", "endDate" }) Show(row, field);

@@ -36,7 +36,7 @@ public static class OrderLayouts
     /// <summary>The order list: rows that open the page of their status.</summary>
     static DragableTable Table(GameObject parent)
     {
-        return Rows(Node(parent, "Table"), Service, "OrderList", () =>
+        return Layout.Table(parent, Service, "OrderList", () =>
         {
             var row = new GameObject("Row");
             var item = row.AddComponent<OrderListItemEvent>();
@@ -104,7 +104,7 @@ public static class OrderLayouts
         Button(panel, "BackButton", page.Back, "返回");
         page.CancelDW = CancelWindow(panel);
         Button(panel, "CancelButton", page.Ordercanle, "取消订单");
-        GameObject vehicles = Node(panel, "Vehicles", false);
+        GameObject vehicles = Node(panel, "Vehicles");
         page.table = vehicles.AddComponent<DataTable>();
         page.table.columns = new List<ColumnInfo>();
         Set(page.table, "tableContent", Node(vehicles, "Content"));
@@ -114,7 +114,6 @@ public static class OrderLayouts
             foreach (string field in new[] { "vhclNo", "driverNm", "driverTel" }) Show(row, field);
             return row;
         }));
-        vehicles.SetActive(true);
     }
 
     static NewOrderDetail NewDetail()

@@ -10,35 +10,16 @@ public static partial class Pickers
     /// <summary>The vehicle type: 普通车 or 冷藏车 (CarTypeScrollPanel).</summary>
     public static GameObject CarType()
     {
-        return Prefab(() =>
-        {
-            GameObject go = Panel("CarTypePicker");
-            var picker = go.AddComponent<CarTypeScrollPanel>();
-            picker.floatScroll = Wheel(go, "TypeWheel");
-            Button(go, "OkButton", picker.OnDataChanged, "确定");
-            return go;
-        });
+        return Picker<CarTypeScrollPanel>(5, p => p.OnDataChanged, (p, go) => p.floatScroll = Wheel(go, "TypeWheel"), "CarTypePicker");
     }
 
     /// <summary>The vehicle length, metres and tenths, written as "12.5米" (LengthSelectPanel).</summary>
     public static GameObject Length()
     {
-        return Prefab(() =>
+        return Picker<LengthSelectPanel>(5, p => p.OnDataChanged, (p, go) =>
         {
-            GameObject go = Panel("LengthPicker");
-            var picker = go.AddComponent<LengthSelectPanel>();
-            picker.intScroll = Wheel(go, "MetreWheel");
-            picker.floatScroll = Wheel(go, "TenthWheel");
-            Button(go, "OkButton", picker.OnDataChanged, "确定");
-            return go;
-        });
-    }
-
-    /// <summary>The picker's root, five rows of a wheel high (the height the pickers count their rows by).</summary>
-    static GameObject Panel(string name)
-    {
-        var go = new GameObject(name);
-        go.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 350);
-        return go;
+            p.intScroll = Wheel(go, "MetreWheel");
+            p.floatScroll = Wheel(go, "TenthWheel");
+        }, "LengthPicker");
     }
 }

@@ -11,11 +11,11 @@ using static Layout;
 /// </summary>
 public static partial class Pickers
 {
-    static GameObject Picker<T>(int rows, Func<T, UnityAction> ok, Action<T, GameObject> wheels) where T : DataInputer
+    static GameObject Picker<T>(int rows, Func<T, UnityAction> ok, Action<T, GameObject> wheels, string name = null) where T : DataInputer
     {
         return Prefab(() =>
         {
-            var go = new GameObject(typeof(T).Name);
+            var go = new GameObject(name ?? typeof(T).Name);
             go.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, rows * 70);
             T picker = go.AddComponent<T>();
             wheels(picker, go);

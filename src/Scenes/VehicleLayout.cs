@@ -7,8 +7,7 @@ using static Layout;
 
 /// <summary>
 /// The vehicle pages: the list (CarManage), the add form (CarDataAdd), the vehicle's page (CarData)
-/// and the empty page (NoCarView). A page's script is added while its object is hidden, so that its
-/// Awake finds the fields set.
+/// and the empty page (NoCarView).
 /// </summary>
 public static class VehicleLayout
 {
@@ -17,7 +16,7 @@ public static class VehicleLayout
     {
         GameObject canvas = Canvas();
         canvas.AddComponent<CarManage>();
-        GameObject page = Node(canvas, "CarList", false);
+        GameObject page = Node(canvas, "CarList");
         var list = page.AddComponent<CarListView>();
         list.carCount = Show(page, "carCount");
         list.search = Node(page, "search");
@@ -25,12 +24,11 @@ public static class VehicleLayout
         Button(list.search, "SearchButton", list.SearchVecleButtonClick, "搜索");
         list.typeModel = Filters(page, "typeModel", list.FilterVhcle, "普通车", "普通车", "冷藏车", "冷藏车");
         list.filterAuthStatPanel = Filters(page, "filterAuthStatPanel", list.FilterAuthStat, "已通过", "审核OK", "审核中", "审核中", "未通过", "审核NG");
-        Set(list, "datatable", Table(page, "CarVhcleScene", "GetVhcleList", CarRow));
+        Set(list, "datatable", Table(page, "CarVhcleScene", "GetVhcleList", CarRow).gameObject);
         list.noCarPanel = Node(page, "noCarPanel", false);
         Label(list.noCarPanel, "Text", "您还没有添加车辆");
         Button(page, "AddButton", list.AddCarDetailBin, "添加车辆");
         Button(page, "BackButton", list.Back, "返回");
-        page.SetActive(true);
     }
 
     /// <summary>A dropdown's entries, pairs of label and value: a Button with DropFilterClick (its filter the label) calling the list's filter with the value.</summary>
@@ -50,12 +48,6 @@ public static class VehicleLayout
         return panel;
     }
 
-    /// <summary>A DragableTable list over the service's list method (Viewport/Content on its DragableScrollRect), its rows copies of the template.</summary>
-    internal static GameObject Table(GameObject parent, string service, string method, Func<GameObject> row)
-    {
-        return Rows(Node(parent, "Table"), service, method, row).gameObject;
-    }
-
     /// <summary>A list row: the plate (the two children CarListItem reads it from), type, length, driver and the review tag.</summary>
     static GameObject CarRow()
     {
@@ -71,19 +63,11 @@ public static class VehicleLayout
         return row;
     }
 
-    /// <summary>A Text on its own object, bound to a field: a value that a script reads off the Text.</summary>
-    internal static Text Bound(GameObject parent, string name, string field)
-    {
-        Text text = Label(parent, name);
-        text.gameObject.AddComponent<DataControl>().dataField = field;
-        return text;
-    }
-
     [Builds("CarDataAdd")]
     static void CarDataAdd()
     {
         GameObject canvas = Canvas();
-        GameObject form = Node(canvas, "Panel1", false);
+        GameObject form = Node(canvas, "Panel1");
         var add = form.AddComponent<CarDetailAdd>();
         CDataWindow dw = Window(form, "CarVhcleScene", "SaveVhcle");
         (add.pltNumInput, add.editType, add.driverNameInput, add.driverIDTxt, add.carImages) = VehicleFields(form, true);
@@ -94,13 +78,12 @@ public static class VehicleLayout
         dw.messagebox = Node(canvas, "VerifyMessage", false);
         dw.messagebox.AddComponent<CDataWindow>();
         Show(dw.messagebox, "message");
-        form.SetActive(true);
     }
 
     [Builds("CarData")]
     static void CarData()
     {
-        GameObject form = Node(Canvas(), "Panel1", false);
+        GameObject form = Node(Canvas(), "Panel1");
         var view = form.AddComponent<CarDetailView>();
         Window(form, "CarVhcleScene", "SaveVhcle", "RequestVhcle", "Vhcle");
         (view.pltNumInput, view.editType, view.driverNameInput, view.dirverIdTxt, view.carImages) = VehicleFields(form, false);
@@ -113,7 +96,6 @@ public static class VehicleLayout
         Button(form, "DeleteButton", view.DeleteEnter, "删除");
         Button(form, "BackButton", view.Back, "返回");
         view.MsgBox = Saved(form);
-        form.SetActive(true);
     }
 
     /// <summary>
