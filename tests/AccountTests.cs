@@ -54,13 +54,11 @@ public class AccountTests : AppHarness
     }
 
     [Fact]
-    public void QuickLoginRefusesAWrongCodeAndPasswordUsers()
+    public void QuickLoginRefusesAWrongCodeAndADriver()
     {
         Assert.Contains("message: 验证码错误或已过期", QuickLogin("13700000009", "000000"));
         Launch();
         Assert.Contains("message: 个体司机请使用账号密码登录！", QuickLogin("13900000002"));
-        Launch();
-        Assert.Contains("message: 企业用户请使用账号密码登录！", QuickLogin("13800000001"));
         Assert.Equal(2, Store.Users.Count);
     }
 

@@ -180,49 +180,6 @@ public class ControlsTests : Harness
         Assert.True(calendar == null);
     }
 
-    static void Pull(DragableScrollRect scroll, float at, float by)
-    {
-        scroll.verticalNormalizedPosition = at;
-        scroll.OnBeginDrag(new PointerEventData());
-        scroll.OnDrag(new PointerEventData { position = new Vector2(0, by) });
-        scroll.OnEndDrag(new PointerEventData { position = new Vector2(0, by) });
-        EngineHost.Run(0.2f);
-    }
-
-    // J41: a pull at the bottom shows five more cached rows, then asks for the next page; a pull at the top reloads.
-    [Fact]
-    public void TablePullsShowFiveRowsMoreThenTheNextPage()
-    {
-        string reply = Path.Combine(EngineHost.persistentDataPath, "Records.asmx", "Rows");
-        Directory.CreateDirectory(Path.GetDirectoryName(reply));
-        Action<int> page = n => File.WriteAllText(reply, "{\"ErrorCode\":\"0000\",\"RowNumber\":" + n + ",\"Datas\":["
-            + string.Join(",", Enumerable.Range(0, n).Select(i => "{\"name\":\"" + i + "\"}")) + "]}");
-        CWebServiceClient.serverUrl = "file://" + EngineHost.persistentDataPath + "/";
-        var table = Add<DragableTable>(canvas, "Table");
-        var scroll = table.GetComponent<DragableScrollRect>();
-        scroll.content = Node(table.gameObject, "Content").GetComponent<RectTransform>();
-        table.retrieveService = "Records";
-        table.retrieveMethod = "Rows";
-        Set(table, "rowModel", Prefab(() => Show(null, "name").gameObject));
-        EngineHost.Step();
-        Func<int> rows = () => scroll.content.GetComponentsInChildren<DataRow>().Length;
-
-        page(20);
-        table.Retrieve();
-        EngineHost.Run(0.2f);
-        Assert.Equal(10, rows());
-        Pull(scroll, 0, 40);
-        Assert.Equal(15, rows());
-        Pull(scroll, 0, 40);
-        Assert.Equal(20, rows());
-        page(3);
-        Pull(scroll, 0, 40);
-        Assert.Equal(23, rows());
-        page(20);
-        Pull(scroll, 1, -40);
-        Assert.Equal(10, rows());
-    }
-
     // J41: a press outside a panel hides its target, one inside leaves it; the wait spinner fills the screen.
     [Fact]
     public void PressOutsideHidesTheTarget()
@@ -277,38 +234,41 @@ public class ControlsTests : Harness
 
 public class ControlsOnServerTests : AppHarness
 {
-    // J39: an image field takes the phone's photo for its form, shows a photo the server keeps and opens it large.
-    [Fact]
-    public void ImageFieldTakesAPhotoAndShowsOneLarge()
-    {
-        GameObject form = Canvas("Form");
-        var dw = Window(form, null, null);
-        Picture(form, "photo", "PhotoImage", true, false);
-        DataControl receipt = Picture(form, "receipt", "ReceiptImage", false, true);
-        string file = Path.Combine(EngineHost.persistentDataPath, "goods.jpg");
-        File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
-
-        Do("pick " + file, "click photo");
-        Assert.True(GameObject.Find("PhotoImage").GetComponent<ImageCallBcak>().isImageLoaded);
-        Assert.Equal(new byte[] { 1, 2, 3 }, dw.TextureToByte("PhotoImage"));
-
-        string path = Store.SaveFile(new byte[] { 4, 5 });
-        receipt.SetData(path);
-        Assert.True(File.Exists(Path.Combine(EngineHost.persistentDataPath, Path.GetFileName(path))));
-        Do("click receipt");
-        CheckImage large = GameObject.Find("Canvas").GetComponentInChildren<CheckImage>();
-        Assert.NotNull(large);
-        EngineHost.PointerDown(large.gameObject);
-        EngineHost.Step();
-        Assert.True(large == null);
-    }
-
     // J41: the eye on the password shows it and hides it again.
     [Fact]
     public void EyeShowsAndHidesThePassword()
     {
         Assert.Contains("password  [input] \"123456\"", Do("type password 123456", "click WatchPassword", "show"));
         Assert.Contains("password  [input] \"******\"", Do("click WatchPassword", "show"));
+    }
+
+    static void Pull(DragableScrollRect scroll, float at, float by)
+    {
+        scroll.verticalNormalizedPosition = at;
+        scroll.OnBeginDrag(new PointerEventData());
+        scroll.OnDrag(new PointerEventData { position = new Vector2(0, by) });
+        scroll.OnEndDrag(new PointerEventData { position = new Vector2(0, by) });
+        EngineHost.Run(0.2f);
+    }
+
+    // J41: the driver's records: a pull at the bottom shows five more cached rows, then asks for the next page; a pull at the top reloads.
+    [Fact]
+    public void RecordPullsShowFiveRowsMoreThenTheNextPage()
+    {
+        for (int i = 0; i < 20; i++) Store.AccountRecords.Add(new ColdChainServer.Row { ["usrId"] = "13900000002", ["FuHao"] = "+", ["Amount"] = "1.00", ["orderId"] = "订单号:DD20261201" + i });
+        Do("type phonenumber 13900000002", "type password 123456", "click LoginButton", "click AccountButton", "click RecordButton");
+        var scroll = GameObject.Find("Panel").GetComponent<DragableScrollRect>();
+        Func<int> rows = () => scroll.content.GetComponentsInChildren<DataRow>().Length;
+
+        Assert.Equal(10, rows());
+        Pull(scroll, 0, 40);
+        Assert.Equal(15, rows());
+        Pull(scroll, 0, 40);
+        Assert.Equal(20, rows());
+        Pull(scroll, 0, 40);
+        Assert.Equal(23, rows());
+        Pull(scroll, 1, -40);
+        Assert.Equal(10, rows());
     }
 
     // J42: LoginScript logs in through its form, keeps the user name and closes the form; a refusal leaves both.

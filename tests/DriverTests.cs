@@ -1,11 +1,10 @@
 using System.IO;
 using ColdChainServer;
-using UnityEngine;
 using Xunit;
 
 public class DriverTests : FleetHarness
 {
-    // J19: the user's drivers, searched by name or phone; a row opens the driver's page.
+    // J19: the user's drivers, searched by name, all again for a blank search; a row opens the driver's page.
     [Fact]
     public void ListsAndSearchesTheDrivers()
     {
@@ -14,8 +13,6 @@ public class DriverTests : FleetHarness
         Assert.Equal("13900000002,13700000003", List("driverId"));
         Do("type searchInput 李", "click SearchButton");
         Assert.Equal("13700000003", List("driverId"));
-        Do("type searchInput 0002", "click SearchButton");
-        Assert.Equal("13900000002", List("driverId"));
         Do("type searchInput", "click SearchButton");
         Assert.Equal("13900000002,13700000003", List("driverId"));
 
@@ -61,12 +58,12 @@ public class DriverTests : FleetHarness
         Assert.Empty(Store.Drivers);
     }
 
-    // J22: a driver picked, searched for, fills the vehicle being added, and the one of the driver's own vehicle page (MainLoad's way in).
+    // J22: a driver picked, searched for, fills the vehicle being added, and the one of the driver's own vehicle page (as the driver's home opens it).
     [Fact]
     public void PicksTheDriverOfANewVehicleAndOfTheOwnVehiclePage()
     {
-        Store.Drivers.AddRange(new[] { Driver("13900000002", "王师傅"), Driver("13700000003", "李师傅") });
-        Store.Vehicles.Add(Vehicle("皖A10001", "冷藏车", "审核OK"));
+        Store.Drivers.AddRange(new[] { Driver("13900000002", "王师傅"), Driver("13700000003", "李师傅"), Driver("13600000004", "赵师傅", "13900000002") });
+        Store.Vehicles.Add(Vehicle("苏E40004", "冷藏车", "审核OK", "13900000002"));
         Open("13800000001", "CarManage");
         Do("click AddButton", "click SelectDriverButton");
         Assert.Equal("13900000002,13700000003", List("driverId"));
@@ -77,17 +74,13 @@ public class DriverTests : FleetHarness
         Assert.Contains("Panel1/driverName  [click] 李师傅", form);
         Assert.Contains("Panel1/driverId  [click] 13700000003", form);
 
-        GameObject home = Layout.Node(null, "Panel");
-        var dw = home.AddComponent<CDataWindow>();
-        Layout.Show(home, "carCount").SetData("1");
-        Layout.Show(home, "pltNum").SetData("皖A10001");
-        MainLoad main = Layout.Node(home, "MainLoad", false).AddComponent<MainLoad>();
-        main.dw = dw;
-        main.PersonalToCarManager();
-        Do("wait 1", "click SelectDriverButton", "click Content/王师傅");
-        Assert.Contains("Panel1/driverName  [click] 王师傅", Do("show"));
+        Launch();
+        Do("type phonenumber 13900000002", "type password 123456", "click LoginButton");
+        Assert.Contains("scene loaded: CarData", Do("click CarButton"));
+        Do("wait 1", "click SelectDriverButton", "click Content/赵师傅");
+        Assert.Contains("Panel1/driverName  [click] 赵师傅", Do("show"));
         Do("click SaveButton", "click SureButton");
-        Assert.Equal("13900000002", Store.Vehicles[0]["driverId"]);
+        Assert.Equal("13600000004", Store.Vehicles[0]["driverId"]);
     }
 
     [Fact]

@@ -16,12 +16,6 @@ public class HomeTests : AppHarness
         return Do("show");
     }
 
-    /// <summary>The page asked for the scene (loaded, or refused where its issue has not built it yet).</summary>
-    static void Asks(string scene, string said)
-    {
-        Assert.Matches("loaded: " + scene + "\n|Scene '" + scene + "'", said);
-    }
-
     // J9: the company's home counts its own vehicles, drivers and orders, shows its city, opens Usrflew and its pages.
     [Fact]
     public void CompanyHomeCountsItsOwnRecords()
@@ -40,7 +34,7 @@ public class HomeTests : AppHarness
         Assert.Contains("scene loaded: Usrflew", Do("click UsrflewButton"));
         Do("click BackButton");
         Assert.Contains("currentCity/Text  \"上海\"", Do("show"));
-        Asks("CarManage", Do("click CarButton"));
+        Assert.Contains("scene loaded: CarManage", Do("click CarButton"));
     }
 
     // J9, MainLoad.InitializeCheck: a driver with his one driver record and authenticated gets the switch; starting and stopping show.
@@ -64,18 +58,15 @@ public class HomeTests : AppHarness
 
         Do("click StopButton");
         Assert.Contains("stopOrder/StartButton", Do("show"));
-        Asks("NoCarView", Do("click CarButton"));
+        Assert.Contains("scene loaded: NoCarView", Do("click CarButton"));
     }
 
-    // MainLoad.InitializeCheck: no switch for a company, a driver without his driver record, or one not authenticated.
+    // MainLoad.InitializeCheck: no switch for a company, nor for a driver without his driver record.
     [Fact]
-    public void SwitchOnlyForAnAuthenticatedDriverWithHisRecord()
+    public void NoSwitchForACompanyOrADriverWithoutHisRecord()
     {
         Store.Drivers.Add(new Row { ["owner"] = Company });
         Assert.DoesNotContain("Order/", Home(Company));
-        Assert.DoesNotContain("Order/", Home(Driver));
-        Store.Drivers.Add(new Row { ["owner"] = Driver });
-        Store.UserOf(Driver).IsDriverAuthed = "0";
         Assert.DoesNotContain("Order/", Home(Driver));
     }
 

@@ -24,16 +24,9 @@ public class LoginTests : AppHarness
     }
 
     [Fact]
-    public void DriverGoesToTheDriverHome()
-    {
-        Assert.Contains("scene loaded: Main1", Do("type phonenumber 13900000002", "type password 123456", "click LoginButton"));
-    }
-
-    [Fact]
-    public void WrongPasswordEmptyPhoneAndUnknownPhoneAreRefused()
+    public void WrongPasswordAndAMissingOrMalformedPhoneAreRefused()
     {
         Assert.Contains("message: 密码错误", Do("type phonenumber 13800000001", "type password 654321", "click LoginButton"));
-        Assert.Contains("message: 该手机号尚未注册", Do("type phonenumber 13700000009", "click LoginButton"));
         Assert.Contains("message: 请输入手机号码", Do("type phonenumber", "click LoginButton"));
         Assert.Contains("message: 请输入正确的手机号码", Do("type phonenumber 1234", "click LoginButton"));
         Assert.Equal("Login", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);

@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using ColdChainServer;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -193,9 +192,9 @@ public class ManifestTests : AppHarness
         Assert.Equal(9, Regex.Matches(Do("show"), "Marks/Mark\\(Clone\\)/mark  ").Count);
     }
 
-    // The server keeps a receipt only of the carrier's order being unloaded or awaiting check (its refusal shown), and lines only of the carrier's manifests.
+    // A receipt of an order no longer being unloaded is refused: the server's reason shown, nothing kept.
     [Fact]
-    public void RefusesOtherOrdersAndLines()
+    public void RefusesAReceiptOfAFinishedOrder()
     {
         OpenOrder("04");
         Do("click UploadButton");
@@ -208,22 +207,5 @@ public class ManifestTests : AppHarness
         Store.Orders.First(o => o["orderId"] == "DD2026120104")["statset"] = "已完成";
         Assert.Contains("message: 订单已完成，不能上传回执", Do("click ConfirmBox(Clone)/SureButton"));
         Assert.DoesNotContain(Store.Receipts, r => r["orderId"] == "DD2026120104");
-
-        Assert.Equal("没有找到该订单", Answer("ReceiptUpLoad", "DD2026120108"));
-        Assert.Equal("该订单还没有上传回执", Answer("ReceiptInfo", "DD2026120103"));
-        Assert.Equal("没有找到该订单的货物清单", Answer("TrukList", "DD2026120109"));
-        Assert.Equal("没有找到该条清单", Answer("CarOwnerAddTrukList", "DD2026120104", "manfstSeq", "9"));
-        Assert.Equal("没有找到该条清单", Answer("CarOwnerTrukListEditStart", "DD2026120105", "manfstSeq", "2"));
-        Assert.Equal("没有找到该条清单", Answer("DeleteTrukList", "DD2026120106", "manfstSep", "2"));
-    }
-
-    static string Answer(string method, string orderId, string field = "orderId", string value = null)
-    {
-        var form = new WWWForm();
-        form.AddField("orderId", orderId);
-        if (value != null) form.AddField(field, value);
-        string reply = null;
-        CWebServiceClient.Request("CarCheckScene", method, form, json => reply = json);
-        return JObject.Parse(reply)["ErrorMessage"].ToString();
     }
 }

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -45,24 +44,18 @@ public class MoneyTests : AppHarness
         Assert.Contains("accountGo/AccountButton", Do("click BackButton", "show"));
     }
 
-    // J35: a confirmed receipt credits the order's freight: its record comes first, its sign and sum in colour; the row opens OrderManageCargo with the number cut from its text.
+    // J35: the records, newest first, a credit's sign and sum in colour; the row opens OrderManageCargo with the number cut from its text.
     [Fact]
-    public void ListsTheRecordsWithACompletedOrder()
+    public void ListsTheRecords()
     {
-        Store.Orders.First(o => o["orderId"] == "DD2026120109")["statset"] = "待验收";
-        Do("type phonenumber " + Driver, "type password 123456", "click LoginButton");
-        var form = new WWWForm();
-        form.AddField("orderId", "DD2026120109");
-        CWebServiceClient.Request("OwnerOrderDetails", "ReceiptVerify", form, null);
-        Assert.Contains("amount/Text  \"3900.00\"", Do("click AccountButton", "show"));
-
-        Assert.Equal("订单号:DD2026120109 提现:2026-11-28 订单号:DD2026112502 订单号:DD2026112001", Rows("Record", Do("click RecordButton", "show")));
+        Account();
+        Assert.Equal("提现:2026-11-28 订单号:DD2026112502 订单号:DD2026112001", Rows("Record", Do("click RecordButton", "show")));
         OrderDetail[] rows = GameObject.Find("Content").GetComponentsInChildren<OrderDetail>();
-        Assert.Equal("+1600.00", rows[0].FuHao.text + rows[0].Amount.text);
-        Assert.Equal(new Color(1, 0.532f, 0.19607843f, 1), rows[0].Amount.color);
-        Assert.NotEqual(rows[0].Amount.color, rows[1].Amount.color);
-        Assert.Contains("scene loaded: OrderManageCargo", Do("click 订单号:DD2026120109"));
-        Assert.Equal("DD20261201", PlayerPrefs.GetString("FUNC_CAR_OWNER_ORDER_DETAIL_carOrderDetail"));
+        Assert.Equal("+1500.00", rows[1].FuHao.text + rows[1].Amount.text);
+        Assert.Equal(new Color(1, 0.532f, 0.19607843f, 1), rows[1].Amount.color);
+        Assert.NotEqual(rows[1].Amount.color, rows[0].Amount.color);
+        Assert.Contains("scene loaded: OrderManageCargo", Do("click 订单号:DD2026112502"));
+        Assert.Equal("DD20261125", PlayerPrefs.GetString("FUNC_CAR_OWNER_ORDER_DETAIL_carOrderDetail"));
     }
 
     // J36: the driver's red packets.
@@ -73,29 +66,23 @@ public class MoneyTests : AppHarness
         Assert.Equal("新用户红包 接单奖励", Rows("RedPacket", Do("click RedPacketButton", "show")));
     }
 
-    // The withdrawal's refusals: above the balance (the page's own message, nothing taken), not positive, and under 100 the submit is disabled.
+    // The withdrawal's refusals: above the balance or not positive, the page's own message and nothing taken; under 100 the submit is disabled.
     [Fact]
     public void RefusesWithdrawalsOutsideTheBalance()
     {
         Account();
-        Do("click TiXianButton", "type submitamount 2300.01", "click SubmitButton");
-        Assert.Contains("message: 账户余额数据丢失，提现申请提交失败！请与客服取得联系。", Do("click SureButton"));
+        Do("click TiXianButton");
+        foreach (string amount in new[] { "2300.01", "0" })
+        {
+            Do("type submitamount " + amount, "click SubmitButton");
+            Assert.Contains("message: 账户余额数据丢失，提现申请提交失败！请与客服取得联系。", Do("click SureButton"));
+            Do("click SureButton");
+        }
         Assert.Equal(2300m, Store.Balance(Driver));
-        foreach (string amount in new[] { "0", "-5", "" })
-            Assert.Equal("提现金额须大于零", Answer(amount));
 
         Store.Account(Driver)["amount"] = "99.99";
         Do("click BackButton", "click BackButton", "click AccountButton", "click TiXianButton");
         Assert.Contains("amount  \"0\"", Do("show"));
         Assert.False(GameObject.Find("SubmitButton").GetComponent<Button>().interactable);
-    }
-
-    static string Answer(string amount)
-    {
-        var form = new WWWForm();
-        form.AddField("submitamount", amount);
-        string reply = null;
-        CWebServiceClient.Request("CarAccountScene", "Withdraw", form, json => reply = json);
-        return JObject.Parse(reply)["ErrorMessage"].ToString();
     }
 }

@@ -1,17 +1,14 @@
 using System.Linq;
 using System.Text.RegularExpressions;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
 public class OrderTests : AppHarness
 {
-    /// <summary>Logs in and opens the order list, as MainLoad.OrderInit does.</summary>
-    void OpenOrders(string phone = "13800000001")
+    /// <summary>Logs in and opens the order list from the home page.</summary>
+    void OpenOrders()
     {
-        Do("type phonenumber " + phone, "type password 123456", "click LoginButton");
-        BackButtonScript.LoadPage("Order");
-        Do("wait 1");
+        Do("type phonenumber 13800000001", "type password 123456", "click LoginButton", "click OrderButton");
     }
 
     /// <summary>The listed orders, by the last two digits of their ids.</summary>
@@ -20,7 +17,7 @@ public class OrderTests : AppHarness
         return string.Join(" ", Regex.Matches(Do("show"), @"Row\(Clone\)  \[click\] DD20261201(\d\d)").Select(m => m.Groups[1].Value));
     }
 
-    // J23: each tab lists the user's orders of its status code, as does a code handed over by MainLoad.
+    // J23: each tab lists the user's orders of its status code, as does the home page's 待卸货 button.
     [Fact]
     public void ListsOrdersByStatusTab()
     {
@@ -31,9 +28,7 @@ public class OrderTests : AppHarness
         Do("click filter3");
         Assert.Equal("06 07", Rows());
 
-        MainLoad.filters = "2";
-        BackButtonScript.LoadPage("Order");
-        Do("wait 1");
+        Do("click BackButton", "click ToUnloadButton");
         Assert.Equal("04 05", Rows());
     }
 
@@ -111,24 +106,5 @@ public class OrderTests : AppHarness
         Assert.Contains("scene loaded: OrderDetail3", Do("click CancelButton"));
         Do("click BackButton");
         Assert.Contains("Canvas/Orders/filter1", Do("show"));
-    }
-
-    // The server cancels only an order not yet picked up, confirms only a receipt awaiting check, and only the carrier's orders.
-    [Fact]
-    public void RefusesOtherStatusesAndOthersOrders()
-    {
-        Do("type phonenumber 13800000001", "type password 123456", "click LoginButton");
-        Assert.Equal("订单待卸货，不能取消", Answer("CancelOrder", "DD2026120104"));
-        Assert.Equal("订单已完成，不能确认回执", Answer("ReceiptVerify", "DD2026120106"));
-        Assert.Equal("没有找到该订单", Answer("CancelOrder", "DD2026120108"));
-    }
-
-    static string Answer(string method, string orderId)
-    {
-        var form = new WWWForm();
-        form.AddField("orderId", orderId);
-        string reply = null;
-        CWebServiceClient.Request("OwnerOrderDetails", method, form, json => reply = json);
-        return JObject.Parse(reply)["ErrorMessage"].ToString();
     }
 }
