@@ -77,7 +77,7 @@ public class OrderTests : AppHarness
         Assert.Contains("Canvas/Orders/filter1", Do("show"));
     }
 
-    // J26: awaiting check, the owner's phone dials and the receipt is confirmed after a question: the order is complete.
+    // J26: awaiting check, the owner's phone dials and the receipt is confirmed after a question: the order is complete, its freight credited.
     [Fact]
     public void CallsTheOwnerAndConfirmsTheReceipt()
     {
@@ -88,6 +88,7 @@ public class OrderTests : AppHarness
         Assert.Contains("message: 回执已确认，订单已完成", Do("click Message/SureButton"));
         Assert.Contains("scene loaded: OrderDetail6", Do("click SureButton"));
         Assert.Contains("statset  [click] 已完成", Do("show"));
+        Assert.Equal("+", Store.AccountRecords.First(r => r["orderId"] == "订单号:DD2026120105")["FuHao"]);
         Do("click BackButton");
         Assert.Contains("Canvas/Orders/filter1", Do("show"));
     }
