@@ -29,7 +29,7 @@ public static class Program
 /// <summary>One run of the program, driven by the commands of a user.</summary>
 public class Session
 {
-    const string Help = "commands: show | type PATH TEXT | click PATH | back | wait SECONDS | gps LAT LON | pick FILE | draw PATH | quit\n";
+    const string Help = "commands: show | type PATH TEXT | click PATH | back | wait SECONDS | gps LAT LON | pick FILE | draw PATH | swipe PATH up|down | quit\n";
     bool quit;
     int loads;
 
@@ -70,11 +70,15 @@ public class Session
             case "type":
             case "click":
             case "draw":
+            case "swipe":
                 if (words[0] != "type" && rest.Length > 0) arg += " " + rest;
-                GameObject target = arg == null ? null : Find(arg);
+                string way = words[0] == "swipe" ? arg?.Split(' ').Last() : null;
+                if (way != null && way != "up" && way != "down") return Help;
+                if (way != null) arg = arg.Substring(0, arg.Length - way.Length).Trim();
+                GameObject target = string.IsNullOrEmpty(arg) ? null : Find(arg);
                 if (target == null) return "no object " + arg + " in the scene\n";
                 return Settle(() => words[0] == "type" ? Type(target, rest)
-                    : words[0] == "click" ? Click(target) : Draw(target));
+                    : words[0] == "click" ? Click(target) : Draw(target, way == null ? 0 : way == "up" ? 100 : -100));
             default: return Help;
         }
     }
@@ -93,14 +97,15 @@ public class Session
         return null;
     }
 
-    static string Draw(GameObject target)
+    /// <summary>A finger stroke: sideways in a zigzag, or straight up or down by rise a frame (a swipe).</summary>
+    static string Draw(GameObject target, float rise)
     {
         EngineHost.PointerEnter(target);
         EngineHost.PointerDown(target);
         Vector3 start = EngineHost.mousePosition;
         for (int i = 1; i <= 6; i++)
         {
-            EngineHost.mousePosition = new Vector3(start.x + 20 * i, start.y + (i % 2) * 15, 0);
+            EngineHost.mousePosition = rise == 0 ? new Vector3(start.x + 20 * i, start.y + (i % 2) * 15, 0) : new Vector3(start.x, start.y + rise * i, 0);
             EngineHost.Step();
         }
         EngineHost.PointerUp(target);

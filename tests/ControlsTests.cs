@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static Layout;
@@ -242,32 +241,22 @@ public class ControlsOnServerTests : AppHarness
         Assert.Contains("password  [input] \"******\"", Do("click WatchPassword", "show"));
     }
 
-    static void Pull(DragableScrollRect scroll, float at, float by)
-    {
-        scroll.verticalNormalizedPosition = at;
-        scroll.OnBeginDrag(new PointerEventData());
-        scroll.OnDrag(new PointerEventData { position = new Vector2(0, by) });
-        scroll.OnEndDrag(new PointerEventData { position = new Vector2(0, by) });
-        EngineHost.Run(0.2f);
-    }
-
-    // J41: the driver's records: a pull at the bottom shows five more cached rows, then asks for the next page; a pull at the top reloads.
+    // J41: the driver's records: a swipe up at the bottom shows five more cached rows, then asks for the next page; a swipe down at the top reloads.
     [Fact]
-    public void RecordPullsShowFiveRowsMoreThenTheNextPage()
+    public void RecordSwipesShowFiveRowsMoreThenTheNextPage()
     {
         for (int i = 0; i < 20; i++) Store.AccountRecords.Add(new ColdChainServer.Row { ["usrId"] = "13900000002", ["FuHao"] = "+", ["Amount"] = "1.00", ["orderId"] = "订单号:DD20261201" + i });
         Do("type phonenumber 13900000002", "type password 123456", "click LoginButton", "click AccountButton", "click RecordButton");
-        var scroll = GameObject.Find("Panel").GetComponent<DragableScrollRect>();
-        Func<int> rows = () => scroll.content.GetComponentsInChildren<DataRow>().Length;
+        Func<int> rows = () => GameObject.Find("Content").GetComponentsInChildren<DataRow>().Length;
 
         Assert.Equal(10, rows());
-        Pull(scroll, 0, 40);
+        Do("swipe Content up");
         Assert.Equal(15, rows());
-        Pull(scroll, 0, 40);
+        Do("swipe Content up");
         Assert.Equal(20, rows());
-        Pull(scroll, 0, 40);
+        Do("swipe 订单号:DD2026120116 up");
         Assert.Equal(23, rows());
-        Pull(scroll, 1, -40);
+        Do("swipe Content down");
         Assert.Equal(10, rows());
     }
 

@@ -55,7 +55,7 @@ namespace UnityEngine
             finally { assetDepth--; }
         }
 
-        /// <summary>Runs one frame: requests in flight finish, a pending scene loads, then Start, Update, invokes, coroutines, end of frame, destroys.</summary>
+        /// <summary>Runs one frame: requests in flight finish, a pending scene loads, then Start, the pressed pointer's drag, Update, invokes, coroutines, end of frame, destroys.</summary>
         public static void Step()
         {
             foreach (var www in requests.ToArray()) www.Wait();
@@ -64,6 +64,7 @@ namespace UnityEngine
             frameCount++;
             time += frameTime;
             RunStarts();
+            Drag();
             foreach (var mb in Live()) if (mb.started && mb.IsLive) mb.Call("Update");
             RunInvokes();
             RunCoroutines();
@@ -95,7 +96,7 @@ namespace UnityEngine
             requests.Clear();
             errors.Clear();
             keysDown.Clear();
-            mouseDown = mouseHeld = locationEnabled = quitRequested = false;
+            mouseDown = mouseHeld = dragging = locationEnabled = quitRequested = false;
             time = 0;
             frameCount = 0;
             activeScene = "";
@@ -131,7 +132,9 @@ namespace UnityEngine
             pressed = null;
         }
 
-        static GameObject pressed;
+        static GameObject pressed, dragged;
+        static bool dragging;
+        static Vector2 dragAt;
 
         public static void PointerEnter(GameObject target) { mouse = target.transform.position; ExecuteHierarchy<IPointerEnterHandler>(target, h => h.OnPointerEnter(Pointer())); }
         public static void PointerExit(GameObject target) { ExecuteHierarchy<IPointerExitHandler>(target, h => h.OnPointerExit(Pointer())); }
@@ -141,12 +144,27 @@ namespace UnityEngine
             mouse = target.transform.position;
             mouseDown = mouseHeld = true;
             pressed = ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(Pointer())) ?? Handler<IPointerClickHandler>(target);
+            dragged = Handler<IDragHandler>(target);
+            dragging = false;
+            dragAt = Pointer().position;
+        }
+
+        /// <summary>The event system's part of a frame: a pressed pointer that moved begins a drag, then drags, on the nearest handler of the pressed object.</summary>
+        static void Drag()
+        {
+            if (!mouseHeld || dragged == null || Pointer().position == dragAt) return;
+            dragAt = Pointer().position;
+            if (!dragging) Execute<IBeginDragHandler>(dragged, h => h.OnBeginDrag(Pointer()));
+            dragging = true;
+            Execute<IDragHandler>(dragged, h => h.OnDrag(Pointer()));
         }
 
         public static void PointerUp(GameObject target)
         {
             mouseHeld = false;
             if (pressed != null) Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(Pointer()));
+            if (dragging) Execute<IEndDragHandler>(dragged, h => h.OnEndDrag(Pointer()));
+            dragging = false;
         }
 
         static PointerEventData Pointer() { return new PointerEventData { position = new Vector2(mouse.x, mouse.y) }; }

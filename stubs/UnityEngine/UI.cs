@@ -177,7 +177,13 @@ namespace UnityEngine.UI
         public List<OptionData> options { get { return list; } }
     }
 
-    public class ScrollRect : MonoBehaviour
+    /// <summary>
+    /// The content follows a vertical drag, held between its ends (Unity's elastic pull past an end
+    /// left out). The position is Unity's: 1 with the content's top at the viewport's top, 0 with its
+    /// bottom at the viewport's bottom; content no taller than its viewport gives 1 pulled down, 0
+    /// otherwise. Nothing is laid out: the heights are the sizes the layout gave.
+    /// </summary>
+    public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -185,7 +191,7 @@ namespace UnityEngine.UI
         RectTransform contentRect, viewportRect;
         bool horizontalScroll = true;
         Vector2 speed;
-        float vertical = 1;
+        float vertical = 1, dragStart, startPosition;
         ScrollRectEvent changed = new ScrollRectEvent();
 
         public RectTransform content { get { return contentRect; } set { contentRect = value; } }
@@ -205,8 +211,19 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
-        public virtual void OnDrag(PointerEventData eventData) { }
+        public virtual void OnBeginDrag(PointerEventData eventData)
+        {
+            dragStart = eventData.position.y;
+            startPosition = vertical;
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            float range = contentRect.rect.height - viewportRect.rect.height, moved = eventData.position.y - dragStart;
+            verticalNormalizedPosition = range > 0 ? Math.Clamp(startPosition - moved / range, 0, 1) : moved < 0 ? 1 : 0;
+            contentRect.anchoredPosition = new Vector2(contentRect.anchoredPosition.x, (1 - vertical) * Math.Max(range, 0));
+        }
+
         public virtual void OnEndDrag(PointerEventData eventData) { }
     }
 
