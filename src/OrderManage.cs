@@ -16,8 +16,11 @@ public class OrderManage : MonoBehaviour {
     {
 
         BackButtonScript.Back();
-        // The home screen is re-initialised through its static instance after going back.
-        MainLoad._instance.Initialize();
+        // The home screen is re-initialised through its static instance when going back has shown
+        // it; from a record's order page it stays hidden in the history, where it cannot start its
+        // GPS coroutine.
+        if (MainLoad._instance.gameObject.activeInHierarchy)
+            MainLoad._instance.Initialize();
 
     }
 

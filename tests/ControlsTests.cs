@@ -290,7 +290,7 @@ public class ControlsOnServerTests : AppHarness
         Assert.False(panel.activeSelf);
     }
 
-    // J42: the leftover panels go back a page; OrderManage also asks the home page to load again.
+    // J42: the leftover panels go back a page.
     [Fact]
     public void LeftoverPanelsGoBack()
     {
@@ -304,8 +304,5 @@ public class ControlsOnServerTests : AppHarness
         Assert.Contains("filter1", Do("show"));
         new GameObject("Routes").AddComponent<RouteManage>().Back();
         Assert.Contains("Panel/Title", Do("show"));
-        Store.Vehicles.Add(new ColdChainServer.Row { ["owner"] = "13800000001" });
-        new GameObject("Orders").AddComponent<OrderManage>().BacktoHome();
-        Assert.Contains("carCount/Text  \"1\"", Do("show"));
     }
 }

@@ -44,7 +44,7 @@ public class MoneyTests : AppHarness
         Assert.Contains("accountGo/AccountButton", Do("click BackButton", "show"));
     }
 
-    // J35: the records, newest first, a credit's sign and sum in colour; the row opens OrderManageCargo with the number cut from its text.
+    // J35: the records, newest first, a credit's sign and sum in colour; the row opens OrderManageCargo with the number cut from its text, and its 返回首页 leaves it.
     [Fact]
     public void ListsTheRecords()
     {
@@ -56,6 +56,9 @@ public class MoneyTests : AppHarness
         Assert.NotEqual(rows[1].Amount.color, rows[0].Amount.color);
         Assert.Contains("scene loaded: OrderManageCargo", Do("click 订单号:DD2026112502"));
         Assert.Equal("DD20261125", PlayerPrefs.GetString("FUNC_CAR_OWNER_ORDER_DETAIL_carOrderDetail"));
+        string back = Do("click BacktoHomeButton", "show");
+        Assert.Contains("Canvas/Panel/RecordButton", back);
+        Assert.DoesNotContain("error", back);
     }
 
     // J36: the driver's red packets.

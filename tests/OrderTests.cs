@@ -93,19 +93,37 @@ public class OrderTests : AppHarness
         Assert.Contains("Canvas/Orders/filter1", Do("show"));
     }
 
-    // J26: an order the owner has since asked payment for shows Pay, which keeps the freight for PayOff; cancel from the same page.
+    // J26: an order awaiting payment shows Pay: its freight on PayOff, the payment's stand-in, which pays nothing; awaiting pickup shows no Pay.
     [Fact]
-    public void PaysOrCancelsAnUnconfirmedOrder()
+    public void PaysAnOrderFromTheList()
     {
         OpenOrders();
-        Store.Orders.First(o => o["orderId"] == "DD2026120101")["statset"] = "待支付";
-        Do("click DD2026120101");
-        Assert.Contains("scene loaded: PayOff", Do("click PayButton"));
-        Assert.Equal("3200.00", PlayerPrefs.GetString("orderDetailprice"));
+        Do("click DD2026120102");
+        Assert.Contains("orderDetailprice  \"4500.00\"", Do("click PayButton", "show"));
+        Assert.Contains("statset  [click] 待支付", Do("click BackButton", "show"));
+        Assert.Equal("待支付", Store.Orders.First(o => o["orderId"] == "DD2026120102")["statset"]);
+        Do("click BackButton", "click DD2026120103");
+        Assert.DoesNotContain("PayButton", Do("show"));
+    }
 
-        BackButtonScript.Back();
+    // J26: an unconfirmed order is cancelled from its page.
+    [Fact]
+    public void CancelsAnUnconfirmedOrder()
+    {
+        OpenOrders();
+        Do("click DD2026120101");
         Assert.Contains("scene loaded: OrderDetail3", Do("click CancelButton"));
-        Do("click BackButton");
-        Assert.Contains("Canvas/Orders/filter1", Do("show"));
+        Assert.Contains("Canvas/Orders/filter1", Do("click BackButton", "show"));
+    }
+
+    // J8, J23: the list's 运力 and 我的 go back, 运力 to the list, 我的 (which takes the list's place) home.
+    [Fact]
+    public void LeavesCarriageAndMine()
+    {
+        OpenOrders();
+        Do("click CarriageButton");
+        Assert.Contains("Canvas/Orders/filter1", Do("click BackButton", "show"));
+        Do("click MineButton");
+        Assert.Contains("Canvas/Panel/OrderButton", Do("click BackButton", "show"));
     }
 }

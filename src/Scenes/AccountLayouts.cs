@@ -112,6 +112,7 @@ public static class AccountLayouts
         Show(panel, "phoneNumber");
         Button(panel, "EditButton", menu.OpenEditorUserInfoBin, "账户设置");
         Button(panel, "LogOutButton", menu.LogOut, "退出登录");
+        Button(panel, "BackButton", BackButtonScript.Back, "返回");
         menu.meesage = Node(panel, "LogOutBox");
         Label(menu.meesage, "TitleText", "示例物流——消息确认");
         Label(menu.meesage, "ContentText", "确定要退出登录吗？");

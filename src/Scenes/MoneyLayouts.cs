@@ -51,6 +51,15 @@ public static class MoneyLayouts
         });
     }
 
+    /// <summary>A record's order page: its script is not in the project; OrderManage, named for it, gives its 返回首页.</summary>
+    [Builds("OrderManageCargo")]
+    static void RecordOrder()
+    {
+        GameObject panel = Node(Canvas(), "Panel");
+        Label(panel, "Title", "订单（此页的脚本不在项目中）");
+        Button(panel, "BacktoHomeButton", panel.AddComponent<OrderManage>().BacktoHome, "返回首页");
+    }
+
     [Builds("RedPacket")]
     static void RedPackets()
     {

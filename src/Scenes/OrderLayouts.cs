@@ -96,11 +96,17 @@ public static class OrderLayouts
         return dw;
     }
 
+    /// <summary>待支付 and 待揽收: cancel, the carriers; NewOrderDetail beside OrderDetail1 on the one window shows the pay group and the manifest for 待支付.</summary>
     [Builds("OrderDetail1")]
     static void AwaitingPickup()
     {
         GameObject panel = Detail();
         var page = panel.AddComponent<OrderDetail1>();
+        var pay = panel.AddComponent<NewOrderDetail>();
+        pay.payStatGp = Node(panel, "PayGroup", false);
+        Button(pay.payStatGp, "PayButton", pay.Pay, "去支付");
+        pay.CheckLoadBtn = Hidden(Button(panel, "CheckLoadButton", pay.LoadtoWareList, "货物清单"));
+        pay.uploadBtn = Hidden(Button(panel, "UploadButton", pay.LoadtoReceiptUpload, "上传回执"));
         Button(panel, "BackButton", page.Back, "返回");
         page.CancelDW = CancelWindow(panel);
         Button(panel, "CancelButton", page.Ordercanle, "取消订单");
@@ -130,7 +136,7 @@ public static class OrderLayouts
         return button.gameObject;
     }
 
-    /// <summary>待确定: cancel; the pay group, the manifest and the receipt upload shown as the status needs them.</summary>
+    /// <summary>待确定: cancel.</summary>
     [Builds("OrderDetail")]
     static void Unconfirmed()
     {
@@ -138,10 +144,6 @@ public static class OrderLayouts
         GameObject panel = page.gameObject;
         page.CancelDW = CancelWindow(panel);
         Button(panel, "CancelButton", page.Ordercanle, "取消订单");
-        page.payStatGp = Node(panel, "PayGroup", false);
-        Button(page.payStatGp, "PayButton", page.Pay, "去支付");
-        page.CheckLoadBtn = Hidden(Button(panel, "CheckLoadButton", page.LoadtoWareList, "货物清单"));
-        page.uploadBtn = Hidden(Button(panel, "UploadButton", page.LoadtoReceiptUpload, "上传回执"));
     }
 
     /// <summary>待卸货: upload the receipt, the manifest and its lines.</summary>

@@ -106,7 +106,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
-        internal bool activeInHierarchy
+        public bool activeInHierarchy
         {
             get { return active && (rectTransform.parentTransform == null || rectTransform.parentTransform.owner.activeInHierarchy); }
         }
