@@ -129,11 +129,12 @@ public class CarListView : MonoBehaviour
                 Initilized();
             }
         }
+        // The drop-downs may be closed, so their entries are looked up inactive too.
         //车辆类型重置
-        DropFilterClick typedrop = typeModel.GetComponentInChildren<DropFilterClick>();
+        DropFilterClick typedrop = typeModel.GetComponentInChildren<DropFilterClick>(true);
         typedrop.RestTextStyle();
         //车辆审核重置
-        DropFilterClick authdrop = filterAuthStatPanel.GetComponentInChildren<DropFilterClick>();
+        DropFilterClick authdrop = filterAuthStatPanel.GetComponentInChildren<DropFilterClick>(true);
         authdrop.RestTextStyle();
 
     }

@@ -28,8 +28,8 @@ public class CargoTiXian : MonoBehaviour
         else
         {
             button_submit.interactable = true;
-            // The "###,###,###" format drops decimals and groups digits: 12345.6 becomes "12,346".
-            amount.text = tmpamount.ToString("###,###,###");
+            // The decimals are dropped, then "###,###,###" groups the digits: 12345.6 becomes "12,345".
+            amount.text = decimal.Floor(tmpamount).ToString("###,###,###");
         }
     }
 

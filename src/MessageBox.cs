@@ -30,9 +30,12 @@ public class MessageBox : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Escape hides only the plain notice; the confirm panel stays open and no callback runs.
+        // Escape hides only the plain notice and drops its callbacks, as OnCancel does; the confirm
+        // panel stays open.
         if (Input.GetKeyDown(KeyCode.Escape) && messagePanel != null) {
             messagePanel.SetActive(false);
+            SureCloseCallBack = null;
+            callBackFunc = null;
         }
 	}
     /// <summary>

@@ -101,6 +101,17 @@ public class AccountTests : AppHarness
         Assert.Contains("scene loaded: Main", Do("type password 654321", "click LoginButton"));
     }
 
+    // J14: the back key closes a notice and drops its callback: the next notice's 确定 only closes it.
+    [Fact]
+    public void BackKeyDropsTheNoticesCallback()
+    {
+        Do("click ForgetPasswordButton", "type phoneNumber 13800000001", "type password 654321");
+        Do("type verifycode " + Code("13800000001"), "click SubmitButton");
+        Assert.Contains("page back", Do("back"));
+        Assert.Contains("message: 请输入手机号码", Do("type phonenumber", "click LoginButton"));
+        Assert.DoesNotContain("scene loaded", Do("click SureButton"));
+    }
+
     // J6: the old password is checked by the server, the confirmation by the client; the remembered password is dropped.
     [Fact]
     public void ChangePasswordChecksTheOldOne()

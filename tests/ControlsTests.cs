@@ -180,28 +180,6 @@ public class ControlsTests : Harness
         Assert.True(calendar == null);
     }
 
-    // J41: a press outside a panel hides its target, one inside leaves it; the wait spinner fills the screen.
-    [Fact]
-    public void PressOutsideHidesTheTarget()
-    {
-        GameObject panel = Node(canvas, "Panel");
-        panel.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 490);
-        panel.transform.localPosition = new Vector3(0, -715, 0);
-        GameObject filter = Node(canvas, "Filter");
-        panel.AddComponent<ClickAndDisapear>().target = filter;
-        GameObject wait = Node(canvas, "Wait");
-        GameObject spinner = Add<Loading>(wait, "Spinner").gameObject;
-
-        EngineHost.Click(Node(panel, "Row"));
-        EngineHost.Step();
-        Assert.True(filter.activeSelf);
-        EngineHost.Click(Node(canvas, "Field"));
-        EngineHost.Step();
-        Assert.False(filter.activeSelf);
-        Assert.Equal(new Vector2(1080, 1920), wait.GetComponent<RectTransform>().sizeDelta);
-        Assert.Equal(new Vector2(50, 50), spinner.GetComponent<RectTransform>().sizeDelta);
-    }
-
     // J40: the web view's sample pages: a local file and a text loaded and shown, a countdown that shows the view, a scene by its build index.
     [Fact]
     public void WebViewPagesLoadAndShow()
@@ -240,6 +218,21 @@ public class ControlsOnServerTests : AppHarness
     {
         Assert.Contains("password  [input] \"123456\"", Do("type password 123456", "click WatchPassword", "show"));
         Assert.Contains("password  [input] \"******\"", Do("click WatchPassword", "show"));
+    }
+
+    // J41: a vehicle filter's drop-down opened by its header stays for a press inside and closes at a press outside; the list's wait panel is stretched to the screen by its spinner.
+    [Fact]
+    public void WaitSpinnerAndFilterDropDowns()
+    {
+        Do("type phonenumber 13800000001", "type password 123456", "click LoginButton", "click CarButton");
+        Assert.Contains("typeModel/List/冷藏车", Do("click 车辆类型", "click typeModel/List/冷藏车", "show"));
+        Transform wait = GameObject.Find("Canvas").transform.FindChild("MessageShowWait(Clone)");
+        Assert.Equal(new Vector2(1080, 1920), wait.GetComponent<RectTransform>().sizeDelta);
+        Assert.Equal(new Vector2(50, 50), wait.FindChild("Loading").GetComponent<RectTransform>().sizeDelta);
+
+        string page = Do("click 审核状态", "show");
+        Assert.Contains("filterAuthStatPanel/List/已通过", page);
+        Assert.DoesNotContain("typeModel/List", page);
     }
 
     static void Pull(DragableScrollRect scroll, float at, float by)

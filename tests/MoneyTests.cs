@@ -31,16 +31,17 @@ public class MoneyTests : AppHarness
         Assert.Equal("2300.00", PlayerPrefs.GetString("carOwnerAmountManage_amount"));
     }
 
-    // J34: the balance as the withdrawal page shows it and fills it in; a confirmed amount within it is taken off, the balance page shows the rest, back leads home.
+    // J34: the balance as the withdrawal page shows it and 全部提现 fills it in, its decimals dropped; the confirmed amount is taken off, the balance page shows the rest, back leads home.
     [Fact]
     public void WithdrawsWithinTheBalance()
     {
+        Store.Account(Driver)["amount"] = "1499.50";
         Account();
-        Assert.Contains("amount  \"2,300\"", Do("click TiXianButton", "show"));
-        Assert.Contains("submitamount  [input] \"2300\"", Do("click MaxButton", "show"));
-        Assert.Contains("question: 确定提交申请吗", Do("type submitamount 300", "click SubmitButton"));
+        Assert.Contains("amount  \"1,499\"", Do("click TiXianButton", "show"));
+        Assert.Contains("submitamount  [input] \"1499\"", Do("click MaxButton", "show"));
+        Assert.Contains("question: 确定提交申请吗", Do("click SubmitButton"));
         Assert.Contains("scene loaded: AccountManageCargo", Do("click SureButton"));
-        Assert.Contains("amount/Text  \"2000.00\"", Do("show"));
+        Assert.Contains("amount/Text  \"0.50\"", Do("show"));
         Assert.Contains("accountGo/AccountButton", Do("click BackButton", "show"));
     }
 

@@ -76,7 +76,7 @@ public class VehicleTests : FleetHarness
         Assert.Equal("皖A10001", List("车牌号"));
     }
 
-    // J15: the user's vehicles; the filter values joined as CarListView joins them; a search drops both filters; a row opens the vehicle.
+    // J15: the user's vehicles; the drop-down filters' values joined as CarListView joins them; a search drops both filters, open or closed; a row opens the vehicle.
     [Fact]
     public void ListsSearchesAndFiltersTheVehicles()
     {
@@ -85,16 +85,16 @@ public class VehicleTests : FleetHarness
         Open("13800000001", "CarManage");
         Assert.Equal("皖A10001,皖B20002,皖A30003", List("车牌号"));
 
-        Do("click typeModel/冷藏车");
+        Do("click 车辆类型", "click typeModel/List/冷藏车");
         Assert.Equal("皖A10001,皖A30003", List("车牌号"));
-        Do("click filterAuthStatPanel/已通过");
+        Do("click 审核状态", "click filterAuthStatPanel/List/已通过");
         Assert.Equal("皖A10001", List("车牌号"));
 
-        Do("type pltNumInput A3", "click SearchButton");
+        Assert.DoesNotContain("error", Do("type pltNumInput A3", "click SearchButton"));
         Assert.Equal("皖A30003", List("车牌号"));
-        Do("click filterAuthStatPanel/审核中");
+        Do("click 审核状态", "click filterAuthStatPanel/List/审核中");
         Assert.Equal("皖B20002,皖A30003", List("车牌号"));
-        Do("click typeModel/普通车");
+        Do("click 车辆类型", "click typeModel/List/普通车");
         Assert.Equal("皖B20002", List("车牌号"));
 
         Assert.Contains("scene loaded: CarData", Do("click Content/皖B20002"));

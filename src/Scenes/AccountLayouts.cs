@@ -64,7 +64,11 @@ public static class AccountLayouts
     [Builds("ForgetPassword")]
     static void ForgetPassword()
     {
-        GameObject panel = Node(Canvas(), "Panel");
+        GameObject canvas = Canvas();
+        // A MessageBox on the canvas, updated before the page's own: the back key reaches an open
+        // notice before ForgetPassword leaves the page with it.
+        canvas.AddComponent<MessageBox>();
+        GameObject panel = Node(canvas, "Panel");
         var forget = panel.AddComponent<ForgetPassword>();
         Window(panel, "ForgetPasswordScene", "SetNewPassword");
         forget.phoneNum = Phone(panel, "phoneNumber").GetComponent<InputField>();

@@ -12,7 +12,7 @@ public static class LoginLayout
         Window(panel, "LoginScene", "Login");
         Phone(panel, "phonenumber");
         InputField password = Secret(panel, "password", "请输入密码");
-        Toggle(panel, "WatchPassword", "显示密码", true).gameObject.AddComponent<WatchPassword>().input = password;
+        Toggle(panel, "WatchPassword", "隐藏密码", true).gameObject.AddComponent<WatchPassword>().input = password;
         login.checkMark = Choice(panel, "isSavedPassword", DataTypeId.Bool, "记住密码");
         Button(panel, "LoginButton", login.LoginSubmit, "登录");
         Button(panel, "ForgetPasswordButton", login.OnClickForgetPassword, "忘记密码");

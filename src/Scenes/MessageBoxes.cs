@@ -1,7 +1,7 @@
 using UnityEngine;
 using static Layout;
 
-/// <summary>The prefabs MessageBox loads: the notice, the question, the wait panel and the total panel.</summary>
+/// <summary>The prefabs MessageBox loads: the notice, the question, the wait panel (with its spinner) and the total panel.</summary>
 public static class MessageBoxes
 {
     [Builds("Prefabs/MessageBox")]
@@ -31,6 +31,7 @@ public static class MessageBoxes
     {
         var box = new GameObject("MessageShowWait");
         Label(box, "Text", "请稍候……");
+        Add<Loading>(box, "Loading");
         return box;
     }
 

@@ -22,8 +22,8 @@ public static class VehicleLayout
         list.search = Node(page, "search");
         list.input = Input(list.search, "pltNumInput");
         Button(list.search, "SearchButton", list.SearchVecleButtonClick, "搜索");
-        list.typeModel = Filters(page, "typeModel", list.FilterVhcle, "普通车", "普通车", "冷藏车", "冷藏车");
-        list.filterAuthStatPanel = Filters(page, "filterAuthStatPanel", list.FilterAuthStat, "已通过", "审核OK", "审核中", "审核中", "未通过", "审核NG");
+        list.typeModel = Filters(page, "typeModel", -270, "车辆类型", list.FilterVhcle, "普通车", "普通车", "冷藏车", "冷藏车");
+        list.filterAuthStatPanel = Filters(page, "filterAuthStatPanel", 270, "审核状态", list.FilterAuthStat, "已通过", "审核OK", "审核中", "审核中", "未通过", "审核NG");
         Set(list, "datatable", Table(page, "CarVhcleScene", "GetVhcleList", CarRow).gameObject);
         list.noCarPanel = Node(page, "noCarPanel", false);
         Label(list.noCarPanel, "Text", "您还没有添加车辆");
@@ -31,15 +31,25 @@ public static class VehicleLayout
         Button(page, "BackButton", list.Back, "返回");
     }
 
-    /// <summary>A dropdown's entries, pairs of label and value: a Button with DropFilterClick (its filter the label) calling the list's filter with the value.</summary>
-    static GameObject Filters(GameObject parent, string name, UnityAction<string> filter, params string[] entries)
+    /// <summary>
+    /// A drop-down filter on one half of the page's top (x its centre): the header button opens its
+    /// drop-down ("List"); a press outside the header's area, which takes in the drop-down, closes it
+    /// (ClickAndDisapear). The entries, pairs of label and value: a Button with DropFilterClick (its
+    /// filter the label) calling the list's filter with the value.
+    /// </summary>
+    static GameObject Filters(GameObject parent, string name, float x, string header, UnityAction<string> filter, params string[] entries)
     {
-        GameObject panel = Node(parent, name);
+        GameObject panel = Button(parent, name, null, header).gameObject;
+        panel.transform.localPosition = new Vector3(x, 700, 0);
+        panel.GetComponent<RectTransform>().sizeDelta = new Vector2(540, 400);
+        GameObject drop = Node(panel, "List", false);
+        panel.GetComponent<Button>().onClick.AddListener(() => drop.SetActive(true));
+        panel.AddComponent<ClickAndDisapear>().target = drop;
         var texts = new List<DropFilterClick.FilterText>();
         for (int i = 0; i < entries.Length; i += 2)
         {
             string value = entries[i + 1];
-            Button button = Button(panel, entries[i], () => filter(value));
+            Button button = Button(drop, entries[i], () => filter(value));
             var entry = button.gameObject.AddComponent<DropFilterClick>();
             entry.filter = entries[i];
             entry.filterText = texts;

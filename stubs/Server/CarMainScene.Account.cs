@@ -7,7 +7,6 @@ public static partial class CarMainScene
     public static Reply GetPersonalInfo(Call c)
     {
         User user = c.User;
-        if (user == null) return Account.Lower(false, Account.Unknown);
         var reply = Account.Lower(true, "");
         reply["realName"] = user.RealName;
         reply["usrId"] = user.Phone;

@@ -30,7 +30,8 @@ public static class Server
             if (handler == null) return Results.NotFound(service + ".asmx/" + method + " is not a method of this service");
             var call = new Call(store, await request.ReadFormAsync());
             object reply;
-            lock (store) reply = handler.Invoke(null, new object[] { call });
+            try { lock (store) reply = handler.Invoke(null, new object[] { call }); }
+            catch (TargetInvocationException e) when (e.InnerException is UnknownUser) { reply = UnknownUser.Reply; }
             return Results.Text(JsonSerializer.Serialize(reply, json), "application/json; charset=utf-8");
         });
         app.MapGet("/{**path}", (string path) =>
@@ -57,8 +58,8 @@ public class Call
     /// <summary>Every value of a field sent more than once, in order.</summary>
     public string[] All(string key) => form.TryGetValue(key, out var v) ? v.ToArray() : [];
 
-    /// <summary>The user of the request, known by the stored usrId it carries.</summary>
-    public User User => Store.UserOf(this["systemUserName"]);
+    /// <summary>The user of the request, known by the stored usrId it carries; an unknown one ends the request with a refusal.</summary>
+    public User User => Store.UserOf(this["systemUserName"]) ?? throw new UnknownUser();
 
     /// <summary>The rows that name the user of the request under the key: "owner" of vehicles and drivers, "carrier" of orders, "usrId" of accounts.</summary>
     public IEnumerable<Row> Mine(List<Row> rows, string key = "owner") => rows.Where(r => r.Get(key) == this["systemUserName"]);
@@ -87,6 +88,12 @@ public class Call
         file.CopyTo(data);
         return Store.SaveFile(data.ToArray());
     }
+}
+
+/// <summary>A request from a user the server does not know (such as the old phone after a change), refused in both casings of the error keys, as the screens read one or the other.</summary>
+public class UnknownUser : Exception
+{
+    public static Reply Reply => new() { ["ErrorCode"] = "1001", ["ErrorMessage"] = Account.Unknown, ["errorCode"] = "0001", ["errorMessage"] = Account.Unknown };
 }
 
 /// <summary>A JSON reply: each key written with the exact casing its caller reads.</summary>

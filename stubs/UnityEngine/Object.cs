@@ -162,10 +162,10 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(list, true);
+            Collect(list, true, includeInactive);
             return list.Count > 0 ? list[0] : default(T);
         }
 
@@ -187,9 +187,9 @@ namespace UnityEngine
             return default(T);
         }
 
-        bool Collect<T>(List<T> list, bool firstOnly)
+        bool Collect<T>(List<T> list, bool firstOnly, bool includeInactive = false)
         {
-            if (!activeInHierarchy) return false;
+            if (!activeInHierarchy && !includeInactive) return false;
             foreach (var c in components)
             {
                 if (c is T t)
@@ -200,7 +200,7 @@ namespace UnityEngine
             }
             foreach (var child in rectTransform.children.ToArray())
             {
-                if (child.owner.Collect(list, firstOnly) && firstOnly) return true;
+                if (child.owner.Collect(list, firstOnly, includeInactive) && firstOnly) return true;
             }
             return false;
         }
@@ -271,7 +271,7 @@ namespace UnityEngine
         public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
     }
