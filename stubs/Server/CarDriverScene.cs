@@ -17,7 +17,7 @@ public static class CarDriverScene
     public static Reply GetSelectDriverList(Call c) => Search(c, c["filterValue"] == "1" ? "" : c["filterValue"][1..]);
 
     /// <summary>The user's type, which hides the search of DriverSelected from a driver.</summary>
-    public static Reply RequestDriverList(Call c) => new() { ["ErrorCode"] = "0000", ["usrType"] = c.User?.UsrType };
+    public static Reply RequestDriverList(Call c) => new() { ["ErrorCode"] = "0000", ["usrType"] = c.User.UsrType };
 
     /// <summary>The driver, and its licence's expiry date in parts.</summary>
     public static Reply RequestDriver(Call c)

@@ -9,6 +9,6 @@ public static partial class CarMainScene
         ["errorCode"] = "0000",
         ["carCount"] = c.Mine(c.Store.Vehicles).Count(),
         ["driverCount"] = c.Mine(c.Store.Drivers).Count(),
-        ["usrType"] = c.User?.UsrType,
+        ["usrType"] = c.User.UsrType,
     };
 }

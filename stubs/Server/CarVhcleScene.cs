@@ -27,7 +27,7 @@ public static class CarVhcleScene
     {
         if (rows.RemoveAll(r => r.Get("owner") == c["systemUserName"] && r.Get(key) == c[key]) == 0) return Refuse(missing);
         var reply = Reply.Ok();
-        reply["usrType"] = c.User?.UsrType;
+        reply["usrType"] = c.User.UsrType;
         return reply;
     }
 

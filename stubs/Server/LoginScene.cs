@@ -6,7 +6,7 @@ public static class LoginScene
     public static Reply Login(Call c)
     {
         User user = c.Store.UserOf(c["phonenumber"]);
-        if (user == null) return Reply.Fail("该手机号尚未注册");
+        if (user == null) return Reply.Fail(Account.Unknown);
         if (user.Password != c["password"]) return Reply.Fail("密码错误");
         var reply = Reply.Ok();
         reply["UsrType"] = user.UsrType;

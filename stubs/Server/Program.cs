@@ -93,7 +93,15 @@ public class Call
 /// <summary>A request from a user the server does not know (such as the old phone after a change), refused in both casings of the error keys, as the screens read one or the other.</summary>
 public class UnknownUser : Exception
 {
-    public static Reply Reply => new() { ["ErrorCode"] = "1001", ["ErrorMessage"] = Account.Unknown, ["errorCode"] = "0001", ["errorMessage"] = Account.Unknown };
+    public static Reply Reply
+    {
+        get
+        {
+            Reply reply = Account.Lower(false, Account.Unknown);
+            foreach (var pair in Reply.Fail(Account.Unknown)) reply.Add(pair.Key, pair.Value);
+            return reply;
+        }
+    }
 }
 
 /// <summary>A JSON reply: each key written with the exact casing its caller reads.</summary>
