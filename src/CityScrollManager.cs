@@ -25,9 +25,8 @@ public class CityScrollManager : DataInputer
 
     void CityListCallBack(string jsonString)
     {
-        // The raw reply is cached before any check. A later InitControl then reuses it without
-        // another request, even if the reply was an error.
-        BackButtonScript.CityData = jsonString;
+        // Only a reply whose city table was read is cached; a later InitControl reuses it without
+        // another request, and after an error or an empty reply it asks again.
         //防止网络返回json后，gameobject已被删除的情况
         if (this == null || this.gameObject == null || string.IsNullOrEmpty(jsonString))
         {
@@ -88,6 +87,7 @@ public class CityScrollManager : DataInputer
                 }
                 // The last group has no following province to flush it, so it is added here.
                 cityDic.Add(name, cities);
+                BackButtonScript.CityData = jsonString;
                 
                 for (int i = 0; i < showCount / 2; i++)
                 {

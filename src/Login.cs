@@ -81,7 +81,8 @@ public class Login : MonoBehaviour {
                 switch (jResult["UsrType"].ToString()) 
                 {
                     case "1":  //找车人
-                        
+                        // Not yet a driver: sets a password there and becomes one, as after a quick login.
+                        BackButtonScript.LoadPage("Upgrade");
                         break;
                     case "2":  //个人司机
                         if (jResult["IsDriverAuthed"] != null) {

@@ -67,6 +67,13 @@ public class NewOrderDetail : MonoBehaviour {
     }
 
     public void OrdercanleResult(string result){
+        // A refused cancel shows the server's message and keeps the page.
+        JObject json = JObject.Parse(result);
+        if (json["ErrorCode"].ToString() != "0000")
+        {
+            MessageBox.ShowMessage(json["ErrorMessage"].ToString(), "示例物流——温馨提示");
+            return;
+        }
         // The panel is hidden before navigating, and the cancelled-order page is loaded before the
         // detail page is popped.
         this.gameObject.SetActive(false);

@@ -35,6 +35,13 @@ public class OrderDetail1 : MonoBehaviour {
     }
     public void OrdercanleResult(string result)
     {
+        // A refused cancel shows the server's message and keeps the page.
+        JObject json = JObject.Parse(result);
+        if (json["ErrorCode"].ToString() != "0000")
+        {
+            MessageBox.ShowMessage(json["ErrorMessage"].ToString(), "示例物流——温馨提示");
+            return;
+        }
         this.gameObject.SetActive(false);
         // The cancelled-order page is loaded before the detail page is popped, as in
         // NewOrderDetail.OrdercanleResult.
@@ -49,7 +56,7 @@ public class OrderDetail1 : MonoBehaviour {
         {
             this.GetComponent<CDataWindow>().ShowData(result);
             // The carrier list JSON is shown as prefab rows in the table below the order fields.
-            if(json["carriListData"].ToString() != null)
+            if(json["carriListData"] != null)
             table.ShowDataByPrefab(json["carriListData"].ToString());
         }
         else

@@ -141,6 +141,8 @@ public class Signature : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
             FileStream fs = File.OpenWrite(path);
             fs.Seek(0, SeekOrigin.Begin);
             fs.Write(bytes, 0, bytes.Length);
+            // An older, longer file loses its trailing bytes.
+            fs.SetLength(bytes.Length);
             fs.Close();
             fs.Dispose();
             fs = null;
@@ -183,6 +185,8 @@ public class Signature : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
         RenderTexture.ReleaseTemporary(_temp);
         //编码为jpg
         var bytes = _outputTex.EncodeToJPG(10240);
+        Destroy(_material);
+        Destroy(_outputTex);
 
         return bytes;
     }
@@ -207,6 +211,8 @@ public class Signature : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
             FileStream fs = File.OpenWrite(path);
             fs.Seek(0, SeekOrigin.Begin);
             fs.Write(bytes, 0, bytes.Length);
+            // An older, longer file loses its trailing bytes.
+            fs.SetLength(bytes.Length);
             fs.Close();
             fs.Dispose();
             fs = null;

@@ -42,8 +42,14 @@ public class TurkListAdd : MonoBehaviour
                     {
                         WWWForm form = new WWWForm();
                         // The field name is "picture"; the bytes are read from the file saved
-                        // under the RawImage's name, and they are null if that file is missing.
-                        form.AddBinaryData("picture", TextureToPNG(rivu0.name));
+                        // under the RawImage's name; a missing file, already told as 找不到图片,
+                        // stops the submit.
+                        byte[] picture = TextureToPNG(rivu0.name);
+                        if (picture == null)
+                        {
+                            return;
+                        }
+                        form.AddBinaryData("picture", picture);
 
                         DataControl[] dataControls = GetComponentsInChildren<DataControl>();
                         foreach (DataControl item in dataControls)
@@ -117,7 +123,7 @@ public class TurkListAdd : MonoBehaviour
         }
         else
         {
-
+            MessageBox.ShowMessage(res["ErrorMessage"].ToString(), "示例物流——温馨提示");
         }
     }
 

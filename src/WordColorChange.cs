@@ -10,10 +10,15 @@ public class WordColorChange : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
     {
-        // Subscribes in Start and never unsubscribes.
+        // Subscribes in Start; OnDestroy unsubscribes.
         WareSet.clearInfo += WareSet_clearInfo;
         wareTypeText();
 	}
+
+    void OnDestroy()
+    {
+        WareSet.clearInfo -= WareSet_clearInfo;
+    }
 
     void WareSet_clearInfo()
     {

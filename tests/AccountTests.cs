@@ -39,11 +39,15 @@ public class AccountTests : AppHarness
         Assert.NotEmpty(LocalInfoAccess.GetLocalInfo("token"));
     }
 
-    // J3: the quick-login user sets a password and is a driver from then on, by code or by password.
+    // J1, J3: the quick-login user sets a password, also when first logging in with one reset meanwhile, and is a driver from then on, by code or by password.
     [Fact]
     public void SetPasswordAfterQuickLogin()
     {
         QuickLogin("13700000009");
+        Launch();
+        Do("click ForgetPasswordButton", "type phoneNumber 13700000009", "type password 777777");
+        Do("type verifycode " + Code("13700000009"), "click SubmitButton", "click SureButton");
+        Assert.Contains("scene loaded: Upgrade", Do("type phonenumber 13700000009", "type password 777777", "click LoginButton"));
         Assert.Contains("scene loaded: Main1", Do("type psd 888888", "click SubmitButton"));
         Assert.Equal("13700000009", LocalInfoAccess.GetLocalInfo("Upgrade", "LoginTypeId"));
 

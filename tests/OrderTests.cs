@@ -47,12 +47,16 @@ public class OrderTests : AppHarness
         }
     }
 
-    // J13, J24: cities picked on the province and city wheels; a blank city matches any, two give the orders between them.
+    // J13, J24: cities picked on the province and city wheels, the city table asked again after the server had none; a blank city matches any, two give the orders between them.
     [Fact]
     public void SearchesByOneCityOrTwo()
     {
+        var cities = Store.Cities;
+        Store.Cities = new();
         OpenOrders();
-        Do("click SeekButton");
+        Assert.Contains("message: 服务器没有返回城市列表", Do("click SeekButton", "click rcvCity"));
+        Store.Cities = cities;
+        Do("click SureButton", "click BackButton", "click SeekButton");
         Assert.Contains("message: 请输入查找条件", Do("click SeekButton"));
         Do("click SureButton", "click rcvCity", "click 江苏", "click 南京", "click CityPicker(Clone)/SureButton");
         Assert.Contains("rcvCity  [click] 南京", Do("show"));
@@ -63,14 +67,15 @@ public class OrderTests : AppHarness
         Assert.Equal("04", Rows());
     }
 
-    // J25: an order awaiting pickup shows its vehicles; cancelled, its page says so and back leads to the list.
+    // J25: an order awaiting pickup shows its vehicles; a cancel the server refuses keeps the page; cancelled, its page says so and back leads to the list.
     [Fact]
     public void CancelsAnOrderAwaitingPickup()
     {
         OpenOrders();
         Do("click DD2026120103");
         Assert.Contains("Vehicle(Clone)/vhclNo  [click] 皖A67890", Do("show"));
-        Assert.Contains("scene loaded: OrderDetail3", Do("click CancelButton"));
+        Assert.Equal("message: 订单待卸货，不能取消  (示例物流——温馨提示)\n", Refused("DD2026120103", "待揽收"));
+        Assert.Contains("scene loaded: OrderDetail3", Do("click SureButton", "click CancelButton"));
         Assert.Contains("statset  [click] 已取消", Do("show"));
         Assert.Equal("已取消", Store.Orders.First(o => o["orderId"] == "DD2026120103")["statset"]);
         Do("click BackButton");
@@ -106,13 +111,24 @@ public class OrderTests : AppHarness
         Assert.DoesNotContain("PayButton", Do("show"));
     }
 
-    // J26: an unconfirmed order is cancelled from its page.
+    /// <summary>Cancels the open order while it is picked up meanwhile: what that printed; the order is back at its status after.</summary>
+    string Refused(string id, string statset)
+    {
+        var order = Store.Orders.First(o => o["orderId"] == id);
+        order["statset"] = "待卸货";
+        string said = Do("click CancelButton");
+        order["statset"] = statset;
+        return said;
+    }
+
+    // J26: an unconfirmed order is cancelled from its page; a cancel the server refuses keeps the page.
     [Fact]
     public void CancelsAnUnconfirmedOrder()
     {
         OpenOrders();
         Do("click DD2026120101");
-        Assert.Contains("scene loaded: OrderDetail3", Do("click CancelButton"));
+        Assert.Equal("message: 订单待卸货，不能取消  (示例物流——温馨提示)\n", Refused("DD2026120101", "待确定"));
+        Assert.Contains("scene loaded: OrderDetail3", Do("click SureButton", "click CancelButton"));
         Assert.Contains("Canvas/Orders/filter1", Do("click BackButton", "show"));
     }
 

@@ -253,7 +253,7 @@ namespace UnityEngine
             foreach (var child in rectTransform.children.ToArray()) child.owner.DestroyTree();
             foreach (var c in components.ToArray())
             {
-                if (c is MonoBehaviour mb) mb.Disable(true);
+                if (c is MonoBehaviour mb) { mb.Disable(true); if (mb.awoken) mb.Call("OnDestroy"); }
                 c.destroyed = true;
             }
             rectTransform.Detach();
