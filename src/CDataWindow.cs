@@ -186,6 +186,11 @@ public class CDataWindow : MonoBehaviour
             return false;
         }
         WWWForm form =  buildForm();
+        // As in Submit(CommandEndFunc), a null form means nothing is sent.
+        if(form == null)
+        {
+            return false;
+        }
         // This overload blocks until the reply arrives and then reads the static lastJson and
         // lastResult left by ReadResult.
         if(CWebServiceClient.Request(submitService,method,form))

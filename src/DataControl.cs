@@ -1119,9 +1119,8 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 				}
 			case DataTypeId.Image:
 				string imagePath = value.ToString();
-				// The path is checked with DirectoryInfo.Exists, so a path that names a file
-				// rather than a directory fails here before the extension test.
-				DirectoryInfo dicInfo = new DirectoryInfo(imagePath);
+				// The path must name an existing file before the extension test.
+				FileInfo dicInfo = new FileInfo(imagePath);
 				if (!dicInfo.Exists)
 				{
 					return false;
@@ -1398,6 +1397,11 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 				if (File.Exists(realPath))
 				{
 					var www = new WWW("file://" + realPath);
+					// Waits for the file to be read, as the download below waits.
+					while (!www.isDone)
+					{
+						new WaitForSeconds(0.3f);
+					}
 					imageComponent.texture = www.texture;
 				}
 				else
@@ -1571,6 +1575,10 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 		// The quality argument is larger than JPG's 1–100 range. The result is written with
 		// File.Create, which overwrites any existing file at that path.
 		byte[] bytes = tex.EncodeToJPG(10240);
+		RenderTexture.active = previous;
+		RenderTexture.ReleaseTemporary(temp);
+		Destroy(material);
+		Destroy(tex);
 		string _path = filename;
 
 		FileStream fsWrite = File.Create(_path);
@@ -1655,12 +1663,12 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 			this.ChooseImage();
 		}
 		//判断类型是图片并且指定了可以点击查看大图
-		if(this.dataType==DataTypeId.Image && imageCheck)
+		// An image that SetData never gave a path ("bigImagePath") has nothing to show large.
+		if(this.dataType==DataTypeId.Image && imageCheck && this.gameObject.transform.FindChild("bigImagePath") != null)
 		{
 			GameObject path = this.gameObject.transform.FindChild("bigImagePath").gameObject;
 			// Strips the extension and appends "big.jpg". For example, ".../a1.png" becomes
-			// ".../a1big.jpg" on the server. It throws when no "bigImagePath" child exists yet,
-			// which happens when SetData was never called with a non-empty image.
+			// ".../a1big.jpg" on the server.
 			string bigimagepath = path.GetComponent<Text>().text.Substring(0,path.GetComponent<Text>().text.LastIndexOf("."));
 			//显示大图
 			WWW www = new WWW(CWebServiceClient.serverUrl+ bigimagepath + "big.jpg");

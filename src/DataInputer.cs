@@ -40,7 +40,7 @@ public class DataInputer : MonoBehaviour
                 var d = DateTime.Parse(orginData);
                 destDataControl.SetData(d);
             }
-            catch (Exception ex)
+            catch (FormatException)
             {
             }
         }

@@ -225,9 +225,9 @@ public class DataTable : MonoBehaviour
             }
             if (tableContent.GetComponent<RectTransform>().sizeDelta.x < RowWidth)
             {
-                // When the columns are wider than the content, the width is set to half the summed
-                // column width. For example, with columns of 300 and 200, it becomes 250.
-                tableContent.GetComponent<RectTransform>().sizeDelta = new Vector2(RowWidth/2, tableContent.GetComponent<RectTransform>().sizeDelta.y);
+                // When the columns are wider than the content, the width is set to the summed
+                // column width. For example, with columns of 300 and 200, it becomes 500.
+                tableContent.GetComponent<RectTransform>().sizeDelta = new Vector2(RowWidth, tableContent.GetComponent<RectTransform>().sizeDelta.y);
             }
 
             row.transform.SetParent(tableContent.transform);
@@ -314,9 +314,9 @@ public class DataTable : MonoBehaviour
         //插入位置开始，后续行位置后移一行
         foreach (DataRow elem in datarows)
         {
-            // This uses > while AddRow(int) uses >=. Here a row whose number equals insertRowNum
-            // keeps both its number and its place.
-            if (elem.rowNumber > insertRowNum)
+            // As in AddRow(int), the row that held insertRowNum moves down too, so the new row
+            // takes its number.
+            if (elem.rowNumber >= insertRowNum)
             {
                 elem.rowNumber++;
                 elem.transform.SetParent(null);
@@ -711,9 +711,9 @@ public class DataTable : MonoBehaviour
                 JArray rows = (JArray)obj[this.rowName];
                 foreach (JToken item in rows)
                 {
-                    // The row is parented to tableContent here, then detached and re-attached
-                    // inside AddRow(GameObject).
-                    GameObject inst=(GameObject)Instantiate(rowModel,tableContent.transform);
+                    // The row is parented to tableContent inside AddRow(GameObject), so it is not
+                    // counted before its number is given.
+                    GameObject inst=Instantiate(rowModel) as GameObject;
                     int rownum = AddRow(inst);
                     DataControl[] datacon = inst.GetComponentsInChildren<DataControl>();
                     foreach (DataControl elem in datacon)
@@ -816,9 +816,11 @@ public class DataTable : MonoBehaviour
     public void DeleteAllRows()
     {
         // Detaches before destroying so that rows added in the same frame count and number
-        // correctly. The tableContent height is not reduced.
+        // correctly. The tableContent height loses each row's height again.
+        RectTransform rtf = tableContent.GetComponent<RectTransform>();
         foreach (Transform elem in rowObjects)
         {
+            rtf.sizeDelta = new Vector2(rtf.sizeDelta.x, rtf.sizeDelta.y - elem.GetComponent<LayoutElement>().minHeight);
             elem.transform.SetParent(null);
             Destroy(elem.gameObject);
         }
@@ -889,6 +891,11 @@ public class DataTable : MonoBehaviour
             elem.transform.SetParent(null);
         }
         rows.Sort(SortCompare);
+        // SortCompare puts the bigger value first, so ascending order is its reverse.
+        if (asc)
+        {
+            rows.Reverse();
+        }
         foreach (DataRow elem in rows)
         {
             elem.transform.SetParent(tableContent.transform);
@@ -1093,8 +1100,8 @@ public class DataTable : MonoBehaviour
             JArray rows = JArray.Parse(JsonString);
             foreach (JToken row in rows)
             {
-                bool res = row["Result"].Value<bool>("Result");
-                int rowN = row["Row"].Value<int>("Row");
+                bool res = row.Value<bool>("Result");
+                int rowN = row.Value<int>("Row");
                 if (res == true)
                 {
                     SetRowStatus(rowN, RowStatus.OldRow);
@@ -1447,10 +1454,11 @@ public class DataTable : MonoBehaviour
     public void MoveToRow(int row){
 		if(scrollRoutine!=null)
             StopCoroutine(scrollRoutine);
+        isScroll = false;
         curRow = row;
-        // Jumps straight to the row with no easing. With rowCount 11 and curRow 1, destPos is 10 /
-        // 10 = 1.
-        float destPos = (float)(rowCount - curRow) / (float)(rowCount - 1);
+        // Jumps straight to the row with no easing, to where ScrollRoutine eases. With rowCount
+        // 10, curRow 0 gives destPos 1, the top.
+        float destPos = (float)(rowCount - curRow) / (float)(rowCount);
         ScrollRect scrollRect = GetComponent<ScrollRect>();
         scrollRect.verticalNormalizedPosition= destPos;
     }

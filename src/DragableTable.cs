@@ -118,11 +118,11 @@ public class DragableTable : MonoBehaviour {
 	}
 
 	public void Retrieve(){
-		// The wait box is shown even when a load is already running.
-		MessageBox.ShowWait("正在读取数据，请稍候……");	
+		// The wait box is shown only when a load starts, as only the reload's ShowData hides it.
 		if(beLoading){
 			return;
 		}
+		MessageBox.ShowWait("正在读取数据，请稍候……");	
 		beLoading = true;
 		ClearRows();
 		
@@ -183,7 +183,11 @@ public class DragableTable : MonoBehaviour {
 			}
 			int rowNumber = (int)(obj["RowNumber"]);
 			if(rowNumber > 0){ 
-				// New rows are appended to the cache. Only the first five are displayed now.
+				// New rows are appended to the cache, begun here when no load filled it before. Only
+				// the first five are displayed now.
+				if(allDatas == null){
+					allDatas = new JArray();
+				}
 				allDatas.Merge((JArray)(obj["Datas"]));
 				totalCount += rowNumber;			
 

@@ -144,8 +144,9 @@ public class IntegerScroll : MonoBehaviour
     {
         curRow = row;
         SelectRow(row);
-        // Expects rowCount greater than showCount; otherwise the divisor is zero.
-        scrollRect.verticalNormalizedPosition = row / (float)(rowCount - showCount);
+        // Centres the row, counted from the top as the snap in Update counts it. Expects rowCount
+        // greater than showCount; otherwise the divisor is zero.
+        scrollRect.verticalNormalizedPosition = (rowCount - row - showCount / 2) / (float)(rowCount - showCount);
     }
 
     /// <summary>
@@ -211,7 +212,9 @@ public class IntegerScroll : MonoBehaviour
     /// <param name="row"></param>
     public void MoveToRow(int row)
     {
-        curRow = row;
+        // row counts the rows scrolled from the bottom; curRow is the row centred there, as the
+        // snap in Update sets it.
+        curRow = rowCount - row - showCount / 2;
         scrollRect.verticalNormalizedPosition = row / (float)(rowCount - showCount);
     }
 

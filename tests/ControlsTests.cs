@@ -67,6 +67,9 @@ public class ControlsTests : Harness
         DataControl amount = Field(canvas, "amount", DataTypeId.Money, Rule(CompareOper.dataType, null, "金额最多两位小数"), Rule(CompareOper.bigger, "0", "金额须大于0"));
         DataControl name = Field(canvas, "name", DataTypeId.ShortText, Rule(CompareOper.lengthNoBigger, "8", "名称不超过四个汉字"));
         DataControl day = Field(canvas, "day", DataTypeId.Datetime, Rule(CompareOper.bigger, "DateTime.Now", "日期须晚于今天"));
+        DataControl photo = Field(canvas, "photo", DataTypeId.Image, Rule(CompareOper.dataType, null, "请选择图片"));
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".jpg");
+        File.WriteAllBytes(file, new byte[] { 0xFF, 0xD8 });
 
         Assert.Equal("请输入手机号码", Refusal(phone, " "));
         Assert.Equal("请输入正确的手机号码", Refusal(phone, "1380000000"));
@@ -79,6 +82,9 @@ public class ControlsTests : Harness
         Assert.Null(Refusal(name, "鲜运冷链"));
         Assert.Equal("日期须晚于今天", Refusal(day, DateTime.Now.ToString("yyyy-MM-dd")));
         Assert.Null(Refusal(day, DateTime.Now.AddDays(1).ToString("yyyy-MM-dd")));
+        Assert.Null(Refusal(photo, file));
+        File.Delete(file);
+        Assert.Equal("请选择图片", Refusal(photo, file));
     }
 
     /// <summary>A field whose click opens the picker, holding the value, the picker built and opened.</summary>
@@ -152,6 +158,24 @@ public class ControlsTests : Harness
         Choose(pooled, "Choice", "不拼车");
         Assert.Equal("不拼车", Confirm(pooled));
         Assert.False(pool.isOn);
+    }
+
+    // J38: a wheel moved to a row as it opens, or scrolled to one, keeps as its row the one it centres, as its snap reads it.
+    [Fact]
+    public void WheelsKeepTheRowTheyCentre()
+    {
+        DataControl day = Picked(canvas, "day", DataTypeId.Datetime, Pickers.DateScroll(), "2026-12-05", "yyyy-MM-dd");
+        IntegerScroll days = day.DateScrollInst.transform.FindChild("Day").GetComponent<IntegerScroll>();
+        Func<int> snapped = () =>
+        {
+            days.scrollRect.beDraged = true;
+            EngineHost.Step();
+            return days.curRow;
+        };
+        int moved = days.curRow;
+        Assert.Equal(moved, snapped());
+        days.ScrollToRow(10);
+        Assert.Equal(10, snapped());
     }
 
     // J38: the calendar under a date field turns the year with the month and writes the day clicked.
@@ -251,6 +275,32 @@ public class ControlsOnServerTests : AppHarness
         Assert.Equal(23, rows());
         Do("swipe Content down");
         Assert.Equal(10, rows());
+    }
+
+    // J41: after a first load that failed, a pull at the bottom shows the page it asks for; a reload pulled while the next page loads leaves no wait box.
+    [Fact]
+    public void RecordPullsAfterAFailureOrWhileLoading()
+    {
+        for (int i = 0; i < 20; i++) Store.AccountRecords.Add(new ColdChainServer.Row { ["usrId"] = "13900000002", ["FuHao"] = "+", ["Amount"] = "1.00", ["orderId"] = "订单号:DD20261201" + i });
+        Do("type phonenumber 13900000002", "type password 123456", "click LoginButton", "click AccountButton");
+        string served = CWebServiceClient.serverUrl;
+        CWebServiceClient.serverUrl = "http://127.0.0.1:1/";
+        Do("click RecordButton");
+        CWebServiceClient.serverUrl = served;
+        Func<int> rows = () => GameObject.Find("Content").GetComponentsInChildren<DataRow>().Length;
+        Assert.Equal(0, rows());
+        Do("swipe Content up");
+        Assert.Equal(5, rows());
+
+        Do("swipe Content up", "swipe Content up", "swipe Content up");
+        DragableTable table = GameObject.Find("Content").transform.GetComponentInParent<DragableTable>();
+        ScrollRect scroll = table.GetComponent<ScrollRect>();
+        scroll.verticalNormalizedPosition = 0;
+        table.OnEndDrag();
+        scroll.verticalNormalizedPosition = 1;
+        table.OnEndDrag();
+        Assert.DoesNotContain("MessageShowWait", Do("wait 1", "show"));
+        Assert.Equal(23, rows());
     }
 
     // J42: LoginScript logs in through its form, keeps the user name and closes the form; a refusal leaves both.

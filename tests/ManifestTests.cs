@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -121,6 +122,71 @@ public class ManifestTests : AppHarness
         Assert.Equal("1", Store.Manifests.First(m => m["orderId"] == "DD2026120104")["submitted"]);
         Do("click MessageBox(Clone)/SureButton", "click SubmitButton");
         Assert.Contains("message: 货物清单提交失败。原因：货物清单已提交，不能再次提交", Do("click ConfirmBox(Clone)/SureButton"));
+    }
+
+    // J30: the table numbers its lines from 0 as shown and a line put in at a place takes that number; a sort goes the way asked; a submit's reply marks the saved rows and names the others.
+    [Fact]
+    public void TableNumbersSortsAndReadsASubmitReply()
+    {
+        OpenOrder("04");
+        Do("click BillListButton");
+        DataTable table = GameObject.Find("Table").GetComponent<DataTable>();
+        Func<string> numbers = () => string.Join(",", table.GetComponentsInChildren<DataRow>().Select(r => r.rowNumber));
+        Assert.Equal("0,1", numbers());
+        table.SortByDataField("manfstSeq");
+        Assert.Equal("冷鲜猪肉白条 冷鲜猪排骨", Lines());
+        table.SortByDataField("manfstSeq", false);
+        Assert.Equal("冷鲜猪排骨 冷鲜猪肉白条", Lines());
+
+        table.SetRowStatus(0, RowStatus.OldModified);
+        table.ExampleSubmitCallBack("[{\"Result\":true,\"Row\":0},{\"Result\":false,\"Row\":1}]");
+        Assert.Equal(RowStatus.OldRow, table.GetComponentInChildren<DataRow>().rowStatus);
+        Assert.Contains("数据提交结束，共有1行数据受到影响，第2未能成功保存", Do("show"));
+
+        table.AddRow(UnityEngine.Object.Instantiate(table.GetComponentInChildren<DataRow>().gameObject), 1);
+        Assert.Equal("0,1,2", numbers());
+    }
+
+    /// <summary>A table with a title row of two columns, 300 and 200 wide, over a content 400 wide, its rows 80 high.</summary>
+    static DataTable TitledTable()
+    {
+        GameObject go = Layout.Node(Layout.Canvas("Sheet"), "Table", false);
+        go.AddComponent<UnityEngine.UI.ScrollRect>();
+        var table = go.AddComponent<DataTable>();
+        GameObject content = Layout.Node(go, "Content");
+        content.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 0);
+        Layout.Set(table, "tableContent", content);
+        Layout.Set(table, "hasTitle", true);
+        Layout.Set(table, "rowModel", Layout.Prefab(() => new GameObject("Row")));
+        Layout.Set(table, "gridModel", Layout.Prefab(() => Layout.Label(null, "Cell").gameObject));
+        Layout.Set(table, "titleBarModel", Layout.Prefab(() =>
+        {
+            var bar = Layout.Button(null, "Title", null, "");
+            bar.gameObject.AddComponent<UnityEngine.UI.Image>();
+            bar.gameObject.AddComponent<UnityEngine.UI.LayoutElement>();
+            return bar.gameObject;
+        }).GetComponent<UnityEngine.UI.Button>());
+        table.rowHeight = 80;
+        table.columns = new[] { 300, 200 }.Select(w => new ColumnInfo { title = "货物", dataField = "goodsNm", width = w }).ToList();
+        go.SetActive(true);
+        return table;
+    }
+
+    // J30: a table widens its content to its columns, keeps its height to its rows over reloads, and moves to its one row at the top.
+    [Fact]
+    public void TableFitsItsColumnsAndRows()
+    {
+        DataTable table = TitledTable();
+        RectTransform content = table.transform.FindChild("Content").GetComponent<RectTransform>();
+        Assert.Equal(500, content.sizeDelta.x);
+        string twoRows = "{\"RowNumber\":2,\"Datas\":[{\"goodsNm\":\"冷鲜猪蹄\"},{\"goodsNm\":\"冷鲜猪排骨\"}]}";
+        table.ShowData(twoRows);
+        table.ShowData(twoRows);
+        Assert.Equal(80 + 2 * 80, content.sizeDelta.y);
+
+        table.ShowData("{\"RowNumber\":1,\"Datas\":[{\"goodsNm\":\"冷鲜猪蹄\"}]}");
+        table.MoveToRow(0);
+        Assert.Equal(1, table.GetComponent<UnityEngine.UI.ScrollRect>().verticalNormalizedPosition);
     }
 
     // J31: a photo and every field needed; the category from its wheel, the types from their toggles, a shipping mark added and removed.

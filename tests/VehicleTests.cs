@@ -101,7 +101,15 @@ public class VehicleTests : FleetHarness
         Assert.Equal(("2", "皖B20002"), (LocalInfoAccess.GetLocalInfo("vhcleEdit", "vhcleEditType"), LocalInfoAccess.GetLocalInfo("vhcleEdit", "pltNum")));
     }
 
-    // J17, J39: the vehicle's page with its review state and photos (one viewed large, a touch closes it), an edit, a delete.
+    /// <summary>The bytes of the picture an image field shows (kept by the stand-in, which draws nothing).</summary>
+    static byte[] Shown(string field)
+    {
+        const System.Reflection.BindingFlags kept = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        object picture = typeof(RawImage).GetField("image", kept).GetValue(GameObject.Find(field).GetComponentInChildren<RawImage>());
+        return (byte[])typeof(Texture).GetField("data", kept).GetValue(picture);
+    }
+
+    // J17, J39: the vehicle's page with its review state and photos (one viewed large, a touch closes it, one not taken opens nothing), an edit, a delete; opened again, the photo kept on the phone is shown.
     [Fact]
     public void ShowsEditsAndDeletesAVehicle()
     {
@@ -121,12 +129,16 @@ public class VehicleTests : FleetHarness
         EngineHost.Click(large.gameObject);
         Do("wait 1");
         Assert.True(large == null);
+        Assert.DoesNotContain("error", Do("click lcnViceImg"));
+        Assert.Null(GameObject.Find("Canvas").GetComponentInChildren<CheckImage>());
 
         Assert.Contains("question: 您确定要保存该车辆的信息吗？", Do("type lcnExpDate 2028-01-15", "click SaveButton"));
         Assert.Contains("page back", Do("click SureButton", "wait 2"));
         Assert.Equal((new DateTime(2028, 1, 15), "审核中", image), (DateTime.Parse(car["lcnExpDate"]), car["authStat"], car["lcnMainImg"]));
 
-        Do("click Content/皖A10001", "wait 1", "click DeleteButton");
+        Do("click Content/皖A10001", "wait 1");
+        Assert.Equal(new byte[] { 7, 8, 9 }, Shown("lcnMainImg"));
+        Do("click DeleteButton");
         Assert.Contains("scene loaded: CarManage", Do("click SureButton"));
         Assert.Empty(Store.Vehicles);
     }

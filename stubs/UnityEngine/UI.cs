@@ -233,7 +233,7 @@ namespace UnityEngine.UI
         public float preferredHeight { get { return prefHeight; } set { prefHeight = value; } }
         public float preferredWidth { set { prefWidth = value; } }
         public float minWidth { set { mWidth = value; } }
-        public float minHeight { set { mHeight = value; } }
+        public float minHeight { get { return mHeight; } set { mHeight = value; } }
     }
 
     public class ContentSizeFitter : MonoBehaviour
