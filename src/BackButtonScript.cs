@@ -59,6 +59,8 @@ public class BackButtonScript
                 GameObject.DestroyImmediate(go);
         }
 
+        // Moved into the active scene first, so the detached children are its roots again.
+        SceneManager.MoveGameObjectToScene(sceneBufferObject, curScezn);
         // Runs backwards because detaching a child shifts the indices of the ones after it.
         for (int i = sceneBufferObject.transform.childCount - 1; i >= 0; --i)
         {
@@ -227,7 +229,7 @@ public class BackButtonScript
             curCanvas = rememberObj;
             SceneManager.LoadScene(sceneName);
         }
-        else
+        else if (rememberObj != null)
             // 否则直接进入
             rememberObj.SetActive(false);
     }

@@ -47,11 +47,10 @@ public class CarGPS : MonoBehaviour {
         while (startGPS)
         {
             yield return new WaitForSeconds(60);
-            StartCoroutine(StartGPS());
+            yield return StartCoroutine(StartGPS());
             if (OnGPSChanged != null)
             {
-                // Fires right after a new reading starts, before that reading ends, so listeners
-                // get the city from the previous reading.
+                // Fires once the new reading has ended, so listeners get its city.
                 OnGPSChanged();
             }
         }
@@ -70,7 +69,7 @@ public class CarGPS : MonoBehaviour {
             maxWait--;
         }
 
-        if (ShowMap.InputPosToBaiduGPS(Input.location.lastData.longitude, Input.location.lastData.latitude, out curLongtitude, out curLatitude))
+        if (Input.location.status == LocationServiceStatus.Running && ShowMap.InputPosToBaiduGPS(Input.location.lastData.longitude, Input.location.lastData.latitude, out curLongtitude, out curLatitude))
         {
             //向上值班传递cityInfo
             cityInfo = ShowMap.GetProvinceCityBytPosition(curLongtitude,curLatitude);           

@@ -19,7 +19,7 @@ public class Loading : MonoBehaviour {
         }
         else
         {
-            gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0 * Screen.width, 0 * Screen.height);
+            gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(50f / 1080 * Screen.width, 50f / 1920 * Screen.height);
         }
     }
 }

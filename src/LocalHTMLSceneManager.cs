@@ -37,20 +37,23 @@ public class LocalHTMLSceneManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Create a new web view game object
+    /// Create the web view game object, or reuse the one there is
     /// </summary>
     /// <returns>Returns the create webview</returns>
     private UniWebView CreateWebView()
     {
-        // An existing "WebView" object is reused, but every call adds one more UniWebView
-        // component to it.
+        // An existing "WebView" object and its UniWebView component are reused.
         var webViewGameObject = GameObject.Find("WebView");
         if (webViewGameObject == null)
         {
             webViewGameObject = new GameObject("WebView");
         }
 
-        var webView = webViewGameObject.AddComponent<UniWebView>();
+        var webView = webViewGameObject.GetComponent<UniWebView>();
+        if (webView == null)
+        {
+            webView = webViewGameObject.AddComponent<UniWebView>();
+        }
         // The toolbar is shown on each created view.
         webView.toolBarShow = true;
         return webView;

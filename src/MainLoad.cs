@@ -42,6 +42,11 @@ public class MainLoad : MonoBehaviour
         CarGPS.OnGPSChanged += ListeningGPS;
     }
 
+    private void OnDestroy()
+    {
+        CarGPS.OnGPSChanged -= ListeningGPS;
+    }
+
     public void Initialize()
     {
         dw.Submit(InitializeCheck, null);
@@ -211,7 +216,7 @@ public class MainLoad : MonoBehaviour
         }
 
         //To get position method 2
-        if (ShowMap.InputPosToBaiduGPS(Input.location.lastData.longitude, Input.location.lastData.latitude, out curLongtitude, out curLatitude))
+        if (Input.location.status == LocationServiceStatus.Running && ShowMap.InputPosToBaiduGPS(Input.location.lastData.longitude, Input.location.lastData.latitude, out curLongtitude, out curLatitude))
         {
             string cityInfo = ShowMap.GetProvinceCityBytPosition(curLongtitude, curLatitude);
             if (currentCity != null && gpsCity != null)
@@ -241,7 +246,10 @@ public class MainLoad : MonoBehaviour
                 MessageBox.ShowMessage(jo["ErrorMessage"].ToString(), "示例物流——温馨提示");
             }
         }
-        catch { }
+        catch (Exception e)
+        {
+            MessageBox.ShowMessage("服务器出现异常，异常提示：" + e.Message, "示例物流——温馨提示");
+        }
     }
 
     public void OrderInit(string filter)
@@ -288,7 +296,10 @@ public class MainLoad : MonoBehaviour
 
             }
         }
-        catch { }
+        catch (Exception e)
+        {
+            MessageBox.ShowMessage("服务器出现异常，异常提示：" + e.Message, "示例物流——温馨提示");
+        }
     }
     private void ChangeStat1CallBack(string JSONString)
     {
@@ -302,7 +313,10 @@ public class MainLoad : MonoBehaviour
                 MessageBox.ShowMessage(jResult["ErrorMessage"].ToString(), "示例物流——温馨提示");
             }
         }
-        catch { }
+        catch (Exception e)
+        {
+            MessageBox.ShowMessage("服务器出现异常，异常提示：" + e.Message, "示例物流——温馨提示");
+        }
     }
 
     public void UpdateToTakeCount()

@@ -74,6 +74,7 @@ public class MessageBox : MonoBehaviour {
     public static GameObject GenerateMessageBox() {
         // Z is reset to 0 so the notice sits on the canvas plane.
         GameObject res = Instantiate(Resources.Load<GameObject>("Prefabs/MessageBox"), GetRootCanvas().transform);   
+        instance = res.GetComponent<MessageBox>();
         res.transform.localPosition = new Vector3(res.transform.localPosition.x, res.transform.localPosition.y, 0);
         RectTransform pos = res.GetComponent<RectTransform>();
         // Zero offsets make the rect match its anchors.
@@ -87,8 +88,12 @@ public class MessageBox : MonoBehaviour {
     }
     public static MessageBox GetInstance() {
         // Both panels are rebuilt if either has been destroyed, for example with the canvas they
-        // were parented to.
+        // were parented to; the one left is destroyed first.
         if (instance == null || messagePanel == null || confirmPanel == null) {
+            if (messagePanel != null)
+                DestroyImmediate(messagePanel);
+            if (confirmPanel != null)
+                DestroyImmediate(confirmPanel);
             messagePanel=GenerateMessageBox();
             confirmPanel = Instantiate(Resources.Load<GameObject>("Prefabs/ConfirmBox"));
             // SetParent keeps the world transform, which is why the scale is forced back to 1
@@ -215,6 +220,7 @@ public class MessageBox : MonoBehaviour {
         // Created once, but re-parented on every call so it follows a canvas change.
         waitPanel.transform.SetParent(GetRootCanvas().transform);
         waitPanel.SetActive(true);
+        waitPanel.GetComponentInChildren<Text>().text = message;
 	}
 
     public static void ShowTotalInfo(string message) {

@@ -34,7 +34,7 @@ public struct UniWebViewMessage {
 
 	public UniWebViewMessage(string rawMessage) {
 		this.rawMessage = rawMessage;
-		string[] loc = rawMessage.Split(new string [] { "://" }, System.StringSplitOptions.None);
+		string[] loc = rawMessage.Split(new string [] { "://" }, 2, System.StringSplitOptions.None);
 		if (loc.Length >= 2) {
 			scheme = loc[0];
 			string pathAndQuery = string.Empty;

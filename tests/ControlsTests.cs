@@ -234,6 +234,17 @@ public class ControlsOnServerTests : AppHarness
         Assert.DoesNotContain("typeModel/List", page);
     }
 
+    // J41: on a smaller screen the spinner keeps its share of the screen.
+    [Fact]
+    public void WaitSpinnerScalesWithTheScreen()
+    {
+        EngineHost.screenWidth = 720;
+        EngineHost.screenHeight = 1280;
+        Do("type phonenumber 13800000001", "type password 123456", "click LoginButton", "click CarButton", "click 车辆类型", "click typeModel/List/冷藏车");
+        Vector2 spinner = GameObject.Find("Canvas").transform.FindChild("MessageShowWait(Clone)/Loading").GetComponent<RectTransform>().sizeDelta;
+        Assert.Equal("33.3 33.3", spinner.x.ToString("0.0") + " " + spinner.y.ToString("0.0"));
+    }
+
     // J41: the driver's records: a swipe up at the bottom shows five more cached rows, then asks for the next page; a swipe down at the top reloads.
     [Fact]
     public void RecordSwipesShowFiveRowsMoreThenTheNextPage()

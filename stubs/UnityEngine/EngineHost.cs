@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the host's side of it, the stand-in's own addition. The host
 // (player/ or a test) sets the scene and resource loaders, steps frames of simulated time, and
-// hands in input: keys, the pointer, the device location.
+// hands in input: keys, the pointer, the device location, the screen's size.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -22,6 +22,8 @@ namespace UnityEngine
         /// <summary>Exceptions and errors the engine logged, as Unity's console would show them.</summary>
         public static readonly List<string> errors = new List<string>();
         public static bool quitRequested;
+        /// <summary>The device's screen, in pixels.</summary>
+        public static int screenWidth = 1080, screenHeight = 1920;
         public static int frameCount;
 
         internal static double time;
@@ -99,6 +101,8 @@ namespace UnityEngine
             mouseDown = mouseHeld = dragging = locationEnabled = quitRequested = false;
             time = 0;
             frameCount = 0;
+            screenWidth = 1080;
+            screenHeight = 1920;
             activeScene = "";
             pendingScene = null;
             SceneManager.ClearHandlers();

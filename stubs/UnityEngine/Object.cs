@@ -122,6 +122,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
             if (active == value) return;
             active = value;
             EngineHost.Refresh(this);
@@ -354,6 +355,7 @@ namespace UnityEngine
                 Call("OnDisable");
             }
             if (destroying || (owner != null && !owner.activeInHierarchy)) StopAllCoroutines();
+            if (destroying && awoken) Call("OnDestroy");
         }
     }
 

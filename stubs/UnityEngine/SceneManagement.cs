@@ -30,6 +30,8 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene(EngineHost.activeScene); }
         public static void LoadScene(string sceneName) { EngineHost.LoadScene(sceneName); }
         public static void LoadScene(int sceneBuildIndex) { EngineHost.LoadScene(EngineHost.buildScenes[sceneBuildIndex]); }
+        /// <summary>Moves a root into the loaded scene: no longer kept by DontDestroyOnLoad.</summary>
+        public static void MoveGameObjectToScene(GameObject go, Scene scene) { go.dontDestroy = false; }
 
         internal static void RaiseLoaded(Scene scene)
         {

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: Transform and RectTransform. Positions are kept, not computed
 // through rotation or scale; the parent and children make the object tree. An object taken out of
-// a root kept by DontDestroyOnLoad becomes a root of the loaded scene (how BackButtonScript brings a
-// page back).
+// its parent becomes a root of the scene its old root was in: kept by DontDestroyOnLoad if that
+// root was, as in Unity; a parent that is the object itself or under it is refused.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,13 +35,15 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentTransform) return;
+            for (Transform t = p; t != null; t = t.parentTransform) if (t == this) return;
             Vector3 world = position;
+            bool kept = gameObject.RootObject().dontDestroy;
             Detach();
             GameObject go = gameObject;
             if (p == null)
             {
                 go.asset = false;
-                go.dontDestroy = false;
+                go.dontDestroy = kept;
                 EngineHost.roots.Add(go);
             }
             else

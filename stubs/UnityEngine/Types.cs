@@ -94,10 +94,16 @@ namespace UnityEngine
         internal static void LogException(Exception e) { LogError(e.ToString()); }
     }
 
+    /// <summary>Thrown where a destroyed object is used, as Unity does.</summary>
+    public class MissingReferenceException : SystemException
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public static class Screen
     {
-        public static int width { get { return 1080; } }
-        public static int height { get { return 1920; } }
+        public static int width { get { return EngineHost.screenWidth; } }
+        public static int height { get { return EngineHost.screenHeight; } }
     }
 
     public static class Application
