@@ -122,6 +122,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
             if (active == value) return;
             active = value;
             EngineHost.Refresh(this);
@@ -253,7 +254,7 @@ namespace UnityEngine
             foreach (var child in rectTransform.children.ToArray()) child.owner.DestroyTree();
             foreach (var c in components.ToArray())
             {
-                if (c is MonoBehaviour mb) { mb.Disable(true); if (mb.awoken) mb.Call("OnDestroy"); }
+                if (c is MonoBehaviour mb) mb.Disable(true);
                 c.destroyed = true;
             }
             rectTransform.Detach();
@@ -354,6 +355,7 @@ namespace UnityEngine
                 Call("OnDisable");
             }
             if (destroying || (owner != null && !owner.activeInHierarchy)) StopAllCoroutines();
+            if (destroying && awoken) Call("OnDestroy");
         }
     }
 
