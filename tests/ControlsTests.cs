@@ -269,39 +269,49 @@ public class ControlsOnServerTests : AppHarness
         Assert.Equal("33.3 33.3", spinner.x.ToString("0.0") + " " + spinner.y.ToString("0.0"));
     }
 
+    /// <summary>The driver, with twenty records more, logged in and on his account page.</summary>
+    void OpenAccountWithTwentyRecords()
+    {
+        for (int i = 0; i < 20; i++) Store.AccountRecords.Add(new ColdChainServer.Row { ["usrId"] = "13900000002", ["FuHao"] = "+", ["Amount"] = "1.00", ["orderId"] = "订单号:DD20261201" + i });
+        Do("type phonenumber 13900000002", "type password 123456", "click LoginButton", "click AccountButton");
+    }
+
+    /// <summary>The rows the record list shows.</summary>
+    static int RecordRows()
+    {
+        return GameObject.Find("Content").GetComponentsInChildren<DataRow>().Length;
+    }
+
     // J41: the driver's records: a swipe up at the bottom shows five more cached rows, then asks for the next page; a swipe down at the top reloads.
     [Fact]
     public void RecordSwipesShowFiveRowsMoreThenTheNextPage()
     {
-        for (int i = 0; i < 20; i++) Store.AccountRecords.Add(new ColdChainServer.Row { ["usrId"] = "13900000002", ["FuHao"] = "+", ["Amount"] = "1.00", ["orderId"] = "订单号:DD20261201" + i });
-        Do("type phonenumber 13900000002", "type password 123456", "click LoginButton", "click AccountButton", "click RecordButton");
-        Func<int> rows = () => GameObject.Find("Content").GetComponentsInChildren<DataRow>().Length;
+        OpenAccountWithTwentyRecords();
+        Do("click RecordButton");
 
-        Assert.Equal(10, rows());
+        Assert.Equal(10, RecordRows());
         Do("swipe Content up");
-        Assert.Equal(15, rows());
+        Assert.Equal(15, RecordRows());
         Do("swipe Content up");
-        Assert.Equal(20, rows());
+        Assert.Equal(20, RecordRows());
         Do("swipe 订单号:DD2026120116 up");
-        Assert.Equal(23, rows());
+        Assert.Equal(23, RecordRows());
         Do("swipe Content down");
-        Assert.Equal(10, rows());
+        Assert.Equal(10, RecordRows());
     }
 
     // J41: after a first load that failed, a pull at the bottom shows the page it asks for; a reload pulled while the next page loads leaves no wait box.
     [Fact]
     public void RecordPullsAfterAFailureOrWhileLoading()
     {
-        for (int i = 0; i < 20; i++) Store.AccountRecords.Add(new ColdChainServer.Row { ["usrId"] = "13900000002", ["FuHao"] = "+", ["Amount"] = "1.00", ["orderId"] = "订单号:DD20261201" + i });
-        Do("type phonenumber 13900000002", "type password 123456", "click LoginButton", "click AccountButton");
+        OpenAccountWithTwentyRecords();
         string served = CWebServiceClient.serverUrl;
         CWebServiceClient.serverUrl = "http://127.0.0.1:1/";
         Do("click RecordButton");
         CWebServiceClient.serverUrl = served;
-        Func<int> rows = () => GameObject.Find("Content").GetComponentsInChildren<DataRow>().Length;
-        Assert.Equal(0, rows());
+        Assert.Equal(0, RecordRows());
         Do("swipe Content up");
-        Assert.Equal(5, rows());
+        Assert.Equal(5, RecordRows());
 
         Do("swipe Content up", "swipe Content up", "swipe Content up");
         DragableTable table = GameObject.Find("Content").transform.GetComponentInParent<DragableTable>();
@@ -311,7 +321,7 @@ public class ControlsOnServerTests : AppHarness
         scroll.verticalNormalizedPosition = 1;
         table.OnEndDrag();
         Assert.DoesNotContain("MessageShowWait", Do("wait 1", "show"));
-        Assert.Equal(23, rows());
+        Assert.Equal(23, RecordRows());
     }
 
     // J42: LoginScript logs in through its form, keeps the user name and closes the form; a refusal leaves both.

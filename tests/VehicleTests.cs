@@ -101,12 +101,10 @@ public class VehicleTests : FleetHarness
         Assert.Equal(("2", "皖B20002"), (LocalInfoAccess.GetLocalInfo("vhcleEdit", "vhcleEditType"), LocalInfoAccess.GetLocalInfo("vhcleEdit", "pltNum")));
     }
 
-    /// <summary>The bytes of the picture an image field shows (kept by the stand-in, which draws nothing).</summary>
+    /// <summary>The bytes of the picture an image field shows.</summary>
     static byte[] Shown(string field)
     {
-        const System.Reflection.BindingFlags kept = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        object picture = typeof(RawImage).GetField("image", kept).GetValue(GameObject.Find(field).GetComponentInChildren<RawImage>());
-        return (byte[])typeof(Texture).GetField("data", kept).GetValue(picture);
+        return ((Texture2D)GameObject.Find(field).GetComponentInChildren<RawImage>().texture).EncodeToJPG(100);
     }
 
     // J17, J39: the vehicle's page with its review state and photos (one viewed large, a touch closes it, one not taken opens nothing), an edit, a delete; opened again, the photo kept on the phone is shown.

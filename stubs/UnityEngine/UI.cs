@@ -34,7 +34,7 @@ namespace UnityEngine.UI
     public class RawImage : Graphic
     {
         Texture image;
-        public Texture texture { set { image = value; } }
+        public Texture texture { get { return image; } set { image = value; } }
     }
 
     public class Selectable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
