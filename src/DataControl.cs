@@ -81,7 +81,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 		{
 			GameObject canvas = MessageBox.GetRootCanvas();
 			//实例化一个日期滚轮控件
-			DateScrollInst = Instantiate(calenderControl,canvas.transform) as GameObject;
+			DateScrollInst = Instantiate(calenderControl,canvas.transform);
 			DateScrollInst.SetActive(false);
 			DateScrollInst.transform.localScale = new Vector3(1f, 1f, 1f);
 			//固定它的位置到中底部
@@ -1522,7 +1522,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 			}
 			else
 			{
-				detailInst = GameObject.Instantiate(detailPanel,txt.transform) as GameObject;
+				detailInst = GameObject.Instantiate(detailPanel,txt.transform);
 				detailInst.transform.localScale = new Vector3(1f,1f,1f);
 				detailInst.GetComponentInChildren<Text>().fontSize = txt.fontSize;
 				if(txt.GetComponentInParent<Image>()!=null)
