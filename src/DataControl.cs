@@ -1345,13 +1345,13 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 					insCrop.AddComponent<ImageCallBcak>().ImageLoadedFromWeb = true;
 					insCrop.name = Guid.NewGuid().ToString("D");
 					// A zero-sized control takes its parent's size for the new image child.
-					if (this.gameObject.transform.GetComponent<RectTransform>().sizeDelta == new Vector2(0f, 0f))
+					if (this.transform.GetComponent<RectTransform>().sizeDelta == new Vector2(0f, 0f))
 					{
-						insCrop.GetComponent<RectTransform>().sizeDelta = gameObject.transform.parent.GetComponent<RectTransform>().sizeDelta;
+						insCrop.GetComponent<RectTransform>().sizeDelta = transform.parent.GetComponent<RectTransform>().sizeDelta;
 					}
 					else
 					{
-						insCrop.GetComponent<RectTransform>().sizeDelta = gameObject.transform.GetComponent<RectTransform>().sizeDelta;
+						insCrop.GetComponent<RectTransform>().sizeDelta = transform.GetComponent<RectTransform>().sizeDelta;
 					}
 					imageComponent = insCrop.AddComponent<RawImage>();
 				}
@@ -1367,7 +1367,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 				// The server path is kept in a hidden child Text named "bigImagePath".
 				// OnPointerClick reads it back by that exact name to build the large-image URL, so
 				// both places must use the same name.
-				if (this.gameObject.transform.FindChild("bigImagePath") == null)
+				if (this.transform.FindChild("bigImagePath") == null)
 				{
 					GameObject savePathObject = new GameObject();
 					savePathObject.name = "bigImagePath";
@@ -1379,7 +1379,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 				}
 				else
 				{
-					GameObject savePathObject = this.gameObject.transform.FindChild("bigImagePath").gameObject;
+					GameObject savePathObject = this.transform.FindChild("bigImagePath").gameObject;
 					savePathObject.name = "bigImagePath";
 					savePathObject.transform.SetParent(this.transform);
 					savePathObject.transform.localPosition = new Vector3(0, 0, 0);
@@ -1495,7 +1495,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 					{
 						//既没有输入框也没有显示标签,那么创建一个默认的显示标签
 						GameObject labInst = new GameObject();
-						labInst.transform.SetParent(this.gameObject.transform);
+						labInst.transform.SetParent(this.transform);
 						var labby = labInst.AddComponent<Text>();
 						labby.text = filltext;
 					}
@@ -1601,7 +1601,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 		{
 			//回调控件不存在，需要在当前位置上实例化一个
 			GameObject insCrop = new GameObject();
-			insCrop.transform.SetParent(this.gameObject.transform);
+			insCrop.transform.SetParent(this.transform);
 			insCrop.name = "Image" + Guid.NewGuid().ToString("D");
 			//添加CallBcak脚本到实例化物体上
 			insCrop.AddComponent<ImageCallBcak>();
@@ -1664,9 +1664,9 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 		}
 		//判断类型是图片并且指定了可以点击查看大图
 		// An image that SetData never gave a path ("bigImagePath") has nothing to show large.
-		if(this.dataType==DataTypeId.Image && imageCheck && this.gameObject.transform.FindChild("bigImagePath") != null)
+		if(this.dataType==DataTypeId.Image && imageCheck && this.transform.FindChild("bigImagePath") != null)
 		{
-			GameObject path = this.gameObject.transform.FindChild("bigImagePath").gameObject;
+			GameObject path = this.transform.FindChild("bigImagePath").gameObject;
 			// Strips the extension and appends "big.jpg". For example, ".../a1.png" becomes
 			// ".../a1big.jpg" on the server.
 			string bigimagepath = path.GetComponent<Text>().text.Substring(0,path.GetComponent<Text>().text.LastIndexOf("."));
