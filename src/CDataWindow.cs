@@ -71,8 +71,7 @@ public class CDataWindow : MonoBehaviour
     public byte[] TextureToByte(string name)
     {
         // Returns null when the file is missing, after showing a message.
-        byte[] file = LoadTexture(name);
-        return file;
+        return LoadTexture(name);
     }
     /// <summary>
     /// 加载图片文件

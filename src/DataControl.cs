@@ -1496,8 +1496,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 						//既没有输入框也没有显示标签,那么创建一个默认的显示标签
 						GameObject labInst = new GameObject();
 						labInst.transform.SetParent(this.transform);
-						var labby = labInst.AddComponent<Text>();
-						labby.text = filltext;
+						labInst.AddComponent<Text>().text = filltext;
 					}
 				}
 				break;
@@ -1579,9 +1578,8 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 		RenderTexture.ReleaseTemporary(temp);
 		Destroy(material);
 		Destroy(tex);
-		string _path = filename;
 
-		FileStream fsWrite = File.Create(_path);
+		FileStream fsWrite = File.Create(filename);
 		fsWrite.Seek(0, SeekOrigin.Begin);
 		fsWrite.Write(bytes, 0, bytes.Length);
 		fsWrite.Close();
@@ -1685,8 +1683,7 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 				hImage.transform.localPosition = new Vector3(0, 0, 0);
 				hImage.transform.localScale = new Vector3(1, 1, 1);
 				hImage.AddComponent<RectTransform>().sizeDelta = new Vector2(1080f,1920f);
-				RawImage r = hImage.AddComponent<RawImage>();
-				r.color = new Color(0f,0f,0f,0.6f);
+				hImage.AddComponent<RawImage>().color = new Color(0f,0f,0f,0.6f);
 				hImage.AddComponent<CheckImage>();
 				//实例化图片
 				GameObject showImage = new GameObject();

@@ -37,8 +37,7 @@ public class DataInputer : MonoBehaviour
         {
             try
             {
-                var d = DateTime.Parse(orginData);
-                destDataControl.SetData(d);
+                destDataControl.SetData(DateTime.Parse(orginData));
             }
             catch (FormatException)
             {
