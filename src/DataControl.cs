@@ -1120,8 +1120,8 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 			case DataTypeId.Image:
 				string imagePath = value.ToString();
 				// The path must name an existing file before the extension test.
-				FileInfo dicInfo = new FileInfo(imagePath);
-				if (!dicInfo.Exists)
+				FileInfo fileInfo = new FileInfo(imagePath);
+				if (!fileInfo.Exists)
 				{
 					return false;
 				}
