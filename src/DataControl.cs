@@ -1664,10 +1664,10 @@ public class DataControl : MonoBehaviour, IPointerClickHandler, IPointerDownHand
 		// An image that SetData never gave a path ("bigImagePath") has nothing to show large.
 		if(this.dataType==DataTypeId.Image && imageCheck && this.transform.FindChild("bigImagePath") != null)
 		{
-			GameObject path = this.transform.FindChild("bigImagePath").gameObject;
+			GameObject savePathObject = this.transform.FindChild("bigImagePath").gameObject;
 			// Strips the extension and appends "big.jpg". For example, ".../a1.png" becomes
 			// ".../a1big.jpg" on the server.
-			string bigimagepath = path.GetComponent<Text>().text.Substring(0,path.GetComponent<Text>().text.LastIndexOf("."));
+			string bigimagepath = savePathObject.GetComponent<Text>().text.Substring(0,savePathObject.GetComponent<Text>().text.LastIndexOf("."));
 			//显示大图
 			WWW www = new WWW(CWebServiceClient.serverUrl+ bigimagepath + "big.jpg");
 			while (!www.isDone) {
