@@ -37,7 +37,6 @@ public static class  StringEnum
     /// </summary>
     public static Enum GetEnumValue(Type type, string s)
     {
-		Enum enn = null;
         // GetFields also returns the instance value field, which has no attribute and is skipped.
         FieldInfo[] fields = type.GetFields();
 
@@ -56,6 +55,6 @@ public static class  StringEnum
             }
         }
 		// Null when no member carries the text.
-		return enn;
+		return null;
     }
 }
