@@ -211,11 +211,11 @@ public class DataTable : MonoBehaviour
         // removed so it is never counted, sorted or numbered.
         if (hasTitle)
         {
-            GameObject row = GameObject.Instantiate(rowModel) as GameObject;
+            GameObject row = GameObject.Instantiate(rowModel);
             RowWidth = 0;
             foreach (ColumnInfo col in columns)
             {
-                Button colBar = GameObject.Instantiate(titleBarModel) as Button;
+                Button colBar = GameObject.Instantiate(titleBarModel);
                 colBar.GetComponentInChildren<Text>().text = col.title;
                 colBar.GetComponent<Image>().sprite = columnTitleImage;
                 colBar.GetComponent<LayoutElement>().minWidth = col.width;
@@ -252,7 +252,7 @@ public class DataTable : MonoBehaviour
             }
             if (hasCheckBox)
             {
-                GameObject cbox = GameObject.Instantiate(CheckBoxModel) as GameObject;
+                GameObject cbox = GameObject.Instantiate(CheckBoxModel);
                 cbox.transform.GetChild(0).GetComponent<Image>().sprite = titleBarModel.GetComponent<Image>().sprite;
                 cbox.transform.GetChild(1).GetComponent<Text>().color = titleBarModel.transform.GetChild(0).GetComponent<Text>().color;
                 cbox.transform.GetChild(1).GetComponent<Text>().text = "全选";
@@ -350,7 +350,7 @@ public class DataTable : MonoBehaviour
     {
         HideBlankImage();
         int offset = hasTitle ? 1 : 0;
-        GameObject row = Instantiate(rowModel) as GameObject;
+        GameObject row = Instantiate(rowModel);
         LayoutElement le = row.GetComponent<LayoutElement>();
         if (le == null)
         {
@@ -383,7 +383,7 @@ public class DataTable : MonoBehaviour
             GameObject ctrler;
             if (col.editable)
             {
-                ctrler = GameObject.Instantiate(editGridModel) as GameObject;
+                ctrler = GameObject.Instantiate(editGridModel);
                 InputField cfd = ctrler.GetComponentInChildren<InputField>();
                 // Chooses the InputField content type from the column's data type. Money uses the
                 // same decimal entry as Float.
@@ -414,7 +414,7 @@ public class DataTable : MonoBehaviour
             }
             else
             {
-                ctrler = GameObject.Instantiate(gridModel) as GameObject;
+                ctrler = GameObject.Instantiate(gridModel);
             }
             if (ctrler.GetComponent<LayoutElement>() == null)
             {
@@ -439,7 +439,7 @@ public class DataTable : MonoBehaviour
 
         if (hasCheckBox)
         {
-            GameObject cbox = Instantiate(CheckBoxModel) as GameObject;
+            GameObject cbox = Instantiate(CheckBoxModel);
             cbox.GetComponent<LayoutElement>().minWidth = 100;
             cbox.transform.SetParent(row.transform);
         }
@@ -521,7 +521,7 @@ public class DataTable : MonoBehaviour
         try
         {
             // Any failure, such as an index out of range, is printed and null is returned.
-            return (object)(GetComponentsInChildren<DataRow>()[row].GetData(column));
+            return GetComponentsInChildren<DataRow>()[row].GetData(column);
         }
         catch (Exception ex)
         {
@@ -539,7 +539,7 @@ public class DataTable : MonoBehaviour
         }
         try
         {
-            return (object)(drow.GetData(column));
+            return drow.GetData(column);
         }
         catch (Exception ex)
         {
@@ -556,7 +556,7 @@ public class DataTable : MonoBehaviour
         }
         try
         {
-            return (object)(drow.GetData(column));
+            return drow.GetData(column);
         }
         catch (Exception ex)
         {
@@ -713,7 +713,7 @@ public class DataTable : MonoBehaviour
                 {
                     // The row is parented to tableContent inside AddRow(GameObject), so it is not
                     // counted before its number is given.
-                    GameObject inst=Instantiate(rowModel) as GameObject;
+                    GameObject inst=Instantiate(rowModel);
                     int rownum = AddRow(inst);
                     DataControl[] datacon = inst.GetComponentsInChildren<DataControl>();
                     foreach (DataControl elem in datacon)
@@ -731,7 +731,7 @@ public class DataTable : MonoBehaviour
                 JArray rows = JArray.Parse(JsonString);
                 foreach (JToken item in rows)
                 {
-                    GameObject inst=Instantiate(rowModel) as GameObject;
+                    GameObject inst=Instantiate(rowModel);
                     int rownum = AddRow(inst);
                     DataControl[] datacon = inst.GetComponentsInChildren<DataControl>();
                     foreach (DataControl elem in datacon)
@@ -1304,7 +1304,7 @@ public class DataTable : MonoBehaviour
         filterRow.transform.SetParent(tableContent.transform);
         foreach (ColumnInfo col in columns)
         {
-            GameObject filters = GameObject.Instantiate(filterModel) as GameObject;
+            GameObject filters = GameObject.Instantiate(filterModel);
             Dropdown cmp = filters.GetComponentInChildren<Dropdown>();
             // The prefab's options are replaced with the comparisons allowed for this column type.
             cmp.options.Clear();

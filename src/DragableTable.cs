@@ -217,7 +217,7 @@ public class DragableTable : MonoBehaviour {
 	}
 	
 	public void AddRow(JToken obj){
-		GameObject row = (GameObject)GameObject.Instantiate(rowModel, scrollRect.content.transform);
+		GameObject row = GameObject.Instantiate(rowModel, scrollRect.content.transform);
 		// Rows instantiated under a scaled parent can inherit a scale other than 1, so scale and
 		// size are reset to the template's.
 		row.transform.localScale = new Vector3(1,1,1);  //重置缩放因子

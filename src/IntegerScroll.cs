@@ -244,7 +244,7 @@ public class IntegerScroll : MonoBehaviour
 
     public void AddData(string showData, string data)
     {
-        GameObject obj = (GameObject)Instantiate(ItemPrefab, scrollRect.content.transform);
+        GameObject obj = Instantiate(ItemPrefab, scrollRect.content.transform);
         // Resets z and scale after parenting so every row lies flat in the content plane at unit
         // size.
         obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
