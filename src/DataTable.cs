@@ -31,7 +31,7 @@ public class DataTable : MonoBehaviour
             {
                 // Joining the ToggleGroup lets only one row be on at a time. Every toggle is
                 // cleared first, so no leftover multi-selection remains.
-                if (value == true)
+                if (value)
                 {
                     foreach (Toggle tgl in tgls)
                     {
@@ -770,7 +770,7 @@ public class DataTable : MonoBehaviour
                 // Detaching first takes the row out of the layout and out of
                 // GetComponentsInChildren at once. Destroy only takes effect at the end of the
                 // frame.
-                elem.transform.SetParent(null);
+                elem.SetParent(null);
                 Destroy(elem.gameObject);
             }
         }
@@ -821,7 +821,7 @@ public class DataTable : MonoBehaviour
         foreach (Transform elem in rowObjects)
         {
             rtf.sizeDelta = new Vector2(rtf.sizeDelta.x, rtf.sizeDelta.y - elem.GetComponent<LayoutElement>().minHeight);
-            elem.transform.SetParent(null);
+            elem.SetParent(null);
             Destroy(elem.gameObject);
         }
         rowObjects.Clear();
@@ -936,11 +936,11 @@ public class DataTable : MonoBehaviour
             case DataTypeId.Bool:
                 bool bl1 = (bool)(col1.GetData());
                 bool bl2 = (bool)(col2.GetData());
-                if (bl1 == true && bl2 == false)
+                if (bl1 && !bl2)
                 {
                     return -1;
                 }
-                else if (bl2 == true && bl1 == false)
+                else if (bl2 && !bl1)
                 {
                     return 1;
                 }
@@ -1102,7 +1102,7 @@ public class DataTable : MonoBehaviour
             {
                 bool res = row.Value<bool>("Result");
                 int rowN = row.Value<int>("Row");
-                if (res == true)
+                if (res)
                 {
                     SetRowStatus(rowN, RowStatus.OldRow);
                     saveCount++;
