@@ -248,7 +248,7 @@ public class DataTable : MonoBehaviour
             {
                 // The filter row is created and parented inside GenerateFilters. The returned
                 // object is not used here.
-                GameObject filterrow = GenerateFilters();
+                GenerateFilters();
             }
             if (hasCheckBox)
             {
@@ -334,8 +334,6 @@ public class DataTable : MonoBehaviour
                 elem.transform.localScale = new Vector3(1, 1, 1);
             }
         }
-        // offset is computed but not used in this method.
-        int offset = hasTitle ? 1 : 0;
         RectTransform rtf = tableContent.GetComponent<RectTransform>();
         // tableContent grows by the new row's own height, so the scroll range keeps up with the
         // content.
@@ -349,7 +347,6 @@ public class DataTable : MonoBehaviour
     public int AddRow(int afterRow = -1)
     {
         HideBlankImage();
-        int offset = hasTitle ? 1 : 0;
         GameObject row = Instantiate(rowModel);
         LayoutElement le = row.GetComponent<LayoutElement>();
         if (le == null)
@@ -714,7 +711,7 @@ public class DataTable : MonoBehaviour
                     // The row is parented to tableContent inside AddRow(GameObject), so it is not
                     // counted before its number is given.
                     GameObject inst=Instantiate(rowModel);
-                    int rownum = AddRow(inst);
+                    AddRow(inst);
                     DataControl[] datacon = inst.GetComponentsInChildren<DataControl>();
                     foreach (DataControl elem in datacon)
                     {
@@ -732,7 +729,7 @@ public class DataTable : MonoBehaviour
                 foreach (JToken item in rows)
                 {
                     GameObject inst=Instantiate(rowModel);
-                    int rownum = AddRow(inst);
+                    AddRow(inst);
                     DataControl[] datacon = inst.GetComponentsInChildren<DataControl>();
                     foreach (DataControl elem in datacon)
                     {
@@ -1300,7 +1297,6 @@ public class DataTable : MonoBehaviour
         filterRow.AddComponent<RectTransform>();
         HorizontalLayoutGroup hlg = filterRow.AddComponent<HorizontalLayoutGroup>();
         hlg.childForceExpandHeight = true;
-        float x = 0;
         filterRow.transform.SetParent(tableContent.transform);
         foreach (ColumnInfo col in columns)
         {
