@@ -131,13 +131,13 @@ public class DataTable : MonoBehaviour
             blankPanel.transform.SetParent(GetComponent<ScrollRect>().viewport.transform, false);
             blankRect.sizeDelta = new Vector2(252, 252);
             blankRect.anchorMax = blankRect.anchorMin = new Vector2(0.5f, 0.5f);
-            RectTransform rct = GetComponent<RectTransform>();
+            RectTransform tableRect = GetComponent<RectTransform>();
             // Re-anchors the table to its parent's centre, which changes how sizeDelta positions
             // it.
-            rct.anchorMax = rct.anchorMin = new Vector2(0.5f, 0.5f);
+            tableRect.anchorMax = tableRect.anchorMin = new Vector2(0.5f, 0.5f);
             // Keeps the placeholder centred horizontally and 410 units above the bottom edge. With
             // a height of 800, y is 410 - 400 = 10.
-            blankRect.anchoredPosition = new Vector2(0, 410 - rct.sizeDelta.y / 2);
+            blankRect.anchoredPosition = new Vector2(0, 410 - tableRect.sizeDelta.y / 2);
             blankPanel.AddComponent<Image>().sprite = blankImage;
         }
         else
@@ -161,18 +161,18 @@ public class DataTable : MonoBehaviour
         ShowBlankImage();
         try
         {
-            WWWForm vf = new WWWForm();
-            vf.AddField("FilterString", RetrieveFilterString);
-            vf.AddField("pageSize", pageRowCount);
-            vf.AddField("page", page);
+            WWWForm form = new WWWForm();
+            form.AddField("FilterString", RetrieveFilterString);
+            form.AddField("pageSize", pageRowCount);
+            form.AddField("page", page);
             // userName is sent only when someone is logged in.
             if (LoginScript.userName != null)
             {
-                vf.AddField("userName", LoginScript.userName);
+                form.AddField("userName", LoginScript.userName);
             }
             // The request is asynchronous. Only errors thrown while building or sending it are
             // caught here, and ShowFunc receives the reply.
-            CWebServiceClient.Request(retrieveService, retrieveMethod, vf, ShowFunc);
+            CWebServiceClient.Request(retrieveService, retrieveMethod, form, ShowFunc);
         }
         catch (Exception ex)
         {
@@ -188,17 +188,17 @@ public class DataTable : MonoBehaviour
 
         // A GridLayoutGroup and a VerticalLayoutGroup cannot share one object. DestroyImmediate
         // removes the grid before the vertical group is added.
-        GridLayoutGroup grd = tableContent.GetComponent<GridLayoutGroup>();
-        if (grd != null)
+        GridLayoutGroup grid = tableContent.GetComponent<GridLayoutGroup>();
+        if (grid != null)
         {
-            DestroyImmediate(grd);
+            DestroyImmediate(grid);
         }
-        VerticalLayoutGroup vrt = tableContent.GetComponent<VerticalLayoutGroup>();
-        if (vrt == null)
+        VerticalLayoutGroup layout = tableContent.GetComponent<VerticalLayoutGroup>();
+        if (layout == null)
         {
-            vrt = tableContent.AddComponent<VerticalLayoutGroup>();
+            layout = tableContent.AddComponent<VerticalLayoutGroup>();
         }
-        vrt.childForceExpandHeight = false;
+        layout.childForceExpandHeight = false;
         // The content starts one rowHeight tall. AddRow then adds each row's height on top.
         tableContent.GetComponent<RectTransform>().sizeDelta = new Vector2(tableContent.GetComponent<RectTransform>().sizeDelta.x, rowHeight);
         RowWidth = 0;
@@ -381,26 +381,26 @@ public class DataTable : MonoBehaviour
             if (col.editable)
             {
                 ctrler = GameObject.Instantiate(editGridModel);
-                InputField cfd = ctrler.GetComponentInChildren<InputField>();
+                InputField inputField = ctrler.GetComponentInChildren<InputField>();
                 // Chooses the InputField content type from the column's data type. Money uses the
                 // same decimal entry as Float.
                 switch (col.dataType)
                 {
                     case DataTypeId.Number:
-                        cfd.contentType = InputField.ContentType.IntegerNumber;
+                        inputField.contentType = InputField.ContentType.IntegerNumber;
                         break;
                     case DataTypeId.Float:
-                        cfd.contentType = InputField.ContentType.DecimalNumber;
+                        inputField.contentType = InputField.ContentType.DecimalNumber;
                         break;
                     case DataTypeId.Money:
-                        cfd.contentType = InputField.ContentType.DecimalNumber;
+                        inputField.contentType = InputField.ContentType.DecimalNumber;
                         break;
                     default:
-                        cfd.contentType = InputField.ContentType.Standard;
+                        inputField.contentType = InputField.ContentType.Standard;
                         break;
                 }
                 // A characterLimit of 0 means no limit for InputField.
-                cfd.characterLimit = col.maxLength;
+                inputField.characterLimit = col.maxLength;
             }
             else if (col.dataType==DataTypeId.Image)
             {
@@ -505,12 +505,12 @@ public class DataTable : MonoBehaviour
     }
     public void SetItemData(GameObject row, string column, object data)
     {
-        DataRow gRow=row.GetComponent<DataRow>();
-        if (gRow == null)
+        DataRow dRow=row.GetComponent<DataRow>();
+        if (dRow == null)
         {
             return;
         }
-        gRow.SetData(column, data);
+        dRow.SetData(column, data);
     }
 
     public object GetItemData(int row, int column)
@@ -613,10 +613,10 @@ public class DataTable : MonoBehaviour
             // the bare-array branch below.
             try
             {
-                JObject objPase = JObject.Parse(JsonString);
-                if (objPase != null)
+                JObject parsed = JObject.Parse(JsonString);
+                if (parsed != null)
                 {
-                    obj = objPase;
+                    obj = parsed;
                 }
             }
             catch (Exception)
@@ -690,10 +690,10 @@ public class DataTable : MonoBehaviour
             JObject obj = new JObject();
             try
             {
-                JObject objPase = JObject.Parse(JsonString);
-                if (objPase != null)
+                JObject parsed = JObject.Parse(JsonString);
+                if (parsed != null)
                 {
-                    obj = objPase;
+                    obj = parsed;
                 }
             }
             catch (Exception)
@@ -1049,7 +1049,7 @@ public class DataTable : MonoBehaviour
             return;
         }
 
-        WWWForm vf = new WWWForm();
+        WWWForm form = new WWWForm();
         DataRow[] rows = GetComponentsInChildren<DataRow>();
         foreach (DataRow elem in rows)
         {
@@ -1061,24 +1061,24 @@ public class DataTable : MonoBehaviour
                 //此行被选中
                 if (cbox == null || cbox.GetComponent<Toggle>().isOn)
                 {
-                    vf.AddField("Row", elem.rowNumber);
+                    form.AddField("Row", elem.rowNumber);
                     foreach (ColumnInfo col in columns)
                     {
                         object Data = elem.GetData(col.dataField);
                         if (Data != null)
                         {
-                            vf.AddField(col.dataField, Data.ToString());
+                            form.AddField(col.dataField, Data.ToString());
                         }
                         else
                         {
-                            vf.AddField(col.dataField, string.Empty);
+                            form.AddField(col.dataField, string.Empty);
                         }
                     }
-                    vf.AddField("Status", elem.rowStatus.ToString());
+                    form.AddField("Status", elem.rowStatus.ToString());
                 }
             }
         }
-        CWebServiceClient.Request(submitService, submitMethod, vf, callBackFunc);
+        CWebServiceClient.Request(submitService, submitMethod, form, callBackFunc);
     }
     //数据保存后处理函数范例，跟服务器写的保存后返回的Json字符串有关，可复制修改----@
     public void ExampleSubmitCallBack(string JsonString)
@@ -1304,15 +1304,15 @@ public class DataTable : MonoBehaviour
             Dropdown cmp = filters.GetComponentInChildren<Dropdown>();
             // The prefab's options are replaced with the comparisons allowed for this column type.
             cmp.options.Clear();
-            string defani;
-            List<CompareOper> items = GetCompares(col.dataType, out defani);
+            string defaultOper;
+            List<CompareOper> items = GetCompares(col.dataType, out defaultOper);
             foreach (CompareOper elem in items)
             {
                 cmp.options.Add(new Dropdown.OptionData(StringEnum.GetStringValue(elem)));
             }
             // The label shows the default comparison text. UpdateFilter later reads this label
             // back to choose the comparison.
-            cmp.transform.FindChild("Label").GetComponent<Text>().text = defani;
+            cmp.transform.FindChild("Label").GetComponent<Text>().text = defaultOper;
             filters.AddComponent<LayoutElement>().minWidth = col.width;
             filters.transform.SetParent(filterRow.transform);
             filters.transform.localScale = new Vector3(1, 1, 1);
