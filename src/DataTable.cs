@@ -608,31 +608,31 @@ public class DataTable : MonoBehaviour
             ClearFilters();
 
             //加载数据
-            JObject obj = new JObject();
-            // A parse failure leaves obj as an empty JObject. That empty object falls through to
+            JObject reply = new JObject();
+            // A parse failure leaves reply as an empty JObject. That empty object falls through to
             // the bare-array branch below.
             try
             {
                 JObject parsed = JObject.Parse(JsonString);
                 if (parsed != null)
                 {
-                    obj = parsed;
+                    reply = parsed;
                 }
             }
             catch (Exception)
             { }
-            if (obj[this.messageName] != null)
+            if (reply[this.messageName] != null)
             {
-                MessageBox.ShowMessage(obj[this.messageName].ToString(), "norvitra——温馨提示");
+                MessageBox.ShowMessage(reply[this.messageName].ToString(), "norvitra——温馨提示");
             }
 
             // The object form is used only when the count field is present and greater than zero.
             // A count of 0 adds no rows, and a message, if any, is still shown.
-            if (obj[this.rowNumberName] != null && (int)(obj[this.rowNumberName]) > 0)
+            if (reply[this.rowNumberName] != null && (int)(reply[this.rowNumberName]) > 0)
             {
                 // The rows array must sit under rowName. A missing array throws inside the loop
                 // and is reported in the catch below.
-                JArray rows = (JArray)obj[this.rowName];
+                JArray rows = (JArray)reply[this.rowName];
                 foreach (JToken item in rows)
                 { 
                     int row = AddRow();
@@ -647,7 +647,7 @@ public class DataTable : MonoBehaviour
                     SetRowStatus(row, RowStatus.OldRow);
                 }
             }
-            else if (obj[this.rowNumberName]==null && obj[this.rowNumberName]==null && obj[this.messageName]==null)
+            else if (reply[this.rowNumberName]==null && reply[this.rowNumberName]==null && reply[this.messageName]==null)
             {
                 JArray rows = JArray.Parse(JsonString);
                 foreach (JToken item in rows)
@@ -687,25 +687,25 @@ public class DataTable : MonoBehaviour
             ClearFilters();
 
             //加载数据
-            JObject obj = new JObject();
+            JObject reply = new JObject();
             try
             {
                 JObject parsed = JObject.Parse(JsonString);
                 if (parsed != null)
                 {
-                    obj = parsed;
+                    reply = parsed;
                 }
             }
             catch (Exception)
             { }
-            if (obj[this.messageName] != null)
+            if (reply[this.messageName] != null)
             {
-                MessageBox.ShowMessage(obj[this.messageName].ToString(), "norvitra——温馨提示");
+                MessageBox.ShowMessage(reply[this.messageName].ToString(), "norvitra——温馨提示");
             }
 
-            if (obj[this.rowNumberName] != null && (int)(obj[this.rowNumberName]) > 0)
+            if (reply[this.rowNumberName] != null && (int)(reply[this.rowNumberName]) > 0)
             {
-                JArray rows = (JArray)obj[this.rowName];
+                JArray rows = (JArray)reply[this.rowName];
                 foreach (JToken item in rows)
                 {
                     // The row is parented to tableContent inside AddRow(GameObject), so it is not
@@ -723,7 +723,7 @@ public class DataTable : MonoBehaviour
                     inst.GetComponent<DataRow>().rowStatus = RowStatus.OldRow;
                 }
             }
-            else if (obj[this.rowNumberName]==null && obj[this.rowNumberName]==null && obj[this.messageName]==null)
+            else if (reply[this.rowNumberName]==null && reply[this.rowNumberName]==null && reply[this.messageName]==null)
             {
                 JArray rows = JArray.Parse(JsonString);
                 foreach (JToken item in rows)
@@ -1300,8 +1300,8 @@ public class DataTable : MonoBehaviour
         filterRow.transform.SetParent(tableContent.transform);
         foreach (ColumnInfo col in columns)
         {
-            GameObject filters = GameObject.Instantiate(filterModel);
-            Dropdown cmp = filters.GetComponentInChildren<Dropdown>();
+            GameObject filterPanel = GameObject.Instantiate(filterModel);
+            Dropdown cmp = filterPanel.GetComponentInChildren<Dropdown>();
             // The prefab's options are replaced with the comparisons allowed for this column type.
             cmp.options.Clear();
             string defaultOper;
@@ -1313,15 +1313,15 @@ public class DataTable : MonoBehaviour
             // The label shows the default comparison text. UpdateFilter later reads this label
             // back to choose the comparison.
             cmp.transform.FindChild("Label").GetComponent<Text>().text = defaultOper;
-            filters.AddComponent<LayoutElement>().minWidth = col.width;
-            filters.transform.SetParent(filterRow.transform);
-            filters.transform.localScale = new Vector3(1, 1, 1);
-            InputField inf = filters.GetComponentInChildren<InputField>();
+            filterPanel.AddComponent<LayoutElement>().minWidth = col.width;
+            filterPanel.transform.SetParent(filterRow.transform);
+            filterPanel.transform.localScale = new Vector3(1, 1, 1);
+            InputField inf = filterPanel.GetComponentInChildren<InputField>();
             inf.onValueChanged.AddListener(UpdateFilter);
-            FilterPanelAction fpa = filters.GetComponent<FilterPanelAction>();
+            FilterPanelAction fpa = filterPanel.GetComponent<FilterPanelAction>();
             if (fpa == null)
             {
-                fpa = filters.AddComponent<FilterPanelAction>();
+                fpa = filterPanel.AddComponent<FilterPanelAction>();
             }
             fpa.dataField = col.dataField;
         }
@@ -1472,11 +1472,11 @@ public class DataTable : MonoBehaviour
         // Each step is one fiftieth of the starting distance. The loop below stops once the
         // distance left is no bigger than one step, so the view ends within one step of the
         // target.
-        float roll = (destPos - scrollRect.verticalNormalizedPosition) / 50;
+        float step = (destPos - scrollRect.verticalNormalizedPosition) / 50;
         
-        while (Mathf.Abs(scrollRect.verticalNormalizedPosition - destPos) > Mathf.Abs(roll))
+        while (Mathf.Abs(scrollRect.verticalNormalizedPosition - destPos) > Mathf.Abs(step))
         {
-            scrollRect.verticalNormalizedPosition += roll;
+            scrollRect.verticalNormalizedPosition += step;
             yield return new WaitForSeconds(0.01f);
         }
         isScroll = false;
