@@ -93,7 +93,7 @@ public class DragableTable : MonoBehaviour {
 		if(rows != null && rows.Length > 0){
 			foreach(DataRow row in rows){
 				// Rows are detached before destruction so the layout stops counting them at once.
-				row.gameObject.transform.parent = null;
+				row.transform.parent = null;
 				DestroyImmediate(row.gameObject);
 			}
 		}
@@ -296,8 +296,7 @@ public class DragableTable : MonoBehaviour {
         {
             blankPanel = new GameObject("GridTableBlankImage");
             RectTransform rectTransform = blankPanel.AddComponent<RectTransform>();
-            ScrollRect viewport = GetComponent<ScrollRect>();
-            blankPanel.transform.SetParent(viewport.viewport.transform);
+            blankPanel.transform.SetParent(GetComponent<ScrollRect>().viewport.transform);
             // Fixed 252-pixel placeholder, centred horizontally and 386 units above the viewport
             // centre. It is created once and then only toggled.
             rectTransform.sizeDelta = new Vector2(252, 252);
