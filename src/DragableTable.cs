@@ -174,26 +174,26 @@ public class DragableTable : MonoBehaviour {
 			return;
 		}
 		try{
-			JObject obj = JObject.Parse(jsonstring);
-			if(obj["ErrorCode"].ToString() != "0000"){
-				MessageBox.ShowMessage(obj["ErrorMessage"].ToString(), "蓝鲸物流——温馨提示");
+			JObject reply = JObject.Parse(jsonstring);
+			if(reply["ErrorCode"].ToString() != "0000"){
+				MessageBox.ShowMessage(reply["ErrorMessage"].ToString(), "蓝鲸物流——温馨提示");
 			
 				MessageBox.HideMessage();
 				return;
 			}
-			int rowNumber = (int)(obj["RowNumber"]);
+			int rowNumber = (int)(reply["RowNumber"]);
 			if(rowNumber > 0){ 
 				// New rows are appended to the cache, begun here when no load filled it before. Only
 				// the first five are displayed now.
 				if(allDatas == null){
 					allDatas = new JArray();
 				}
-				allDatas.Merge((JArray)(obj["Datas"]));
+				allDatas.Merge((JArray)(reply["Datas"]));
 				totalCount += rowNumber;			
 
 				for(int i = 0; (i < 5) && (i < rowNumber); i ++)
 				{
-					AddRow(obj["Datas"][i]);
+					AddRow(reply["Datas"][i]);
 				}
                 HideBlankImage();
 			}
@@ -216,7 +216,7 @@ public class DragableTable : MonoBehaviour {
 		}
 	}
 	
-	public void AddRow(JToken obj){
+	public void AddRow(JToken rowData){
 		GameObject row = GameObject.Instantiate(rowModel, scrollRect.content.transform);
 		// Rows instantiated under a scaled parent can inherit a scale other than 1, so scale and
 		// size are reset to the template's.
@@ -234,7 +234,7 @@ public class DragableTable : MonoBehaviour {
 		foreach(DataControl dc in controls){
 			
 				// Each field control in the row reads the property named by its dataField.
-				dc.SetData(obj[dc.dataField]);
+				dc.SetData(rowData[dc.dataField]);
 			
 		}
 		rowCount ++;
@@ -251,16 +251,16 @@ public class DragableTable : MonoBehaviour {
 			return;
 		}
 		try{
-			JObject obj = JObject.Parse(jsonString);
-			if(obj["ErrorCode"].ToString() != "0000"){
+			JObject reply = JObject.Parse(jsonString);
+			if(reply["ErrorCode"].ToString() != "0000"){
 				
-				MessageBox.ShowMessage(obj["ErrorMessage"].ToString(), "蓝鲸物流——温馨提示");
+				MessageBox.ShowMessage(reply["ErrorMessage"].ToString(), "蓝鲸物流——温馨提示");
 				MessageBox.HideMessage();
 				return;
 			}
-			int rowNumber = (int)(obj["RowNumber"]);
+			int rowNumber = (int)(reply["RowNumber"]);
 			if(rowNumber > 0){
-				allDatas = (JArray)(obj["Datas"]);
+				allDatas = (JArray)(reply["Datas"]);
 				totalCount = allDatas.Count;
 
                 HideBlankImage();
@@ -272,7 +272,7 @@ public class DragableTable : MonoBehaviour {
 			// The first reload shows up to 10 of the 20 rows it asks for.
 			for(int i = 0; (i < 10) && (i < rowNumber); i ++)
 			{
-				AddRow(obj["Datas"][i]);
+				AddRow(reply["Datas"][i]);
 			}
 			
 			if(rowNumber < 20){
