@@ -47,11 +47,11 @@ public class DataRow : MonoBehaviour {
 			return	null;
 		}
 
-		foreach(DataControl tmp in list)
+		foreach(DataControl column in list)
 		{
-			if(tmp.dataField.Trim() == columnName.Trim())
+			if(column.dataField.Trim() == columnName.Trim())
 			{
-				return	tmp.GetData();
+				return	column.GetData();
 			}
 		}
 
@@ -91,11 +91,11 @@ public class DataRow : MonoBehaviour {
 
 		// Only the first column with a matching name is written; later duplicates keep their
 		// values.
-		foreach(DataControl tmp in list)
+		foreach(DataControl column in list)
 		{
-			if(tmp.dataField.Trim() == columnName.Trim())
+			if(column.dataField.Trim() == columnName.Trim())
 			{
-				tmp.SetData(data);
+				column.SetData(data);
 				break;
 			}
 		}
@@ -118,11 +118,11 @@ public class DataRow : MonoBehaviour {
 			return	null;
 		}
 
-		foreach(DataControl tmp in list)
+		foreach(DataControl column in list)
 		{
-			if(tmp.dataField.Trim() == columnName.Trim())
+			if(column.dataField.Trim() == columnName.Trim())
 			{
-				return	tmp;
+				return	column;
 			}
 		}
 
