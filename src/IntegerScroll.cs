@@ -244,12 +244,12 @@ public class IntegerScroll : MonoBehaviour
 
     public void AddData(string showData, string data)
     {
-        GameObject obj = Instantiate(ItemPrefab, scrollRect.content.transform);
+        GameObject row = Instantiate(ItemPrefab, scrollRect.content.transform);
         // Resets z and scale after parenting so every row lies flat in the content plane at unit
         // size.
-        obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
-        obj.transform.localScale = new Vector3(1, 1, 1);
-        var item = obj.GetComponent<ScrollItem>();
+        row.transform.localPosition = new Vector3(row.transform.localPosition.x, row.transform.localPosition.y, 0);
+        row.transform.localScale = new Vector3(1, 1, 1);
+        var item = row.GetComponent<ScrollItem>();
         item.SetData(showData, data);
         item.parent = this;
         // MoveToRow and the snap maths only count rows added so far.
