@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Loading : MonoBehaviour {
-    int x;
+    int angle;
 
 	// Use this for initialization
 	void Start () {
@@ -10,8 +10,8 @@ public class Loading : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        x-=4;
-        transform.localRotation = Quaternion.Euler(0, 0, x);
+        angle-=4;
+        transform.localRotation = Quaternion.Euler(0, 0, angle);
 
         if(Screen.width == 1080 && Screen.height == 1920)
         {
