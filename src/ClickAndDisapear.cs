@@ -20,8 +20,7 @@ public class ClickAndDisapear : MonoBehaviour, IPointerDownHandler
     {
         if (Input.GetButtonDown("Fire1"))
         {
-            RectTransform t = gameObject.GetComponent<RectTransform>();
-            var rect = t.rect;
+            var rect = gameObject.GetComponent<RectTransform>().rect;
             // The press is compared with the object's position on each axis against half its rect
             // size, so the check assumes a centred pivot in screen space. Any press outside closes
             // target, or this object when target is unset.
