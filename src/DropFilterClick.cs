@@ -62,17 +62,17 @@ public class DropFilterClick : MonoBehaviour, IPointerClickHandler, IPointerEnte
 
     private void ChangeTextColor()
     {
-        foreach (var text in filterText)
+        foreach (var entry in filterText)
         {
-            text.text.color = Color.black;
+            entry.text.color = Color.black;
         }
         filterText[index].text.color = new Color32(55, 172, 215, 255);
     }
 
     public void RestTextStyle() {
-        foreach (var text in filterText)
+        foreach (var entry in filterText)
         {
-            text.text.color = Color.black;
+            entry.text.color = Color.black;
         }
     }
 
