@@ -1091,7 +1091,7 @@ public class DataTable : MonoBehaviour
         try
         {
             int saveCount = 0;
-            string otherBuf = "第";
+            string failedRows = "第";
             // Expects an array of objects with Result and Row fields. Row is the row number sent
             // by Submit.
             JArray rows = JArray.Parse(JsonString);
@@ -1107,7 +1107,7 @@ public class DataTable : MonoBehaviour
                 else
                 {
                     // Failed rows are listed from 1, so row 0 shows as 1.
-                    otherBuf += rowN + 1 + ",";
+                    failedRows += rowN + 1 + ",";
                 }
             }
             if (saveCount == rows.Count)
@@ -1116,8 +1116,8 @@ public class DataTable : MonoBehaviour
             }
             else
             {
-                // The last character of otherBuf, the trailing comma, is cut off.
-                MessageBox.ShowMessage("数据提交结束，共有" + saveCount + "行数据受到影响，" + otherBuf.Substring(0, otherBuf.Length - 1) + "未能成功保存，请检查输入格式是否正确", "norvitra——温馨提示");
+                // The last character of failedRows, the trailing comma, is cut off.
+                MessageBox.ShowMessage("数据提交结束，共有" + saveCount + "行数据受到影响，" + failedRows.Substring(0, failedRows.Length - 1) + "未能成功保存，请检查输入格式是否正确", "norvitra——温馨提示");
             }
         }
         catch (Exception ex)
@@ -1132,12 +1132,12 @@ public class DataTable : MonoBehaviour
     {
         // A filter is added only if no filter with the same column, comparison and value is
         // already in the list.
-        FilterArg filt = filters.Find(delegate(FilterArg filt1)
+        FilterArg found = filters.Find(delegate(FilterArg arg)
       {
-          return filt1.filterColumn == filter.filterColumn && filt1.filterCompare == filter.filterCompare && filt1.filterValue == filter.filterValue;
+          return arg.filterColumn == filter.filterColumn && arg.filterCompare == filter.filterCompare && arg.filterValue == filter.filterValue;
       });
         //如果过滤条件尚未存在，直接加入
-        if (filt == null)
+        if (found == null)
         {
             // Filters only narrow the result. Each one hides the rows that fail it and never shows
             // rows again.
@@ -1147,15 +1147,15 @@ public class DataTable : MonoBehaviour
     }
     public void RemoveFilter(FilterArg filter)
     {
-        FilterArg filt = filters.Find(delegate(FilterArg filt1)
+        FilterArg found = filters.Find(delegate(FilterArg arg)
         {
-            return filt1.filterColumn == filter.filterColumn && filt1.filterCompare == filter.filterCompare && filt1.filterValue == filter.filterValue;
+            return arg.filterColumn == filter.filterColumn && arg.filterCompare == filter.filterCompare && arg.filterValue == filter.filterValue;
         });
         //如果过滤条件存在，移除
-        if (filt != null)
+        if (found != null)
         {
             FilterData(filter);
-            filters.Remove(filt);
+            filters.Remove(found);
         }
         // Re-shows every row, then re-applies the remaining filters, because a filter cannot undo
         // its own hiding.
