@@ -92,7 +92,7 @@ public class IntegerScroll : MonoBehaviour
 
         if (panelHeight <= 0)
         {
-            panelHeight = (GetComponent<RectTransform>()).sizeDelta.y;
+            panelHeight = GetComponent<RectTransform>().sizeDelta.y;
         }
 
         if (rowHeight <= 0)
