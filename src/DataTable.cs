@@ -31,7 +31,7 @@ public class DataTable : MonoBehaviour
             {
                 // Joining the ToggleGroup lets only one row be on at a time. Every toggle is
                 // cleared first, so no leftover multi-selection remains.
-                if (value == true)
+                if (value)
                 {
                     foreach (Toggle tgl in tgls)
                     {
@@ -131,13 +131,13 @@ public class DataTable : MonoBehaviour
             blankPanel.transform.SetParent(GetComponent<ScrollRect>().viewport.transform, false);
             blankRect.sizeDelta = new Vector2(252, 252);
             blankRect.anchorMax = blankRect.anchorMin = new Vector2(0.5f, 0.5f);
-            RectTransform rct = GetComponent<RectTransform>();
+            RectTransform tableRect = GetComponent<RectTransform>();
             // Re-anchors the table to its parent's centre, which changes how sizeDelta positions
             // it.
-            rct.anchorMax = rct.anchorMin = new Vector2(0.5f, 0.5f);
+            tableRect.anchorMax = tableRect.anchorMin = new Vector2(0.5f, 0.5f);
             // Keeps the placeholder centred horizontally and 410 units above the bottom edge. With
             // a height of 800, y is 410 - 400 = 10.
-            blankRect.anchoredPosition = new Vector2(0, 410 - rct.sizeDelta.y / 2);
+            blankRect.anchoredPosition = new Vector2(0, 410 - tableRect.sizeDelta.y / 2);
             blankPanel.AddComponent<Image>().sprite = blankImage;
         }
         else
@@ -161,18 +161,18 @@ public class DataTable : MonoBehaviour
         ShowBlankImage();
         try
         {
-            WWWForm vf = new WWWForm();
-            vf.AddField("FilterString", RetrieveFilterString);
-            vf.AddField("pageSize", pageRowCount);
-            vf.AddField("page", page);
+            WWWForm form = new WWWForm();
+            form.AddField("FilterString", RetrieveFilterString);
+            form.AddField("pageSize", pageRowCount);
+            form.AddField("page", page);
             // userName is sent only when someone is logged in.
             if (LoginScript.userName != null)
             {
-                vf.AddField("userName", LoginScript.userName);
+                form.AddField("userName", LoginScript.userName);
             }
             // The request is asynchronous. Only errors thrown while building or sending it are
             // caught here, and ShowFunc receives the reply.
-            CWebServiceClient.Request(retrieveService, retrieveMethod, vf, ShowFunc);
+            CWebServiceClient.Request(retrieveService, retrieveMethod, form, ShowFunc);
         }
         catch (Exception ex)
         {
@@ -188,17 +188,17 @@ public class DataTable : MonoBehaviour
 
         // A GridLayoutGroup and a VerticalLayoutGroup cannot share one object. DestroyImmediate
         // removes the grid before the vertical group is added.
-        GridLayoutGroup grd = tableContent.GetComponent<GridLayoutGroup>();
-        if (grd != null)
+        GridLayoutGroup grid = tableContent.GetComponent<GridLayoutGroup>();
+        if (grid != null)
         {
-            DestroyImmediate(grd);
+            DestroyImmediate(grid);
         }
-        VerticalLayoutGroup vrt = tableContent.GetComponent<VerticalLayoutGroup>();
-        if (vrt == null)
+        VerticalLayoutGroup layout = tableContent.GetComponent<VerticalLayoutGroup>();
+        if (layout == null)
         {
-            vrt = tableContent.AddComponent<VerticalLayoutGroup>();
+            layout = tableContent.AddComponent<VerticalLayoutGroup>();
         }
-        vrt.childForceExpandHeight = false;
+        layout.childForceExpandHeight = false;
         // The content starts one rowHeight tall. AddRow then adds each row's height on top.
         tableContent.GetComponent<RectTransform>().sizeDelta = new Vector2(tableContent.GetComponent<RectTransform>().sizeDelta.x, rowHeight);
         RowWidth = 0;
@@ -211,11 +211,11 @@ public class DataTable : MonoBehaviour
         // removed so it is never counted, sorted or numbered.
         if (hasTitle)
         {
-            GameObject row = GameObject.Instantiate(rowModel) as GameObject;
+            GameObject row = GameObject.Instantiate(rowModel);
             RowWidth = 0;
             foreach (ColumnInfo col in columns)
             {
-                Button colBar = GameObject.Instantiate(titleBarModel) as Button;
+                Button colBar = GameObject.Instantiate(titleBarModel);
                 colBar.GetComponentInChildren<Text>().text = col.title;
                 colBar.GetComponent<Image>().sprite = columnTitleImage;
                 colBar.GetComponent<LayoutElement>().minWidth = col.width;
@@ -248,11 +248,11 @@ public class DataTable : MonoBehaviour
             {
                 // The filter row is created and parented inside GenerateFilters. The returned
                 // object is not used here.
-                GameObject filterrow = GenerateFilters();
+                GenerateFilters();
             }
             if (hasCheckBox)
             {
-                GameObject cbox = GameObject.Instantiate(CheckBoxModel) as GameObject;
+                GameObject cbox = GameObject.Instantiate(CheckBoxModel);
                 cbox.transform.GetChild(0).GetComponent<Image>().sprite = titleBarModel.GetComponent<Image>().sprite;
                 cbox.transform.GetChild(1).GetComponent<Text>().color = titleBarModel.transform.GetChild(0).GetComponent<Text>().color;
                 cbox.transform.GetChild(1).GetComponent<Text>().text = "全选";
@@ -334,8 +334,6 @@ public class DataTable : MonoBehaviour
                 elem.transform.localScale = new Vector3(1, 1, 1);
             }
         }
-        // offset is computed but not used in this method.
-        int offset = hasTitle ? 1 : 0;
         RectTransform rtf = tableContent.GetComponent<RectTransform>();
         // tableContent grows by the new row's own height, so the scroll range keeps up with the
         // content.
@@ -349,8 +347,7 @@ public class DataTable : MonoBehaviour
     public int AddRow(int afterRow = -1)
     {
         HideBlankImage();
-        int offset = hasTitle ? 1 : 0;
-        GameObject row = Instantiate(rowModel) as GameObject;
+        GameObject row = Instantiate(rowModel);
         LayoutElement le = row.GetComponent<LayoutElement>();
         if (le == null)
         {
@@ -383,27 +380,27 @@ public class DataTable : MonoBehaviour
             GameObject ctrler;
             if (col.editable)
             {
-                ctrler = GameObject.Instantiate(editGridModel) as GameObject;
-                InputField cfd = ctrler.GetComponentInChildren<InputField>();
+                ctrler = GameObject.Instantiate(editGridModel);
+                InputField inputField = ctrler.GetComponentInChildren<InputField>();
                 // Chooses the InputField content type from the column's data type. Money uses the
                 // same decimal entry as Float.
                 switch (col.dataType)
                 {
                     case DataTypeId.Number:
-                        cfd.contentType = InputField.ContentType.IntegerNumber;
+                        inputField.contentType = InputField.ContentType.IntegerNumber;
                         break;
                     case DataTypeId.Float:
-                        cfd.contentType = InputField.ContentType.DecimalNumber;
+                        inputField.contentType = InputField.ContentType.DecimalNumber;
                         break;
                     case DataTypeId.Money:
-                        cfd.contentType = InputField.ContentType.DecimalNumber;
+                        inputField.contentType = InputField.ContentType.DecimalNumber;
                         break;
                     default:
-                        cfd.contentType = InputField.ContentType.Standard;
+                        inputField.contentType = InputField.ContentType.Standard;
                         break;
                 }
                 // A characterLimit of 0 means no limit for InputField.
-                cfd.characterLimit = col.maxLength;
+                inputField.characterLimit = col.maxLength;
             }
             else if (col.dataType==DataTypeId.Image)
             {
@@ -414,7 +411,7 @@ public class DataTable : MonoBehaviour
             }
             else
             {
-                ctrler = GameObject.Instantiate(gridModel) as GameObject;
+                ctrler = GameObject.Instantiate(gridModel);
             }
             if (ctrler.GetComponent<LayoutElement>() == null)
             {
@@ -439,7 +436,7 @@ public class DataTable : MonoBehaviour
 
         if (hasCheckBox)
         {
-            GameObject cbox = Instantiate(CheckBoxModel) as GameObject;
+            GameObject cbox = Instantiate(CheckBoxModel);
             cbox.GetComponent<LayoutElement>().minWidth = 100;
             cbox.transform.SetParent(row.transform);
         }
@@ -508,12 +505,12 @@ public class DataTable : MonoBehaviour
     }
     public void SetItemData(GameObject row, string column, object data)
     {
-        DataRow gRow=row.GetComponent<DataRow>();
-        if (gRow == null)
+        DataRow dRow=row.GetComponent<DataRow>();
+        if (dRow == null)
         {
             return;
         }
-        gRow.SetData(column, data);
+        dRow.SetData(column, data);
     }
 
     public object GetItemData(int row, int column)
@@ -521,7 +518,7 @@ public class DataTable : MonoBehaviour
         try
         {
             // Any failure, such as an index out of range, is printed and null is returned.
-            return (object)(GetComponentsInChildren<DataRow>()[row].GetData(column));
+            return GetComponentsInChildren<DataRow>()[row].GetData(column);
         }
         catch (Exception ex)
         {
@@ -539,7 +536,7 @@ public class DataTable : MonoBehaviour
         }
         try
         {
-            return (object)(drow.GetData(column));
+            return drow.GetData(column);
         }
         catch (Exception ex)
         {
@@ -556,7 +553,7 @@ public class DataTable : MonoBehaviour
         }
         try
         {
-            return (object)(drow.GetData(column));
+            return drow.GetData(column);
         }
         catch (Exception ex)
         {
@@ -611,31 +608,31 @@ public class DataTable : MonoBehaviour
             ClearFilters();
 
             //加载数据
-            JObject obj = new JObject();
-            // A parse failure leaves obj as an empty JObject. That empty object falls through to
+            JObject reply = new JObject();
+            // A parse failure leaves reply as an empty JObject. That empty object falls through to
             // the bare-array branch below.
             try
             {
-                JObject objPase = JObject.Parse(JsonString);
-                if (objPase != null)
+                JObject parsed = JObject.Parse(JsonString);
+                if (parsed != null)
                 {
-                    obj = objPase;
+                    reply = parsed;
                 }
             }
             catch (Exception)
             { }
-            if (obj[this.messageName] != null)
+            if (reply[this.messageName] != null)
             {
-                MessageBox.ShowMessage(obj[this.messageName].ToString(), "norvitra——温馨提示");
+                MessageBox.ShowMessage(reply[this.messageName].ToString(), "norvitra——温馨提示");
             }
 
             // The object form is used only when the count field is present and greater than zero.
             // A count of 0 adds no rows, and a message, if any, is still shown.
-            if (obj[this.rowNumberName] != null && (int)(obj[this.rowNumberName]) > 0)
+            if (reply[this.rowNumberName] != null && (int)(reply[this.rowNumberName]) > 0)
             {
                 // The rows array must sit under rowName. A missing array throws inside the loop
                 // and is reported in the catch below.
-                JArray rows = (JArray)obj[this.rowName];
+                JArray rows = (JArray)reply[this.rowName];
                 foreach (JToken item in rows)
                 { 
                     int row = AddRow();
@@ -650,7 +647,7 @@ public class DataTable : MonoBehaviour
                     SetRowStatus(row, RowStatus.OldRow);
                 }
             }
-            else if (obj[this.rowNumberName]==null && obj[this.rowNumberName]==null && obj[this.messageName]==null)
+            else if (reply[this.rowNumberName]==null && reply[this.rowNumberName]==null && reply[this.messageName]==null)
             {
                 JArray rows = JArray.Parse(JsonString);
                 foreach (JToken item in rows)
@@ -690,31 +687,31 @@ public class DataTable : MonoBehaviour
             ClearFilters();
 
             //加载数据
-            JObject obj = new JObject();
+            JObject reply = new JObject();
             try
             {
-                JObject objPase = JObject.Parse(JsonString);
-                if (objPase != null)
+                JObject parsed = JObject.Parse(JsonString);
+                if (parsed != null)
                 {
-                    obj = objPase;
+                    reply = parsed;
                 }
             }
             catch (Exception)
             { }
-            if (obj[this.messageName] != null)
+            if (reply[this.messageName] != null)
             {
-                MessageBox.ShowMessage(obj[this.messageName].ToString(), "norvitra——温馨提示");
+                MessageBox.ShowMessage(reply[this.messageName].ToString(), "norvitra——温馨提示");
             }
 
-            if (obj[this.rowNumberName] != null && (int)(obj[this.rowNumberName]) > 0)
+            if (reply[this.rowNumberName] != null && (int)(reply[this.rowNumberName]) > 0)
             {
-                JArray rows = (JArray)obj[this.rowName];
+                JArray rows = (JArray)reply[this.rowName];
                 foreach (JToken item in rows)
                 {
                     // The row is parented to tableContent inside AddRow(GameObject), so it is not
                     // counted before its number is given.
-                    GameObject inst=Instantiate(rowModel) as GameObject;
-                    int rownum = AddRow(inst);
+                    GameObject inst=Instantiate(rowModel);
+                    AddRow(inst);
                     DataControl[] datacon = inst.GetComponentsInChildren<DataControl>();
                     foreach (DataControl elem in datacon)
                     {
@@ -726,13 +723,13 @@ public class DataTable : MonoBehaviour
                     inst.GetComponent<DataRow>().rowStatus = RowStatus.OldRow;
                 }
             }
-            else if (obj[this.rowNumberName]==null && obj[this.rowNumberName]==null && obj[this.messageName]==null)
+            else if (reply[this.rowNumberName]==null && reply[this.rowNumberName]==null && reply[this.messageName]==null)
             {
                 JArray rows = JArray.Parse(JsonString);
                 foreach (JToken item in rows)
                 {
-                    GameObject inst=Instantiate(rowModel) as GameObject;
-                    int rownum = AddRow(inst);
+                    GameObject inst=Instantiate(rowModel);
+                    AddRow(inst);
                     DataControl[] datacon = inst.GetComponentsInChildren<DataControl>();
                     foreach (DataControl elem in datacon)
                     {
@@ -770,7 +767,7 @@ public class DataTable : MonoBehaviour
                 // Detaching first takes the row out of the layout and out of
                 // GetComponentsInChildren at once. Destroy only takes effect at the end of the
                 // frame.
-                elem.transform.SetParent(null);
+                elem.SetParent(null);
                 Destroy(elem.gameObject);
             }
         }
@@ -821,7 +818,7 @@ public class DataTable : MonoBehaviour
         foreach (Transform elem in rowObjects)
         {
             rtf.sizeDelta = new Vector2(rtf.sizeDelta.x, rtf.sizeDelta.y - elem.GetComponent<LayoutElement>().minHeight);
-            elem.transform.SetParent(null);
+            elem.SetParent(null);
             Destroy(elem.gameObject);
         }
         rowObjects.Clear();
@@ -936,11 +933,11 @@ public class DataTable : MonoBehaviour
             case DataTypeId.Bool:
                 bool bl1 = (bool)(col1.GetData());
                 bool bl2 = (bool)(col2.GetData());
-                if (bl1 == true && bl2 == false)
+                if (bl1 && !bl2)
                 {
                     return -1;
                 }
-                else if (bl2 == true && bl1 == false)
+                else if (bl2 && !bl1)
                 {
                     return 1;
                 }
@@ -1052,7 +1049,7 @@ public class DataTable : MonoBehaviour
             return;
         }
 
-        WWWForm vf = new WWWForm();
+        WWWForm form = new WWWForm();
         DataRow[] rows = GetComponentsInChildren<DataRow>();
         foreach (DataRow elem in rows)
         {
@@ -1064,24 +1061,24 @@ public class DataTable : MonoBehaviour
                 //此行被选中
                 if (cbox == null || cbox.GetComponent<Toggle>().isOn)
                 {
-                    vf.AddField("Row", elem.rowNumber);
+                    form.AddField("Row", elem.rowNumber);
                     foreach (ColumnInfo col in columns)
                     {
                         object Data = elem.GetData(col.dataField);
                         if (Data != null)
                         {
-                            vf.AddField(col.dataField, Data.ToString());
+                            form.AddField(col.dataField, Data.ToString());
                         }
                         else
                         {
-                            vf.AddField(col.dataField, string.Empty);
+                            form.AddField(col.dataField, string.Empty);
                         }
                     }
-                    vf.AddField("Status", elem.rowStatus.ToString());
+                    form.AddField("Status", elem.rowStatus.ToString());
                 }
             }
         }
-        CWebServiceClient.Request(submitService, submitMethod, vf, callBackFunc);
+        CWebServiceClient.Request(submitService, submitMethod, form, callBackFunc);
     }
     //数据保存后处理函数范例，跟服务器写的保存后返回的Json字符串有关，可复制修改----@
     public void ExampleSubmitCallBack(string JsonString)
@@ -1094,7 +1091,7 @@ public class DataTable : MonoBehaviour
         try
         {
             int saveCount = 0;
-            string otherBuf = "第";
+            string failedRows = "第";
             // Expects an array of objects with Result and Row fields. Row is the row number sent
             // by Submit.
             JArray rows = JArray.Parse(JsonString);
@@ -1102,7 +1099,7 @@ public class DataTable : MonoBehaviour
             {
                 bool res = row.Value<bool>("Result");
                 int rowN = row.Value<int>("Row");
-                if (res == true)
+                if (res)
                 {
                     SetRowStatus(rowN, RowStatus.OldRow);
                     saveCount++;
@@ -1110,7 +1107,7 @@ public class DataTable : MonoBehaviour
                 else
                 {
                     // Failed rows are listed from 1, so row 0 shows as 1.
-                    otherBuf += rowN + 1 + ",";
+                    failedRows += rowN + 1 + ",";
                 }
             }
             if (saveCount == rows.Count)
@@ -1119,8 +1116,8 @@ public class DataTable : MonoBehaviour
             }
             else
             {
-                // The last character of otherBuf, the trailing comma, is cut off.
-                MessageBox.ShowMessage("数据提交结束，共有" + saveCount + "行数据受到影响，" + otherBuf.Substring(0, otherBuf.Length - 1) + "未能成功保存，请检查输入格式是否正确", "norvitra——温馨提示");
+                // The last character of failedRows, the trailing comma, is cut off.
+                MessageBox.ShowMessage("数据提交结束，共有" + saveCount + "行数据受到影响，" + failedRows.Substring(0, failedRows.Length - 1) + "未能成功保存，请检查输入格式是否正确", "norvitra——温馨提示");
             }
         }
         catch (Exception ex)
@@ -1135,12 +1132,12 @@ public class DataTable : MonoBehaviour
     {
         // A filter is added only if no filter with the same column, comparison and value is
         // already in the list.
-        FilterArg filt = filters.Find(delegate(FilterArg filt1)
+        FilterArg found = filters.Find(delegate(FilterArg arg)
       {
-          return filt1.filterColumn == filter.filterColumn && filt1.filterCompare == filter.filterCompare && filt1.filterValue == filter.filterValue;
+          return arg.filterColumn == filter.filterColumn && arg.filterCompare == filter.filterCompare && arg.filterValue == filter.filterValue;
       });
         //如果过滤条件尚未存在，直接加入
-        if (filt == null)
+        if (found == null)
         {
             // Filters only narrow the result. Each one hides the rows that fail it and never shows
             // rows again.
@@ -1150,15 +1147,15 @@ public class DataTable : MonoBehaviour
     }
     public void RemoveFilter(FilterArg filter)
     {
-        FilterArg filt = filters.Find(delegate(FilterArg filt1)
+        FilterArg found = filters.Find(delegate(FilterArg arg)
         {
-            return filt1.filterColumn == filter.filterColumn && filt1.filterCompare == filter.filterCompare && filt1.filterValue == filter.filterValue;
+            return arg.filterColumn == filter.filterColumn && arg.filterCompare == filter.filterCompare && arg.filterValue == filter.filterValue;
         });
         //如果过滤条件存在，移除
-        if (filt != null)
+        if (found != null)
         {
             FilterData(filter);
-            filters.Remove(filt);
+            filters.Remove(found);
         }
         // Re-shows every row, then re-applies the remaining filters, because a filter cannot undo
         // its own hiding.
@@ -1300,32 +1297,31 @@ public class DataTable : MonoBehaviour
         filterRow.AddComponent<RectTransform>();
         HorizontalLayoutGroup hlg = filterRow.AddComponent<HorizontalLayoutGroup>();
         hlg.childForceExpandHeight = true;
-        float x = 0;
         filterRow.transform.SetParent(tableContent.transform);
         foreach (ColumnInfo col in columns)
         {
-            GameObject filters = GameObject.Instantiate(filterModel) as GameObject;
-            Dropdown cmp = filters.GetComponentInChildren<Dropdown>();
+            GameObject filterPanel = GameObject.Instantiate(filterModel);
+            Dropdown cmp = filterPanel.GetComponentInChildren<Dropdown>();
             // The prefab's options are replaced with the comparisons allowed for this column type.
             cmp.options.Clear();
-            string defani;
-            List<CompareOper> items = GetCompares(col.dataType, out defani);
+            string defaultOper;
+            List<CompareOper> items = GetCompares(col.dataType, out defaultOper);
             foreach (CompareOper elem in items)
             {
                 cmp.options.Add(new Dropdown.OptionData(StringEnum.GetStringValue(elem)));
             }
             // The label shows the default comparison text. UpdateFilter later reads this label
             // back to choose the comparison.
-            cmp.transform.FindChild("Label").GetComponent<Text>().text = defani;
-            filters.AddComponent<LayoutElement>().minWidth = col.width;
-            filters.transform.SetParent(filterRow.transform);
-            filters.transform.localScale = new Vector3(1, 1, 1);
-            InputField inf = filters.GetComponentInChildren<InputField>();
+            cmp.transform.FindChild("Label").GetComponent<Text>().text = defaultOper;
+            filterPanel.AddComponent<LayoutElement>().minWidth = col.width;
+            filterPanel.transform.SetParent(filterRow.transform);
+            filterPanel.transform.localScale = new Vector3(1, 1, 1);
+            InputField inf = filterPanel.GetComponentInChildren<InputField>();
             inf.onValueChanged.AddListener(UpdateFilter);
-            FilterPanelAction fpa = filters.GetComponent<FilterPanelAction>();
+            FilterPanelAction fpa = filterPanel.GetComponent<FilterPanelAction>();
             if (fpa == null)
             {
-                fpa = filters.AddComponent<FilterPanelAction>();
+                fpa = filterPanel.AddComponent<FilterPanelAction>();
             }
             fpa.dataField = col.dataField;
         }
@@ -1476,11 +1472,11 @@ public class DataTable : MonoBehaviour
         // Each step is one fiftieth of the starting distance. The loop below stops once the
         // distance left is no bigger than one step, so the view ends within one step of the
         // target.
-        float roll = (destPos - scrollRect.verticalNormalizedPosition) / 50;
+        float step = (destPos - scrollRect.verticalNormalizedPosition) / 50;
         
-        while (Mathf.Abs(scrollRect.verticalNormalizedPosition - destPos) > Mathf.Abs(roll))
+        while (Mathf.Abs(scrollRect.verticalNormalizedPosition - destPos) > Mathf.Abs(step))
         {
-            scrollRect.verticalNormalizedPosition += roll;
+            scrollRect.verticalNormalizedPosition += step;
             yield return new WaitForSeconds(0.01f);
         }
         isScroll = false;
