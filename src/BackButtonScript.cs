@@ -49,8 +49,8 @@ public class BackButtonScript
     // 读取保存的缓存场景
     private static void LoadScene(GameObject sceneBufferObject)
     {
-        Scene curScezn = SceneManager.GetActiveScene();
-        GameObject[] rootObjs = curScezn.GetRootGameObjects();
+        Scene curScene = SceneManager.GetActiveScene();
+        GameObject[] rootObjs = curScene.GetRootGameObjects();
         foreach (GameObject go in rootObjs)
         {
             // Current roots are destroyed before the saved ones are detached, so the restored page
@@ -60,7 +60,7 @@ public class BackButtonScript
         }
 
         // Moved into the active scene first, so the detached children are its roots again.
-        SceneManager.MoveGameObjectToScene(sceneBufferObject, curScezn);
+        SceneManager.MoveGameObjectToScene(sceneBufferObject, curScene);
         // Runs backwards because detaching a child shifts the indices of the ones after it.
         for (int i = sceneBufferObject.transform.childCount - 1; i >= 0; --i)
         {
@@ -78,18 +78,18 @@ public class BackButtonScript
         if (pageStack == null)
             pageStack = new Stack<GameObject>();
 
-        // endPathced is shared with LoadMainScene so EndLoading is subscribed only once.
-        if (!endPathced)
+        // endLoadingSubscribed is shared with LoadMainScene so EndLoading is subscribed only once.
+        if (!endLoadingSubscribed)
         {
             SceneManager.sceneLoaded += EndLoading;
-            endPathced = true;
+            endLoadingSubscribed = true;
         }
         beInited = true;
     }
 
     // 在场景加载后隐藏等待框
     // 隐藏此前可能隐藏的Canvas
-    private static void EndLoading(Scene scence, LoadSceneMode mod)
+    private static void EndLoading(Scene scene, LoadSceneMode mode)
     {
         MessageBox.HideMessage();
         // curCanvas is the object stored just before the load, hidden only once the new scene is
@@ -152,7 +152,7 @@ public class BackButtonScript
 
 
     public static List<GameObject> mainScenes;
-    private static bool endPathced = false;
+    private static bool endLoadingSubscribed = false;
     // tool: 载入常驻场景
     public static void LoadMainScene(string sceneName)
     {
@@ -220,10 +220,10 @@ public class BackButtonScript
         if (!hasLoaded)
         {
             // 为了处理细节，将在本阶段就重新缓存的主场景放在下一个加载前再进行缓存
-            if (!endPathced)
+            if (!endLoadingSubscribed)
             {
                 SceneManager.sceneLoaded += EndLoading;
-                endPathced = true;
+                endLoadingSubscribed = true;
             }
             // EndLoading hides this wrapper once sceneName has loaded.
             curCanvas = rememberObj;
@@ -251,8 +251,8 @@ public class BackButtonScript
         {
             while (pageStack.Count > 0)
             {
-                GameObject po = pageStack.Pop();
-                GameObject.DestroyImmediate(po);
+                GameObject page = pageStack.Pop();
+                GameObject.DestroyImmediate(page);
             }
         }
     }
