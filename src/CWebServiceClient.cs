@@ -69,7 +69,7 @@ public class CWebServiceClient : MonoBehaviour
             // The message count is asked for with the locally stored usrId.
             form.AddField("usrId", LocalInfoAccess.GetLocalInfo("usrId"));
             www = new WWW(serverUrl + "OwnerMainPage.asmx/ShowMsgCount", form);
-            yield return new WaitUntil(() => www.isDone == true);
+            yield return new WaitUntil(() => www.isDone);
          
             string jsonString = www.text;
             try
@@ -135,7 +135,7 @@ public class CWebServiceClient : MonoBehaviour
         // while waiting.
         while (!www.isDone)
         {
-            new WaitUntil(() => www.isDone == true);
+            new WaitUntil(() => www.isDone);
         }
         // The callback runs before the wait message is hidden.
         if (callBack != null)
@@ -143,7 +143,7 @@ public class CWebServiceClient : MonoBehaviour
             callBack(www.text);
         }
 
-        if (showWaitMessage!=null &&showWaitMessage.activeSelf==true)
+        if (showWaitMessage!=null &&showWaitMessage.activeSelf)
         {
             showWaitMessage.SetActive(false);
         }
@@ -184,12 +184,12 @@ public class CWebServiceClient : MonoBehaviour
 
     static IEnumerator QueryAndCallBack(WWW www,CommandEndFunc callback)
     {
-        yield return new WaitUntil(() => www.isDone == true);
+        yield return new WaitUntil(() => www.isDone);
         if (callback != null)
         {
             callback(www.text);
         }
-        if (showWaitMessage != null && showWaitMessage.activeSelf == true)
+        if (showWaitMessage != null && showWaitMessage.activeSelf)
         {
             showWaitMessage.SetActive(false);
         }
