@@ -109,7 +109,7 @@ public class CentigradeScrollPanel : DataInputer
         //清空数据
         intScroll.Init();
         //计算显示多少行
-        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / intScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
+        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / intScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
         for (int i = 1; i <= showCount / 2; i++)
         {
             intScroll.AddData(string.Empty, string.Empty);
@@ -135,7 +135,7 @@ public class CentigradeScrollPanel : DataInputer
         //清空数据
         floatScroll.Init();
         //计算显示多少行
-        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / floatScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
+        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / floatScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
         for (int i = 1; i <= showCount / 2; i++)
         {
             floatScroll.AddData(string.Empty, string.Empty);

@@ -146,7 +146,7 @@ public class DateTimeScroll : DataInputer
         yearScroll.Init();
         // The visible row count comes from panel height / item height and must be odd to have a
         // single centre row.
-        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / yearScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
+        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / yearScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
 
         for (int i = 0; i < showCount / 2; i++)
         {
@@ -170,7 +170,7 @@ public class DateTimeScroll : DataInputer
     void InitMonth()
     {
         monthScroll.Init();
-        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / monthScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);//计算显示多少行month数据
+        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / monthScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);//计算显示多少行month数据
         // This runs showCount / 2 times, adding one blank row per visible row above the centre.
         for (int i = 12 - showCount / 2 + 1; i <= 12; i++)
         {
@@ -194,7 +194,7 @@ public class DateTimeScroll : DataInputer
         dayScroll.Init();
         // The day and hour columns take the item height from the month prefab, so all columns must
         // use equal row heights.
-        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / monthScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);//计算显示多少行month数据
+        showCount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / monthScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);//计算显示多少行month数据
         int year = DateTime.Now.Year;
         int month = DateTime.Now.Month;
         DateTime firstDay = new DateTime(year, month, 1);
@@ -220,7 +220,7 @@ public class DateTimeScroll : DataInputer
     void InitHour()
     {
         timeScroll.Init();
-        int showcount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / monthScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);//计算显示多少行month数据
+        int showcount = (int)(this.GetComponent<RectTransform>().sizeDelta.y / monthScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);//计算显示多少行month数据
         for (int i = 0; i < showcount / 2; i++)
         {
             timeScroll.AddData(string.Empty, string.Empty);

@@ -85,7 +85,7 @@ public class LengthSelectPanel : DataInputer
         // Half of showCount is added as blank rows above and below, so the first and last values
         // can reach the centre. A panel 350 high with 70-high rows gives 5, which is 2 blanks per
         // side.
-        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / intScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
+        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / intScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
 
 
         for (int i = 1; i <= showCount / 2; i++)
@@ -111,7 +111,7 @@ public class LengthSelectPanel : DataInputer
     {
         floatScroll.Init();
 
-        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / floatScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
+        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / floatScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
 
         for (int i = 1; i <= showCount / 2; i++)
         {

@@ -85,7 +85,7 @@ public class NumberScroll : DataInputer
 
         // The blank rows, showCount/2 per side, let the end values sit in the middle of the view.
         // For example, a height of 350 over a row of 70 gives 2 per side.
-        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / intScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
+        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / intScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
 
 
         for(int i=1;i<=showCount/2;i++)
@@ -110,7 +110,7 @@ public class NumberScroll : DataInputer
     {
         floatScroll.Init();
 
-        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / floatScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
+        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / floatScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
 
         for (int i = 1; i <= showCount/2; i++)
         {

@@ -61,7 +61,7 @@ public class TrueOrFalseScroll : DataInputer
     {
         floatScroll.Init();
 
-        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / floatScroll.GetComponent<IntegerScroll>().ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
+        showCount = (int)((GetComponent<RectTransform>()).sizeDelta.y / floatScroll.ItemPrefab.GetComponent<LayoutElement>().preferredHeight);
 
         for (int i = 1; i <= showCount / 2; i++)
         {
