@@ -57,7 +57,7 @@ public class CentigradeScrollPanel : DataInputer
     {
         InitNumber();
         InitFloat();
-        intScroll.DataChanged += new System.Action(UpdateData);
+        intScroll.DataChanged += UpdateData;
     }
 
     private void UpdateData()
