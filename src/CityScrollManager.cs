@@ -105,9 +105,9 @@ public class CityScrollManager : DataInputer
                     var sCity = target.ToString();
                     // First() throws if no province lists the city, and the catch shows the
                     // parse-error message.
-                    var temp = cityDic.Where(pair => pair.Value.Contains(sCity));
-                    provinceScrollPanel.SelectRow(temp.First().Key);
-                    ShowCities(temp.First().Value);
+                    var provinces = cityDic.Where(pair => pair.Value.Contains(sCity));
+                    provinceScrollPanel.SelectRow(provinces.First().Key);
+                    ShowCities(provinces.First().Value);
                     cityScrollPanel.SelectRow(sCity);
                 }
             }
@@ -129,15 +129,15 @@ public class CityScrollManager : DataInputer
     {
         if (destDataControl != null)
         {
-            var province = destDataControl.GetData();
-            if (province != null && province.ToString().Trim().Length > 0)
+            var target = destDataControl.GetData();
+            if (target != null && target.ToString().Trim().Length > 0)
             {
-                string city = province.ToString();
+                string city = target.ToString();
                 // This runs outside any try. A city that is not in cityDic, or a cityDic not yet
                 // filled by the reply, makes First() throw.
-                var temp4 = cityDic.Where(pair => pair.Value.Contains(city));
-                provinceScrollPanel.SelectRow(temp4.First().Key);
-                ShowCities(temp4.First().Value);
+                var provinces = cityDic.Where(pair => pair.Value.Contains(city));
+                provinceScrollPanel.SelectRow(provinces.First().Key);
+                ShowCities(provinces.First().Value);
                 StartCoroutine(ShowCity(city));
             }
         }
@@ -224,7 +224,7 @@ public class CityScrollManager : DataInputer
         string selectedProvince = provinceScrollPanel.GetSelectedData();
         // Blank padding rows carry empty data and are ignored.
         if (string.IsNullOrEmpty(selectedProvince)) return;
-        var cityList = cityDic.Where(compare => compare.Key == selectedProvince);
+        var cityList = cityDic.Where(pair => pair.Key == selectedProvince);
         var cities = cityList.First().Value;
         ShowCities(cities);
     }
