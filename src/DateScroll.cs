@@ -94,13 +94,13 @@ public class DateScroll : DataInputer
             return;
         }
         var yearValue = int.Parse(year);
-        var m = monthScroll.GetSelectedData();//获取当前所选月
-        if (m == null || m.Trim().Length <= 0)
+        var month = monthScroll.GetSelectedData();//获取当前所选月
+        if (month == null || month.Trim().Length <= 0)
         {
             return;
         }
-        var mValue = int.Parse(m);
-        var daycount = DateTime.DaysInMonth(yearValue, mValue);
+        var monthValue = int.Parse(month);
+        var daycount = DateTime.DaysInMonth(yearValue, monthValue);
         //删除多余选项
         var items = dayScroll.GetComponentsInChildren<ScrollItem>();
         // Nothing is rebuilt before the day column has items.
