@@ -99,10 +99,10 @@ public class MessageBox : MonoBehaviour {
             // SetParent keeps the world transform, which is why the scale is forced back to 1
             // below.
             confirmPanel.transform.SetParent(GetRootCanvas().transform);
-            RectTransform pos2 = confirmPanel.GetComponent<RectTransform>();
-            pos2.offsetMax = new Vector2(0, 0);
-            pos2.offsetMin = new Vector2(0, 0);
-            pos2.localScale = new Vector3(1f, 1f, 1f);
+            RectTransform pos = confirmPanel.GetComponent<RectTransform>();
+            pos.offsetMax = new Vector2(0, 0);
+            pos.offsetMin = new Vector2(0, 0);
+            pos.localScale = new Vector3(1f, 1f, 1f);
             Button[] btnList = confirmPanel.GetComponentsInChildren<Button>();
             foreach (Button btn in btnList) {
                 if (btn.name == "SureButton") {
