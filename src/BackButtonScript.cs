@@ -176,7 +176,7 @@ public class BackButtonScript
                 continue;
             }
             // 当前缓存中是否已经有该元素，Linq表达式把已经在缓存中的元素移除
-            var already = mainScenes.Where(compare => compare == root);
+            var already = mainScenes.Where(cached => cached == root);
             if (already == null || already.Count() <= 0)
             {
                 root.transform.SetParent(rememberObj.transform);
