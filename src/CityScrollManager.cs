@@ -224,8 +224,8 @@ public class CityScrollManager : DataInputer
         string selectedProvince = provinceScrollPanel.GetSelectedData();
         // Blank padding rows carry empty data and are ignored.
         if (string.IsNullOrEmpty(selectedProvince)) return;
-        var cityList = cityDic.Where(pair => pair.Key == selectedProvince);
-        var cities = cityList.First().Value;
+        var provinces = cityDic.Where(pair => pair.Key == selectedProvince);
+        var cities = provinces.First().Value;
         ShowCities(cities);
     }
 
