@@ -39,23 +39,23 @@ public class LoginScript : MonoBehaviour {
     {
         print(result);
         // Throws if the reply is empty or not JSON.
-        JObject obj = JObject.Parse(result);
-        switch (obj["ErrorCode"].ToString())
+        JObject jResult = JObject.Parse(result);
+        switch (jResult["ErrorCode"].ToString())
         {
             // Only "0000" counts as success. Other codes just log the message and leave the panel
             // open.
             case "0000":
                 {
-                    userName = obj["userName"].ToString();
+                    userName = jResult["userName"].ToString();
                     transform.parent.gameObject.SetActive(false);
                 }break;
             case "0001":
                 {
-                    print(obj["ErrorMessage"]);
+                    print(jResult["ErrorMessage"]);
                 }break;
             case "0002":
                 {
-                    print(obj["ErrorMessage"]);
+                    print(jResult["ErrorMessage"]);
                 }break;
             default:break;
         }
