@@ -98,10 +98,10 @@ public class ForgetPassword : MonoBehaviour {
     //60s can be get verify code again.
     public void GetVerifyTime()
     {
-        StartCoroutine(DisplayGameStartCountDown());
+        StartCoroutine(ResendCountDown());
     }
 
-    private IEnumerator DisplayGameStartCountDown()
+    private IEnumerator ResendCountDown()
     {
         yield return new WaitForEndOfFrame();
         int i = 60;

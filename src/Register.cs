@@ -49,7 +49,7 @@ public class Register : MonoBehaviour {
             }
             else
             {
-                StartCoroutine(DisplayGameStartCountDown());
+                StartCoroutine(ResendCountDown());
             }
         }
         catch
@@ -57,7 +57,7 @@ public class Register : MonoBehaviour {
             MessageBox.ShowMessage("网络连接不可用，请检查网络设置。", "示例物流——温馨提示");
         }
     }
-    IEnumerator DisplayGameStartCountDown(){
+    IEnumerator ResendCountDown(){
         yield return new WaitForEndOfFrame();//必须等这一帧完成再开始计时，起因未知
         // 倒计时
         int sec = 60;
