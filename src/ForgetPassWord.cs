@@ -160,9 +160,9 @@ public class ForgetPassword : MonoBehaviour {
     }
 
     //To check is a phone number
-    private bool IsPhone(string phonreStr)//传入要验证的手机号码（11位数字）  
+    private bool IsPhone(string phoneStr)//传入要验证的手机号码（11位数字）  
     {
         System.Text.RegularExpressions.Regex rg = new System.Text.RegularExpressions.Regex(@"^0?(13[0-9]|15[012356789]|17[013678]|18[0-9]|14[57])[0-9]{8}$");
-        return rg.IsMatch(phonreStr);
+        return rg.IsMatch(phoneStr);
     }
 }

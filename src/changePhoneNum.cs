@@ -51,10 +51,10 @@ public class changePhoneNum : MonoBehaviour
 
     #region 界面
     //判断手机号是否合法
-    private bool IsPhone(string phonreStr)
+    private bool IsPhone(string phoneStr)
     {
         //手机号码的正则表达式
-        return Regex.IsMatch(phonreStr, @"^0?(13[0-9]|15[012356789]|17[013678]|18[0-9]|14[57])[0-9]{8}$");
+        return Regex.IsMatch(phoneStr, @"^0?(13[0-9]|15[012356789]|17[013678]|18[0-9]|14[57])[0-9]{8}$");
     }
 
 
