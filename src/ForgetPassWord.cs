@@ -77,8 +77,7 @@ public class ForgetPassword : MonoBehaviour {
         try
         {
             JObject jResult = JObject.Parse(JsonString);
-            string Result = jResult["errorCode"].ToString();
-            switch (Result) {
+            switch (jResult["errorCode"].ToString()) {
                 case "0000":
                     GetVerifyTime();
                     break;
@@ -137,8 +136,7 @@ public class ForgetPassword : MonoBehaviour {
         {
             print(jstring); 
             JObject ReturnJObject = JObject.Parse(jstring);
-            string  JResult = ReturnJObject["errorCode"].ToString();
-            switch (JResult) 
+            switch (ReturnJObject["errorCode"].ToString()) 
             {
                 case "0000":
                         MessageBox.ShowMessage(ReturnJObject["errorMessage"].ToString(), "示例物流——温馨提示");
