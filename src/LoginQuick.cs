@@ -73,12 +73,12 @@ public class LoginQuick : MonoBehaviour {
         int i = 60;
         while (i > -1)
         {            
-            button.GetComponent<Button>().enabled = false;
+            button.enabled = false;
             button.GetComponentInChildren<Text>().text = "重新获取(" + i.ToString() + ")";
 
             if (i == 0)
             {
-                button.GetComponent<Button>().enabled = true;
+                button.enabled = true;
                 button.GetComponentInChildren<Text>().text = "获取验证码";
             }
             yield return new WaitForSeconds(1f);
