@@ -43,7 +43,7 @@ public class CarListItem : MonoBehaviour, IPointerClickHandler
     private void ChangeAuthImg()////证件照认证标签显示改变
     {
         // Only builds a wait object and does not pause, since it is not yielded in a coroutine.
-        new WaitUntil(() => this.gameObject.activeSelf == true);
+        new WaitUntil(() => this.gameObject.activeSelf);
         string str = authStatImage.GetComponentInChildren<Text>().text;
         // The tag text comes from the row data; any text other than the three states keeps the
         // prefab's default image.

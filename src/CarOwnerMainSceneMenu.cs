@@ -20,7 +20,7 @@ public class CarOwnerMainSceneMenu : MonoBehaviour
     IEnumerator Initialize()
     {
 		// Waits until the object is active so the request is sent only when the menu is on screen.
-		yield return new WaitUntil(() => this.gameObject.activeSelf == true);
+		yield return new WaitUntil(() => this.gameObject.activeSelf);
 		WWWForm wwwform = new WWWForm();
 		// Sends an empty field so the form is not empty.
 		wwwform.AddField("sss", string.Empty);
