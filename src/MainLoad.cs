@@ -167,10 +167,10 @@ public class MainLoad : MonoBehaviour
                 }
                 //个体司机自动接单功能
                 if (jResult["driverListCount"] != null) {
-                    DateTime aa_maxDateTime = new DateTime(9999,12,31);
+                    DateTime maxDateTime = new DateTime(9999,12,31);
                     if (jResult["driverListCount"].ToString() == "1" && jResult["driverStat"].ToString() == "2")
                     {
-                        if (jResult["pickStartTm"].ToString() == aa_maxDateTime.ToString())
+                        if (jResult["pickStartTm"].ToString() == maxDateTime.ToString())
                         {
                             stopOrder.SetActive(true);
                             startOrder.SetActive(false);
