@@ -156,7 +156,7 @@ public class CarCitySelect : DataInputer {
 
     void AddCityItem(string str)
     {
-        GameObject obj = Instantiate(prefabItem, citySelectPanel.transform) as GameObject;
+        GameObject obj = Instantiate(prefabItem, citySelectPanel.transform);
         obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
         obj.transform.localScale = new Vector3(1, 1, 1);
         obj.GetComponentInChildren<Text>().text = str;
