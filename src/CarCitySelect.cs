@@ -154,16 +154,16 @@ public class CarCitySelect : DataInputer {
 
     }
 
-    void AddCityItem(string str)
+    void AddCityItem(string cityName)
     {
-        GameObject obj = Instantiate(prefabItem, citySelectPanel.transform);
-        obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
-        obj.transform.localScale = new Vector3(1, 1, 1);
-        obj.GetComponentInChildren<Text>().text = str;
-        Select sel = obj.GetComponent<Select>();
+        GameObject cityItem = Instantiate(prefabItem, citySelectPanel.transform);
+        cityItem.transform.localPosition = new Vector3(cityItem.transform.localPosition.x, cityItem.transform.localPosition.y, 0);
+        cityItem.transform.localScale = new Vector3(1, 1, 1);
+        cityItem.GetComponentInChildren<Text>().text = cityName;
+        Select sel = cityItem.GetComponent<Select>();
         //设置点击事件
-        obj.GetComponent<Button>().onClick.AddListener(sel.OnCityClick);
-        list.Add(obj);
+        cityItem.GetComponent<Button>().onClick.AddListener(sel.OnCityClick);
+        list.Add(cityItem);
     }
 
     public void ClearCityPanel()
