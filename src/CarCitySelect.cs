@@ -15,7 +15,7 @@ public class CarCitySelect : DataInputer {
     public GameObject SelectPanel;
     public DataControl asignCity; //预约城市选择插件
     public DataControl gpsCity;//定位城市插件
-    List<GameObject> list = new List<GameObject>();
+    List<GameObject> cityItems = new List<GameObject>();
 
     string currentData; //存储当前点击的省份
     string cityDate;    //存储已选的市
@@ -163,18 +163,18 @@ public class CarCitySelect : DataInputer {
         Select sel = cityItem.GetComponent<Select>();
         //设置点击事件
         cityItem.GetComponent<Button>().onClick.AddListener(sel.OnCityClick);
-        list.Add(cityItem);
+        cityItems.Add(cityItem);
     }
 
     public void ClearCityPanel()
     {
-        foreach (var item in list)
+        foreach (var item in cityItems)
         {
             // Destroyed immediately so the old items are gone before a new province's list is
             // built in the same frame.
             DestroyImmediate(item);
         }
-        list.Clear();
+        cityItems.Clear();
     }
 
     /// <summary>
