@@ -18,7 +18,7 @@ public class CarCitySelect : DataInputer {
     List<GameObject> cityItems = new List<GameObject>();
 
     string currentData; //存储当前点击的省份
-    string cityDate;    //存储已选的市
+    string cityData;    //存储已选的市
 
     private void Awake()
     {
@@ -62,7 +62,7 @@ public class CarCitySelect : DataInputer {
         selectedCity.text = data;
         currentData = data;
         // Clears the cities recorded for the previous province before a new one is chosen.
-        cityDate = string.Empty;
+        cityData = string.Empty;
         switch (data)
         {
             // These four cities have no province above them, so they are saved at once with "市"
@@ -112,7 +112,7 @@ public class CarCitySelect : DataInputer {
 
             // Appended, not assigned, so it holds only the current province when SetData cleared
             // it first.
-            cityDate += currentData;
+            cityData += currentData;
 
             foreach (var item in ja)
             {
