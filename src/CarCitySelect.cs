@@ -106,9 +106,7 @@ public class CarCitySelect : DataInputer {
                 MessageBox.ShowMessage("服务器异常，异常提示："+jo["ErrorMessage"].ToString(), "norvitra——温馨提示");
             }
 
-            string temp = jo["Data"].ToString();
-
-            Newtonsoft.Json.Linq.JArray ja = Newtonsoft.Json.Linq.JArray.Parse(temp);
+            Newtonsoft.Json.Linq.JArray ja = Newtonsoft.Json.Linq.JArray.Parse(jo["Data"].ToString());
 
             // Appended, not assigned, so it holds only the current province when SetData cleared
             // it first.
