@@ -134,11 +134,11 @@ public class CarCitySelect : DataInputer {
     {
         try
         {
-            Newtonsoft.Json.Linq.JObject job = Newtonsoft.Json.Linq.JObject.Parse(jsonString);
+            Newtonsoft.Json.Linq.JObject jo = Newtonsoft.Json.Linq.JObject.Parse(jsonString);
 
-            if (job["ErrorCode"].ToString() != "0000")
+            if (jo["ErrorCode"].ToString() != "0000")
             {
-                MessageBox.ShowMessage(job["ErrorMessage"].ToString(),"norvitra——温馨提示");
+                MessageBox.ShowMessage(jo["ErrorMessage"].ToString(),"norvitra——温馨提示");
             }
 
             // The panel hides even when the error code is not "0000", right after the message is
