@@ -27,7 +27,7 @@ public class Select : MonoBehaviour
         OnClick() 用于搜索框（起始地、目的地）
     */
     public void OnClick(){
-        RestShowType();
+        ResetShowType();
         ChangeShowType();
         // These four names are checked directly by name and do not switch to the city panel.
         if (mData != "北京" && mData != "上海" && mData != "重庆" && mData != "天津")
@@ -43,7 +43,7 @@ public class Select : MonoBehaviour
     */
     public void OnCityClick()
     {
-        RestShowType();
+        ResetShowType();
         ChangeShowType();
         carPanel.SetCityData(mData);
     }
@@ -52,7 +52,7 @@ public class Select : MonoBehaviour
     */
     public void ChangeShowType(){
 		GetComponentInChildren<Text>().color = Color.white;
-		// Highlight colour for the selected entry; RestShowType resets every sibling first, so
+		// Highlight colour for the selected entry; ResetShowType resets every sibling first, so
 		// only one entry stays highlighted.
 		GetComponent<Image>().color = new Color(255/255.0f,0.532f,50/255.0f,1.0f);
 		mData = selectCity.text;
@@ -65,7 +65,7 @@ public class Select : MonoBehaviour
 	/**
 	  重置显示列表样式
 	*/
-	private void RestShowType()
+	private void ResetShowType()
 	{
 		Select[] CarSelecList = transform.parent.GetComponentsInChildren<Select>();
 		if(CarSelecList != null && CarSelecList.Length > 0)
