@@ -72,8 +72,8 @@ public class Select : MonoBehaviour
 		{
 			foreach(Select carSelect in CarSelecList)
 			{
-				carSelect.gameObject.GetComponentInChildren<Text>().color = Color.black;
-				carSelect.gameObject.GetComponent<Image>().color = new Color(1.02f,1.02f,1f,1f);
+				carSelect.GetComponentInChildren<Text>().color = Color.black;
+				carSelect.GetComponent<Image>().color = new Color(1.02f,1.02f,1f,1f);
 			}
 		}
 	}
