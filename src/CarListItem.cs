@@ -44,10 +44,9 @@ public class CarListItem : MonoBehaviour, IPointerClickHandler
     {
         // Only builds a wait object and does not pause, since it is not yielded in a coroutine.
         new WaitUntil(() => this.gameObject.activeSelf);
-        string str = authStatImage.GetComponentInChildren<Text>().text;
         // The tag text comes from the row data; any text other than the three states keeps the
         // prefab's default image.
-        switch (str)
+        switch (authStatImage.GetComponentInChildren<Text>().text)
         {
             case "审核中":
                 string imageUrl1 = ("UI/status");
