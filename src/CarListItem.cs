@@ -49,16 +49,13 @@ public class CarListItem : MonoBehaviour, IPointerClickHandler
         switch (authStatImage.GetComponentInChildren<Text>().text)
         {
             case "审核中":
-                string imageUrl1 = ("UI/status");
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>(imageUrl1);
+                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status");
                 break;
             case "审核OK":
-                imageUrl1 = ("UI/status1");
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>(imageUrl1);
+                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status1");
                 break;
             case "审核NG":
-                imageUrl1 = ("UI/status2");
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>(imageUrl1);
+                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status2");
                 break;
         }
     }
