@@ -49,13 +49,13 @@ public class CarListItem : MonoBehaviour, IPointerClickHandler
         switch (authStatImage.GetComponentInChildren<Text>().text)
         {
             case "审核中":
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status");
+                authStatImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status");
                 break;
             case "审核OK":
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status1");
+                authStatImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status1");
                 break;
             case "审核NG":
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status2");
+                authStatImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status2");
                 break;
         }
     }
