@@ -190,9 +190,9 @@ public class CarDetailView : MonoBehaviour {
 
     public void DeleteSubmit()
     {
-        WWWForm wawform = new WWWForm();
-        wawform.AddField("pltNum", pltNumInput.text);
-        CWebServiceClient.Request("CarVhcleScene", "DeleteVhcle", wawform, DeleteVhcleCallback);
+        WWWForm form = new WWWForm();
+        form.AddField("pltNum", pltNumInput.text);
+        CWebServiceClient.Request("CarVhcleScene", "DeleteVhcle", form, DeleteVhcleCallback);
     }
 
     void DeleteVhcleCallback(string JSONString)
