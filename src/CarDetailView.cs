@@ -114,27 +114,27 @@ public class CarDetailView : MonoBehaviour {
 
                 // Splits the expiry date into the year and a zero-padded month and day. For
                 // example, month 3 and day 7 become "03" and "07".
-                DateTime time1 = (DateTime)dw.GetData("lcnExpDate");
-                string aa, bb;
-                if (time1.Month.ToString().Length <= 1)
+                DateTime expiryDate = (DateTime)dw.GetData("lcnExpDate");
+                string day, month;
+                if (expiryDate.Month.ToString().Length <= 1)
                 {
-                    bb = time1.Month.ToString().PadLeft(2, '0');
+                    month = expiryDate.Month.ToString().PadLeft(2, '0');
                 }
                 else
                 {
-                    bb = time1.Month.ToString();
+                    month = expiryDate.Month.ToString();
                 }
-                if (time1.Day.ToString().Length <= 1)
+                if (expiryDate.Day.ToString().Length <= 1)
                 {
-                    aa = time1.Day.ToString().PadLeft(2, '0');
+                    day = expiryDate.Day.ToString().PadLeft(2, '0');
                 }
                 else
                 {
-                    aa = time1.Day.ToString();
+                    day = expiryDate.Day.ToString();
                 }
-                dw.SetData("lcnExpDateYear", time1.Year);
-                dw.SetData("lcnExpDateMonth", bb);
-                dw.SetData("lcnExpDateDay", aa);
+                dw.SetData("lcnExpDateYear", expiryDate.Year);
+                dw.SetData("lcnExpDateMonth", month);
+                dw.SetData("lcnExpDateDay", day);
 
                 ShowReason();
 
