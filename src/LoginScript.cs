@@ -28,7 +28,7 @@ public class LoginScript : MonoBehaviour {
 
         // The form is submitted only after Verify passes.
         if(transform.parent.GetComponentInChildren<CDataWindow>().Verify()){
-			transform.parent.GetComponentInChildren<CDataWindow>().Submit(new CWebServiceClient.CommandEndFunc(LoginResult), null);
+			transform.parent.GetComponentInChildren<CDataWindow>().Submit(LoginResult, null);
 
 			} else {
 			print ("数据校验失败");
