@@ -184,14 +184,14 @@ public class CarCitySelect : DataInputer {
         //取出已保存的省市数据,切掉省份部分后初始化预约城市
         if(destDataControl != null)
         {
-            object obj = destDataControl.GetData();
-            if (obj != null && obj.ToString().Trim().Length > 0)
+            object savedCity = destDataControl.GetData();
+            if (savedCity != null && savedCity.ToString().Trim().Length > 0)
             {
-                string str = obj.ToString() ;
-                if (str.Contains("省"))
+                string cityText = savedCity.ToString() ;
+                if (cityText.Contains("省"))
                 {
-                    str = str.Substring(str.IndexOf("省")+1);
-                    AsignCityInitilize(str.Trim());
+                    cityText = cityText.Substring(cityText.IndexOf("省")+1);
+                    AsignCityInitilize(cityText.Trim());
                 }
             }
         }
