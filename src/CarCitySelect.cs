@@ -15,10 +15,10 @@ public class CarCitySelect : DataInputer {
     public GameObject SelectPanel;
     public DataControl asignCity; //预约城市选择插件
     public DataControl gpsCity;//定位城市插件
-    List<GameObject> list = new List<GameObject>();
+    List<GameObject> cityItems = new List<GameObject>();
 
     string currentData; //存储当前点击的省份
-    string cityDate;    //存储已选的市
+    string cityData;    //存储已选的市
 
     private void Awake()
     {
@@ -62,7 +62,7 @@ public class CarCitySelect : DataInputer {
         selectedCity.text = data;
         currentData = data;
         // Clears the cities recorded for the previous province before a new one is chosen.
-        cityDate = string.Empty;
+        cityData = string.Empty;
         switch (data)
         {
             // These four cities have no province above them, so they are saved at once with "市"
@@ -106,13 +106,11 @@ public class CarCitySelect : DataInputer {
                 MessageBox.ShowMessage("服务器异常，异常提示："+jo["ErrorMessage"].ToString(), "norvitra——温馨提示");
             }
 
-            string temp = jo["Data"].ToString();
-
-            Newtonsoft.Json.Linq.JArray ja = Newtonsoft.Json.Linq.JArray.Parse(temp);
+            Newtonsoft.Json.Linq.JArray ja = Newtonsoft.Json.Linq.JArray.Parse(jo["Data"].ToString());
 
             // Appended, not assigned, so it holds only the current province when SetData cleared
             // it first.
-            cityDate += currentData;
+            cityData += currentData;
 
             foreach (var item in ja)
             {
@@ -136,11 +134,11 @@ public class CarCitySelect : DataInputer {
     {
         try
         {
-            Newtonsoft.Json.Linq.JObject job = Newtonsoft.Json.Linq.JObject.Parse(jsonString);
+            Newtonsoft.Json.Linq.JObject jo = Newtonsoft.Json.Linq.JObject.Parse(jsonString);
 
-            if (job["ErrorCode"].ToString() != "0000")
+            if (jo["ErrorCode"].ToString() != "0000")
             {
-                MessageBox.ShowMessage(job["ErrorMessage"].ToString(),"norvitra——温馨提示");
+                MessageBox.ShowMessage(jo["ErrorMessage"].ToString(),"norvitra——温馨提示");
             }
 
             // The panel hides even when the error code is not "0000", right after the message is
@@ -154,27 +152,27 @@ public class CarCitySelect : DataInputer {
 
     }
 
-    void AddCityItem(string str)
+    void AddCityItem(string cityName)
     {
-        GameObject obj = Instantiate(prefabItem, citySelectPanel.transform) as GameObject;
-        obj.transform.localPosition = new Vector3(obj.transform.localPosition.x, obj.transform.localPosition.y, 0);
-        obj.transform.localScale = new Vector3(1, 1, 1);
-        obj.GetComponentInChildren<Text>().text = str;
-        Select sel = obj.GetComponent<Select>();
+        GameObject cityItem = Instantiate(prefabItem, citySelectPanel.transform);
+        cityItem.transform.localPosition = new Vector3(cityItem.transform.localPosition.x, cityItem.transform.localPosition.y, 0);
+        cityItem.transform.localScale = new Vector3(1, 1, 1);
+        cityItem.GetComponentInChildren<Text>().text = cityName;
+        Select sel = cityItem.GetComponent<Select>();
         //设置点击事件
-        obj.GetComponent<Button>().onClick.AddListener(sel.OnCityClick);
-        list.Add(obj);
+        cityItem.GetComponent<Button>().onClick.AddListener(sel.OnCityClick);
+        cityItems.Add(cityItem);
     }
 
     public void ClearCityPanel()
     {
-        foreach (var item in list)
+        foreach (var item in cityItems)
         {
             // Destroyed immediately so the old items are gone before a new province's list is
             // built in the same frame.
             DestroyImmediate(item);
         }
-        list.Clear();
+        cityItems.Clear();
     }
 
     /// <summary>
@@ -186,14 +184,14 @@ public class CarCitySelect : DataInputer {
         //取出已保存的省市数据,切掉省份部分后初始化预约城市
         if(destDataControl != null)
         {
-            object obj = destDataControl.GetData();
-            if (obj != null && obj.ToString().Trim().Length > 0)
+            object savedCity = destDataControl.GetData();
+            if (savedCity != null && savedCity.ToString().Trim().Length > 0)
             {
-                string str = obj.ToString() ;
-                if (str.Contains("省"))
+                string cityText = savedCity.ToString() ;
+                if (cityText.Contains("省"))
                 {
-                    str = str.Substring(str.IndexOf("省")+1);
-                    AsignCityInitilize(str.Trim());
+                    cityText = cityText.Substring(cityText.IndexOf("省")+1);
+                    AsignCityInitilize(cityText.Trim());
                 }
             }
         }

@@ -43,23 +43,19 @@ public class CarListItem : MonoBehaviour, IPointerClickHandler
     private void ChangeAuthImg()////证件照认证标签显示改变
     {
         // Only builds a wait object and does not pause, since it is not yielded in a coroutine.
-        new WaitUntil(() => this.gameObject.activeSelf == true);
-        string str = authStatImage.GetComponentInChildren<Text>().text;
+        new WaitUntil(() => this.gameObject.activeSelf);
         // The tag text comes from the row data; any text other than the three states keeps the
         // prefab's default image.
-        switch (str)
+        switch (authStatImage.GetComponentInChildren<Text>().text)
         {
             case "审核中":
-                string imageUrl1 = ("UI/status");
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>(imageUrl1);
+                authStatImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status");
                 break;
             case "审核OK":
-                imageUrl1 = ("UI/status1");
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>(imageUrl1);
+                authStatImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status1");
                 break;
             case "审核NG":
-                imageUrl1 = ("UI/status2");
-                authStatImage.transform.GetComponent<Image>().sprite = Resources.Load<Sprite>(imageUrl1);
+                authStatImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status2");
                 break;
         }
     }

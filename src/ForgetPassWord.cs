@@ -77,8 +77,7 @@ public class ForgetPassword : MonoBehaviour {
         try
         {
             JObject jResult = JObject.Parse(JsonString);
-            string Result = jResult["errorCode"].ToString();
-            switch (Result) {
+            switch (jResult["errorCode"].ToString()) {
                 case "0000":
                     GetVerifyTime();
                     break;
@@ -98,10 +97,10 @@ public class ForgetPassword : MonoBehaviour {
     //60s can be get verify code again.
     public void GetVerifyTime()
     {
-        StartCoroutine(DisplayGameStartCountDown());
+        StartCoroutine(ResendCountDown());
     }
 
-    private IEnumerator DisplayGameStartCountDown()
+    private IEnumerator ResendCountDown()
     {
         yield return new WaitForEndOfFrame();
         int i = 60;
@@ -137,8 +136,7 @@ public class ForgetPassword : MonoBehaviour {
         {
             print(jstring); 
             JObject ReturnJObject = JObject.Parse(jstring);
-            string  JResult = ReturnJObject["errorCode"].ToString();
-            switch (JResult) 
+            switch (ReturnJObject["errorCode"].ToString()) 
             {
                 case "0000":
                         MessageBox.ShowMessage(ReturnJObject["errorMessage"].ToString(), "示例物流——温馨提示");
@@ -160,9 +158,9 @@ public class ForgetPassword : MonoBehaviour {
     }
 
     //To check is a phone number
-    private bool IsPhone(string phonreStr)//传入要验证的手机号码（11位数字）  
+    private bool IsPhone(string phoneStr)//传入要验证的手机号码（11位数字）  
     {
         System.Text.RegularExpressions.Regex rg = new System.Text.RegularExpressions.Regex(@"^0?(13[0-9]|15[012356789]|17[013678]|18[0-9]|14[57])[0-9]{8}$");
-        return rg.IsMatch(phonreStr);
+        return rg.IsMatch(phoneStr);
     }
 }

@@ -28,7 +28,7 @@ public class LoginScript : MonoBehaviour {
 
         // The form is submitted only after Verify passes.
         if(transform.parent.GetComponentInChildren<CDataWindow>().Verify()){
-			transform.parent.GetComponentInChildren<CDataWindow>().Submit(new CWebServiceClient.CommandEndFunc(LoginResult), null);
+			transform.parent.GetComponentInChildren<CDataWindow>().Submit(LoginResult, null);
 
 			} else {
 			print ("数据校验失败");
@@ -39,23 +39,23 @@ public class LoginScript : MonoBehaviour {
     {
         print(result);
         // Throws if the reply is empty or not JSON.
-        JObject obj = JObject.Parse(result);
-        switch (obj["ErrorCode"].ToString())
+        JObject jResult = JObject.Parse(result);
+        switch (jResult["ErrorCode"].ToString())
         {
             // Only "0000" counts as success. Other codes just log the message and leave the panel
             // open.
             case "0000":
                 {
-                    userName = obj["userName"].ToString();
+                    userName = jResult["userName"].ToString();
                     transform.parent.gameObject.SetActive(false);
                 }break;
             case "0001":
                 {
-                    print(obj["ErrorMessage"]);
+                    print(jResult["ErrorMessage"]);
                 }break;
             case "0002":
                 {
-                    print(obj["ErrorMessage"]);
+                    print(jResult["ErrorMessage"]);
                 }break;
             default:break;
         }
