@@ -33,17 +33,14 @@ public class DriverListItem : MonoBehaviour, IPointerClickHandler {
         // An unknown status keeps the prefab sprite.
         if (strAuthState.Equals("审核中"))
         {
-            string str_status = "UI/status";
-            authStateImage.transform.parent.GetComponent<Image>().sprite = Resources.Load<Sprite>(str_status);
+            authStateImage.transform.parent.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status");
 
         } if (strAuthState.Equals("审核OK"))
         {
-            string str_status = "UI/status1";
-            authStateImage.transform.parent.GetComponent<Image>().sprite = Resources.Load<Sprite>(str_status);
+            authStateImage.transform.parent.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status1");
         } if (strAuthState.Equals("审核NG"))
         {
-            string str_status = "UI/status2";
-            authStateImage.transform.parent.GetComponent<Image>().sprite = Resources.Load<Sprite>(str_status);
+            authStateImage.transform.parent.GetComponent<Image>().sprite = Resources.Load<Sprite>("UI/status2");
         }
     }
     /// <summary>
