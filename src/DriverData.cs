@@ -76,16 +76,16 @@ public class DriverData : MonoBehaviour {
         CWebServiceClient.Request("CarDriverScene", "RequestDriver", wf, GetDriverInfoCallBack);
     }
     private void GetDriverInfoCallBack( string JSONString) {
-        var f = JObject.Parse(JSONString);
-        switch (f["ErrorCode"].ToString())
+        var result = JObject.Parse(JSONString);
+        switch (result["ErrorCode"].ToString())
         {
             case "0000":
                 gameObject.GetComponent<CDataWindow>().ShowData(JSONString);
                 // Date parts are set after ShowData, so they override whatever ShowData placed in
                 // those fields.
-                gameObject.GetComponent<CDataWindow>().SetData("year", f["year"].ToString());
-                gameObject.GetComponent<CDataWindow>().SetData("month", f["month"].ToString());
-                gameObject.GetComponent<CDataWindow>().SetData("Day", f["Day"].ToString());
+                gameObject.GetComponent<CDataWindow>().SetData("year", result["year"].ToString());
+                gameObject.GetComponent<CDataWindow>().SetData("month", result["month"].ToString());
+                gameObject.GetComponent<CDataWindow>().SetData("Day", result["Day"].ToString());
                 ShowReason();
                 break;
 
@@ -96,7 +96,7 @@ public class DriverData : MonoBehaviour {
                     Back();
                 };
 
-                MessageBox.ShowMessage( f["Message"].ToString(), "示例物流——温馨提示");
+                MessageBox.ShowMessage( result["Message"].ToString(), "示例物流——温馨提示");
                 break;
         }
     }
