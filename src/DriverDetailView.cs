@@ -213,10 +213,10 @@ public class DriverDetailView : MonoBehaviour
                 if (field.GetComponentInChildren<RawImage>() != null)
                 {
                     Destroy(field.GetComponentInChildren<RawImage>().gameObject);
-                    var dups = field.GetComponentsInChildren<Text>();
-                    foreach (var du in dups)
+                    var texts = field.GetComponentsInChildren<Text>();
+                    foreach (var text in texts)
                     {
-                        Destroy(du.gameObject);
+                        Destroy(text.gameObject);
                     }
                 }
             }
