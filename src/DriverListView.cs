@@ -40,7 +40,7 @@ public class DriverListView : MonoBehaviour
     public void Initialize()
     {
         string userType = LocalInfoAccess.GetLocalInfo("driverListType");
-        inputText = input.GetComponent<InputField>().textComponent;
+        inputText = input.textComponent;
         
         //获取司机数量并调用初始化方法
         WWWForm param = new WWWForm();
@@ -98,14 +98,14 @@ public class DriverListView : MonoBehaviour
 
         // The default list uses the filter pltNum = "0". A search replaces that value with the
         // typed text.
-        RetrieveFilter rt1 = new RetrieveFilter("pltNum", "=", "0");
-        dt.retrieveArgs = new List<RetrieveFilter> { rt1 };
+        RetrieveFilter filter = new RetrieveFilter("pltNum", "=", "0");
+        dt.retrieveArgs = new List<RetrieveFilter> { filter };
         dt.Retrieve();
     }
     public void BStartList()
     {
-        RetrieveFilter rt1 = new RetrieveFilter("pltNum", "=", "0");
-        dt.retrieveArgs = new List<RetrieveFilter>{rt1};
+        RetrieveFilter filter = new RetrieveFilter("pltNum", "=", "0");
+        dt.retrieveArgs = new List<RetrieveFilter>{filter};
         dt.Retrieve();
     }
     /// <summary>
@@ -127,8 +127,8 @@ public class DriverListView : MonoBehaviour
 
     public void SearchDriver(string value)
     {
-        RetrieveFilter rt1 = new RetrieveFilter("pltNum", "=", value);
-        dt.retrieveArgs = new List<RetrieveFilter> { rt1 };
+        RetrieveFilter filter = new RetrieveFilter("pltNum", "=", value);
+        dt.retrieveArgs = new List<RetrieveFilter> { filter };
         dt.Retrieve();
         Regex regex = new Regex(@"^\d+$");
     }
