@@ -27,9 +27,9 @@ public class OrderDetail : MonoBehaviour {
     {
         // Expects the text to hold a ':' followed by at least 10 characters, for example
         // "No:1234567890" gives "1234567890".
-        string[] allstr = orderId.text.Split(':');
-        string str = allstr[1].Substring(0, 10);
-        LocalInfoAccess.SetLocalInfo("FUNC_CAR_OWNER_ORDER_DETAIL", "carOrderDetail", str);
+        string[] parts = orderId.text.Split(':');
+        string id = parts[1].Substring(0, 10);
+        LocalInfoAccess.SetLocalInfo("FUNC_CAR_OWNER_ORDER_DETAIL", "carOrderDetail", id);
         SceneManager.LoadScene("OrderManageCargo");
     }
 }
