@@ -34,8 +34,7 @@ public class DriverDetailsAdd : MonoBehaviour {
     public void Initialize()
     {
         //乘车人默认为登录人，不能修改
-        string driverid = LocalInfoAccess.GetLocalInfo("usrId");
-        gameObject.GetComponent<CDataWindow>().SetData("driverId", driverid);
+        gameObject.GetComponent<CDataWindow>().SetData("driverId", LocalInfoAccess.GetLocalInfo("usrId"));
     }
 
     /// <summary>
