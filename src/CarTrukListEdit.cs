@@ -76,7 +76,7 @@ public class CarTrukListEdit : MonoBehaviour {
     /// </summary>
     public void fisttypeselect() {
 
-        f = Instantiate(fisttype) as GameObject;
+        f = Instantiate(fisttype);
         f.transform.SetParent(main.transform);
         f.GetComponent<RectTransform>().transform.localPosition = new Vector3(0, 0, 0);
         f.transform.localScale = new Vector3(1, 1, 1);
