@@ -64,7 +64,7 @@ public class CargoAmountManage : MonoBehaviour
             // When resCount is "0" the resCount object is hidden rather than showing zero. A
             // missing key throws here and is swallowed by the catch.
             if( result["resCount"].ToString() == "0" ){
-                resCount.gameObject.SetActive(false);
+                resCount.SetActive(false);
             }else{
                 dw.SetData("resCount", result["resCount"].ToString());
             }

@@ -26,7 +26,7 @@ public class Ware : MonoBehaviour,IPointerClickHandler {
     {
         // The parent's child count includes this add tile, so fewer than 10 children means at most
         // 9 photos.
-        if (transform.parent.transform.childCount< 10)
+        if (transform.parent.childCount< 10)
         {
             GameObject image = Instantiate(imageItem);
             image.transform.localScale = new Vector3(1, 1, 1);
@@ -46,7 +46,7 @@ public class Ware : MonoBehaviour,IPointerClickHandler {
         // destroyed.
         yield return new WaitForSeconds(0.1f);
         if (!image.GetComponentInChildren<ImageCallBcak>().isImageLoaded&&
-            !image.GetComponentInChildren<ImageCallBcak>().ImageLoadedFromWeb == true)
+            !image.GetComponentInChildren<ImageCallBcak>().ImageLoadedFromWeb)
         {
             Destroy(image);
         }
@@ -54,11 +54,11 @@ public class Ware : MonoBehaviour,IPointerClickHandler {
         {
             // The tile is moved out and back in so that it becomes the last child and stays after
             // the new photo.
-            gameObject.transform.SetParent(parentOBJ.transform);
+            transform.SetParent(parentOBJ.transform);
             image.transform.SetParent(wareItem.transform);
             image.transform.localScale = new Vector3(1, 1, 1);
-            image.GetComponentInChildren<DataControl>().gameObject.transform.localScale = new Vector3(1, 1, 1);
-            gameObject.transform.SetParent(wareItem.transform);
+            image.GetComponentInChildren<DataControl>().transform.localScale = new Vector3(1, 1, 1);
+            transform.SetParent(wareItem.transform);
         }
     }
 

@@ -53,7 +53,7 @@ public class WareListInit : MonoBehaviour {
                     image.transform.localScale = new Vector3(1, 1, 1);
                     // Scales are reset after SetParent so the copies show at normal size under the
                     // list layout.
-                    image.GetComponentInChildren<DataControl>().gameObject.transform.localScale = new Vector3(1, 1, 1);
+                    image.GetComponentInChildren<DataControl>().transform.localScale = new Vector3(1, 1, 1);
                     image.GetComponentInChildren<DataControl>().SetData(token.ToString());
                 }
             }
