@@ -136,8 +136,7 @@ public class ReceiptUpload : MonoBehaviour {
     #region 图片
     public byte[] TextureToByte(string name)
     {
-        byte[] bytes = LoadTexture(name);
-        return bytes;
+        return LoadTexture(name);
     }
     byte[] LoadTexture(string name)
     {

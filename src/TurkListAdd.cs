@@ -129,8 +129,7 @@ public class TurkListAdd : MonoBehaviour
 
     public byte[] TextureToPNG(string name)
     {
-        byte[] btye = LoadTexture(name);
-        return btye;
+        return LoadTexture(name);
     }
 
     private byte[] LoadTexture(string name)

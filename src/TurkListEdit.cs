@@ -118,8 +118,7 @@ public class TurkListEdit : MonoBehaviour
 
     public byte[] TextureToPNG(string name)
     {
-        byte[] btye = LoadTexture(name);
-        return btye;
+        return LoadTexture(name);
     }
 
     private byte[] LoadTexture(string name)
