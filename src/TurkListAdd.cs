@@ -21,30 +21,30 @@ public class TurkListAdd : MonoBehaviour
         {
             if (picture1.gameObject.GetComponentInChildren<RawImage>() != null)
             {
-                RawImage rivu0 = picture1.gameObject.GetComponentInChildren<RawImage>();
-                if (rivu0.GetComponent<ImageCallBcak>() == null)
+                RawImage rawImage = picture1.gameObject.GetComponentInChildren<RawImage>();
+                if (rawImage.GetComponent<ImageCallBcak>() == null)
                 {
                     MessageBox.ShowMessage("请上传新图片", "示例物流——温馨提示");
                     return;
                 }
-                else if (rivu0.GetComponent<ImageCallBcak>() != null)
+                else if (rawImage.GetComponent<ImageCallBcak>() != null)
                 {
-                    if (!rivu0.GetComponent<ImageCallBcak>().isImageLoaded)
+                    if (!rawImage.GetComponent<ImageCallBcak>().isImageLoaded)
                     {
                         MessageBox.ShowMessage("请上传新图片", "示例物流——温馨提示");
                         return;
                     }
                 }
 
-                if (rivu0.GetComponent<ImageCallBcak>() != null)
+                if (rawImage.GetComponent<ImageCallBcak>() != null)
                 {
-                    if (rivu0.GetComponent<ImageCallBcak>().isImageLoaded)
+                    if (rawImage.GetComponent<ImageCallBcak>().isImageLoaded)
                     {
                         WWWForm form = new WWWForm();
                         // The field name is "picture"; the bytes are read from the file saved
                         // under the RawImage's name; a missing file, already told as 找不到图片,
                         // stops the submit.
-                        byte[] picture = TextureToPNG(rivu0.name);
+                        byte[] picture = TextureToPNG(rawImage.name);
                         if (picture == null)
                         {
                             return;

@@ -36,19 +36,19 @@ public class TurkListEdit : MonoBehaviour
     //修改
     public void SumbitBtnClick()
     {
-        RawImage rvi = picture1.gameObject.GetComponentInChildren<RawImage>();
+        RawImage rawImage = picture1.gameObject.GetComponentInChildren<RawImage>();
 
         WWWForm form = new WWWForm();
         // 图片
-        if (rvi != null)
+        if (rawImage != null)
         {
-            if (rvi.GetComponent<ImageCallBcak>() != null)
+            if (rawImage.GetComponent<ImageCallBcak>() != null)
             {
                 // The photo is resent only when the user picked a new local image; an image still
                 // shown from the web is left out, so the server keeps its copy.
-                if (rvi.GetComponent<ImageCallBcak>().isImageLoaded&&rvi.GetComponent<ImageCallBcak>().ImageLoadedFromWeb==false)
+                if (rawImage.GetComponent<ImageCallBcak>().isImageLoaded&&!rawImage.GetComponent<ImageCallBcak>().ImageLoadedFromWeb)
                 {
-                    form.AddBinaryData("picture", TextureToPNG(rvi.name));
+                    form.AddBinaryData("picture", TextureToPNG(rawImage.name));
                 }
             }
         }
