@@ -15,12 +15,12 @@ public class CargoTiXian : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        decimal tmpamount;
+        decimal balance;
         // Parse throws if the stored balance is missing or not numeric. It is written by the
         // balance screen's callback.
-        tmpamount = decimal.Parse(LocalInfoAccess.GetLocalInfo("carOwnerAmountManage", "amount"));
+        balance = decimal.Parse(LocalInfoAccess.GetLocalInfo("carOwnerAmountManage", "amount"));
         // Balances under 100 disable submit and show "0", so AmountMax then fills in "0".
-        if (tmpamount < 100)
+        if (balance < 100)
         {
             button_submit.interactable = false;
             amount.text = "0";
@@ -29,7 +29,7 @@ public class CargoTiXian : MonoBehaviour
         {
             button_submit.interactable = true;
             // The decimals are dropped, then "###,###,###" groups the digits: 12345.6 becomes "12,345".
-            amount.text = decimal.Floor(tmpamount).ToString("###,###,###");
+            amount.text = decimal.Floor(balance).ToString("###,###,###");
         }
     }
 
@@ -65,8 +65,8 @@ public class CargoTiXian : MonoBehaviour
 
     public void AmoutSumitResult(string message)
     {
-        var temp = JObject.Parse(message);
-        if (temp["ErrorCode"].ToString() == "0000")
+        var res = JObject.Parse(message);
+        if (res["ErrorCode"].ToString() == "0000")
         {
             BackButtonScript.LoadPage("AccountManageCargo");
             // The withdrawal page is loaded, then two pages are popped, so back navigation skips
