@@ -56,10 +56,10 @@ public class WareCheck : MonoBehaviour
         List<int> idxList = table.GetSelectedRows();
         WWWForm form = new WWWForm();
 
-        for (int co = 0; co < idxList.Count; co++)
+        for (int i = 0; i < idxList.Count; i++)
         {
             //添加表单
-            form.AddField("manfstSep", table.GetItemData(idxList[co], "manfstSeq").ToString());
+            form.AddField("manfstSep", table.GetItemData(idxList[i], "manfstSeq").ToString());
         }
         form.AddField("orderId", LocalInfoAccess.GetLocalInfo("orderId"));
 

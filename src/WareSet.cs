@@ -50,10 +50,10 @@ public class WareSet : MonoBehaviour
             wares[4].ware.isOn = false;
 
             // Splitting "肉类,果蔬" turns on toggles 0 and 2; unknown names are ignored.
-            string[] s = wareText.text.Split(',');
-            foreach (string i in s)
+            string[] wareNames = wareText.text.Split(',');
+            foreach (string wareName in wareNames)
             {
-                switch (i)
+                switch (wareName)
                 {
                     case "肉类":
                         wares[0].ware.isOn = true;
