@@ -42,13 +42,13 @@ public class TrukReturn : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
     }
 
-    public void InitDataResult(string InitDataResult)
+    public void InitDataResult(string initDataResult)
     {
-        JObject res = JObject.Parse(InitDataResult);
+        JObject res = JObject.Parse(initDataResult);
         // "0000" is the only success code; any other code shows the server's ErrorMessage instead.
         if (res["ErrorCode"].ToString() == "0000")
         {
-            GetComponent<CDataWindow>().ShowData(InitDataResult);
+            GetComponent<CDataWindow>().ShowData(initDataResult);
         }
         else
         {
