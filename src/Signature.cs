@@ -99,7 +99,7 @@ public class Signature : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
 
     public void Capture(string filePath)
     {
-        Vector2 vector2 = ComputePostion();
+        Vector2 position = ComputePostion();
         float width = GetComponent<RectTransform>().sizeDelta.x * Screen.width / 1080;
         // A negative sizeDelta means the rect is smaller than its anchors. Adding the screen size
         // gives the pixel extent when the anchors span the screen. For example, -100 on a
@@ -113,7 +113,7 @@ public class Signature : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
         {
             height += Screen.height;
         }
-        Rect rect = new Rect(vector2.x, vector2.y, width, height);
+        Rect rect = new Rect(position.x, position.y, width, height);
         // The capture runs as a coroutine because pixels can only be read once the frame has
         // rendered.
         StartCoroutine(SaveTexture2D1(filePath, rect));
