@@ -8,9 +8,9 @@ using UnityEngine.UI;
 public class CarTrukListEdit : MonoBehaviour {
 
 
-    public static string ft;        //货物大分类
-    public static string st;        //货物小分类
-    public static string tt;        //货物名称
+    public static string category;        //货物大分类
+    public static string subcategory;        //货物小分类
+    public static string cargoName;        //货物名称
     public static string weight;        //货物重量
     public static string volume;          //货物容积
 
@@ -18,7 +18,7 @@ public class CarTrukListEdit : MonoBehaviour {
     public GameObject main;
     public Text manfstSep;
     public Button delete;
-    private GameObject f;
+    private GameObject categoryPicker;
     private GameObject s;
 
     void Awake()
@@ -49,19 +49,19 @@ public class CarTrukListEdit : MonoBehaviour {
     void Update()
     {
         // This runs every frame. The first Text child always shows the category, with "-" and the
-        // subcategory only when st is set.
-        if (ft != null)
+        // subcategory only when one is set.
+        if (category != null)
         {
             Text[] ts = GetComponentsInChildren<Text>();
-            ts[0].text = ft;
-            if (st != null)
+            ts[0].text = category;
+            if (subcategory != null)
             {
-                // For example, ft "A" and st "B" display as "A-B".
-                ts[0].text = ft + "-" + st;
+                // For example, category "A" and subcategory "B" display as "A-B".
+                ts[0].text = category + "-" + subcategory;
             }
             else
             {
-                ts[0].text = ft;
+                ts[0].text = category;
             }
         }
         else
@@ -76,10 +76,10 @@ public class CarTrukListEdit : MonoBehaviour {
     /// </summary>
     public void fisttypeselect() {
 
-        f = Instantiate(fisttype);
-        f.transform.SetParent(main.transform);
-        f.GetComponent<RectTransform>().transform.localPosition = new Vector3(0, 0, 0);
-        f.transform.localScale = new Vector3(1, 1, 1);
+        categoryPicker = Instantiate(fisttype);
+        categoryPicker.transform.SetParent(main.transform);
+        categoryPicker.GetComponent<RectTransform>().transform.localPosition = new Vector3(0, 0, 0);
+        categoryPicker.transform.localScale = new Vector3(1, 1, 1);
     }
     /// <summary>
     /// 获取货物信息
@@ -89,7 +89,7 @@ public class CarTrukListEdit : MonoBehaviour {
         InputField[] input = GetComponentsInChildren<InputField>();
         // The first InputField child is taken to be the name field. If the children are reordered,
         // name and weight get swapped.
-        tt = input[0].text;
+        cargoName = input[0].text;
     }
     /// <summary>
     /// 获取货物重量
