@@ -156,13 +156,13 @@ public class TurkListEdit : MonoBehaviour
     }
     void MessageBox_SureCloseCallBack()
     {
-        WWWForm fm = new WWWForm();
-        fm.AddField("orderId", LocalInfoAccess.GetLocalInfo("orderId"));
+        WWWForm form = new WWWForm();
+        form.AddField("orderId", LocalInfoAccess.GetLocalInfo("orderId"));
         // The delete action reads the key "manfstSep", unlike the "manfstSeq" key used for add and
         // edit.
-        fm.AddField("manfstSep", LocalInfoAccess.GetLocalInfo("manfstSeqTxt"));
+        form.AddField("manfstSep", LocalInfoAccess.GetLocalInfo("manfstSeqTxt"));
         
-        CWebServiceClient.Request("CarCheckScene", "DeleteTrukList", fm, DeleteCallBack);
+        CWebServiceClient.Request("CarCheckScene", "DeleteTrukList", form, DeleteCallBack);
 
     }
     void DeleteCallBack(string jsonString)
