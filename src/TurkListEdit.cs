@@ -36,19 +36,19 @@ public class TurkListEdit : MonoBehaviour
     //修改
     public void SumbitBtnClick()
     {
-        RawImage rvi = picture1.gameObject.GetComponentInChildren<RawImage>();
+        RawImage rawImage = picture1.gameObject.GetComponentInChildren<RawImage>();
 
         WWWForm form = new WWWForm();
         // 图片
-        if (rvi != null)
+        if (rawImage != null)
         {
-            if (rvi.GetComponent<ImageCallBcak>() != null)
+            if (rawImage.GetComponent<ImageCallBcak>() != null)
             {
                 // The photo is resent only when the user picked a new local image; an image still
                 // shown from the web is left out, so the server keeps its copy.
-                if (rvi.GetComponent<ImageCallBcak>().isImageLoaded&&rvi.GetComponent<ImageCallBcak>().ImageLoadedFromWeb==false)
+                if (rawImage.GetComponent<ImageCallBcak>().isImageLoaded&&!rawImage.GetComponent<ImageCallBcak>().ImageLoadedFromWeb)
                 {
-                    form.AddBinaryData("picture", TextureToPNG(rvi.name));
+                    form.AddBinaryData("picture", TextureToPNG(rawImage.name));
                 }
             }
         }
@@ -118,8 +118,7 @@ public class TurkListEdit : MonoBehaviour
 
     public byte[] TextureToPNG(string name)
     {
-        byte[] btye = LoadTexture(name);
-        return btye;
+        return LoadTexture(name);
     }
 
     private byte[] LoadTexture(string name)
@@ -157,13 +156,13 @@ public class TurkListEdit : MonoBehaviour
     }
     void MessageBox_SureCloseCallBack()
     {
-        WWWForm fm = new WWWForm();
-        fm.AddField("orderId", LocalInfoAccess.GetLocalInfo("orderId"));
+        WWWForm form = new WWWForm();
+        form.AddField("orderId", LocalInfoAccess.GetLocalInfo("orderId"));
         // The delete action reads the key "manfstSep", unlike the "manfstSeq" key used for add and
         // edit.
-        fm.AddField("manfstSep", LocalInfoAccess.GetLocalInfo("manfstSeqTxt"));
+        form.AddField("manfstSep", LocalInfoAccess.GetLocalInfo("manfstSeqTxt"));
         
-        CWebServiceClient.Request("CarCheckScene", "DeleteTrukList", fm, DeleteCallBack);
+        CWebServiceClient.Request("CarCheckScene", "DeleteTrukList", form, DeleteCallBack);
 
     }
     void DeleteCallBack(string jsonString)
