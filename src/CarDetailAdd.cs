@@ -104,7 +104,7 @@ public class CarDetailAdd : MonoBehaviour {
                 }
 
                 MsgBox.SetActive(true);
-                StartCoroutine(LoadSense());
+                StartCoroutine(LoadScene());
                 break;
             default:
                 // Reads "Message" here while the other screens read "ErrorMessage"; a missing key
@@ -114,7 +114,7 @@ public class CarDetailAdd : MonoBehaviour {
         }
     }
 
-    IEnumerator LoadSense()
+    IEnumerator LoadScene()
     {
         // Leaves the two-second success box on screen before leaving.
         yield return new WaitForSeconds(2);

@@ -282,10 +282,10 @@ public class CarDetailView : MonoBehaviour {
                     }
 
       
-                    // The message box stays up for two seconds. Then LoadSense calls Back, which
+                    // The message box stays up for two seconds. Then LoadScene calls Back, which
                     // clears the edit info.
                     MsgBox.SetActive(true);
-                    StartCoroutine(LoadSense());
+                    StartCoroutine(LoadScene());
                 }
                 break;
             default:
@@ -294,14 +294,14 @@ public class CarDetailView : MonoBehaviour {
                 break;
         }
     }
-    IEnumerator LoadSense1()
+    IEnumerator LoadScene1()
     {
         yield return new WaitForSeconds(2);
         BackButtonScript.LoadPage("Main1");
         BackButtonScript.PopPage();
         BackButtonScript.PopPage();
     }
-    IEnumerator LoadSense()
+    IEnumerator LoadScene()
     {
         yield return new WaitForSeconds(2);
         Back();

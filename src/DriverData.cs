@@ -167,7 +167,7 @@ public class DriverData : MonoBehaviour {
         {
             case "0000":
                 MsgBox.SetActive(true);
-                StartCoroutine(LoadSense());
+                StartCoroutine(LoadScene());
                 break;
 
             default:
@@ -209,7 +209,7 @@ public class DriverData : MonoBehaviour {
 
     #region 保存结果
     //结果出力
-    IEnumerator LoadSense()
+    IEnumerator LoadScene()
     {
         //暂停2秒钟
         yield return new WaitForSeconds(2);

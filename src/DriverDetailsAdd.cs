@@ -78,7 +78,7 @@ public class DriverDetailsAdd : MonoBehaviour {
             case "0000":
                 MsgBox.SetActive(true);
 
-                StartCoroutine(LoadSense());
+                StartCoroutine(LoadScene());
                 break;
 
             default:
@@ -90,7 +90,7 @@ public class DriverDetailsAdd : MonoBehaviour {
     /// 保存返回主页
     /// </summary>
     /// <returns></returns>
-    IEnumerator LoadSense()
+    IEnumerator LoadScene()
     {
         // Waits 3 seconds so the completion box is seen.
         yield return new WaitForSeconds(3);
