@@ -132,7 +132,7 @@ public class Signature : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
         tex.ReadPixels(rect, 0, 0, false);
         tex.Apply();
         //编码压缩
-        byte[] bytes = TextureToPNG(tex);
+        byte[] bytes = TextureToJPG(tex);
 
 
         Destroy(tex);
@@ -163,12 +163,12 @@ public class Signature : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
     /// </summary>
     /// <param name="inputTex"> 所要转换的源纹理</param>
     /// <returns>jpg格式的二进制数据, 可以保存到硬盘上</returns>
-    public byte[] TextureToPNG(Texture inputTex)
+    public byte[] TextureToJPG(Texture inputTex)
     {
         //GPU的shader
         Shader _shader = Shader.Find("Sprites/Default");
-        // Despite the name, this encodes JPG. The source is blitted into a temporary ARGB32 render
-        // texture and read back as a Texture2D.
+        // The source is blitted into a temporary ARGB32 render texture and read back as a
+        // Texture2D.
         RenderTexture _temp = RenderTexture.GetTemporary(inputTex.width, inputTex.height, 0, RenderTextureFormat.ARGB32);
         Material _material = new Material(_shader);
         Graphics.Blit(inputTex, _temp, _material);
@@ -202,7 +202,7 @@ public class Signature : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
         tex.ReadPixels(rect, 0, 0, false);
         tex.Apply();
         //编码压缩
-        byte[] bytes = TextureToPNG(tex);
+        byte[] bytes = TextureToJPG(tex);
 
 
         Destroy(tex);

@@ -44,7 +44,7 @@ public class TurkListAdd : MonoBehaviour
                         // The field name is "picture"; the bytes are read from the file saved
                         // under the RawImage's name; a missing file, already told as 找不到图片,
                         // stops the submit.
-                        byte[] picture = TextureToPNG(rawImage.name);
+                        byte[] picture = TextureToByte(rawImage.name);
                         if (picture == null)
                         {
                             return;
@@ -127,7 +127,7 @@ public class TurkListAdd : MonoBehaviour
         }
     }
 
-    public byte[] TextureToPNG(string name)
+    public byte[] TextureToByte(string name)
     {
         return LoadTexture(name);
     }

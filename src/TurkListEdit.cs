@@ -48,7 +48,7 @@ public class TurkListEdit : MonoBehaviour
                 // shown from the web is left out, so the server keeps its copy.
                 if (rawImage.GetComponent<ImageCallBcak>().isImageLoaded&&!rawImage.GetComponent<ImageCallBcak>().ImageLoadedFromWeb)
                 {
-                    form.AddBinaryData("picture", TextureToPNG(rawImage.name));
+                    form.AddBinaryData("picture", TextureToByte(rawImage.name));
                 }
             }
         }
@@ -116,7 +116,7 @@ public class TurkListEdit : MonoBehaviour
         }
     }
 
-    public byte[] TextureToPNG(string name)
+    public byte[] TextureToByte(string name)
     {
         return LoadTexture(name);
     }
