@@ -132,10 +132,10 @@ public class CarListView : MonoBehaviour
         // The drop-downs may be closed, so their entries are looked up inactive too.
         //车辆类型重置
         DropFilterClick typedrop = typeModel.GetComponentInChildren<DropFilterClick>(true);
-        typedrop.RestTextStyle();
+        typedrop.ResetTextStyle();
         //车辆审核重置
         DropFilterClick authdrop = filterAuthStatPanel.GetComponentInChildren<DropFilterClick>(true);
-        authdrop.RestTextStyle();
+        authdrop.ResetTextStyle();
 
     }
 

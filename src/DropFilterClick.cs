@@ -69,7 +69,7 @@ public class DropFilterClick : MonoBehaviour, IPointerClickHandler, IPointerEnte
         filterText[index].text.color = new Color32(55, 172, 215, 255);
     }
 
-    public void RestTextStyle() {
+    public void ResetTextStyle() {
         foreach (var entry in filterText)
         {
             entry.text.color = Color.black;
