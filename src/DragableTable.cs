@@ -197,8 +197,8 @@ public class DragableTable : MonoBehaviour {
 				}
                 HideBlankImage();
 			}
-            else if (gameObject.GetComponent<DragableTable>().rowCount == 0) {
-                if (gameObject.GetComponent<DragableTable>().rowCount == 0)
+            else if (rowCount == 0) {
+                if (rowCount == 0)
                 {
                     ShowBlankImage();
                 }
@@ -265,7 +265,7 @@ public class DragableTable : MonoBehaviour {
 
                 HideBlankImage();
             }
-            else if (gameObject.GetComponent<DragableTable>().rowCount == 0)
+            else if (rowCount == 0)
             {
                 ShowBlankImage();
             }
