@@ -78,7 +78,7 @@ public class CarTrukListEdit : MonoBehaviour {
 
         categoryPicker = Instantiate(fisttype);
         categoryPicker.transform.SetParent(main.transform);
-        categoryPicker.GetComponent<RectTransform>().transform.localPosition = new Vector3(0, 0, 0);
+        categoryPicker.transform.localPosition = new Vector3(0, 0, 0);
         categoryPicker.transform.localScale = new Vector3(1, 1, 1);
     }
     /// <summary>
